@@ -1,0 +1,155 @@
+using GALLANEX.Models;
+using System;
+using System.Threading.Tasks;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace GALLANEX.Views
+{
+    [Xamarin.Forms.Xaml.XamlCompilation(Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
+    public partial class GALLANEXConfig : ContentPage
+    {
+        public GALLANEXConfig()
+        {
+            InitializeComponent();
+        }
+
+        protected override void OnAppearing()
+        {
+            if (GALLANEXConfigure.Extraction.listOurApp != null)
+            {
+                for (int i = 0; i < GALLANEXConfigure.Extraction.listOurApp.Count; i++)
+                {
+                    if (GALLANEXConfigure.Extraction.listOurApp[i].PakageName.ToLower() == "com.mirodex.talktomeinkorean".ToLower())
+                    {
+                        GALLANEXConfigure.Extraction.listOurApp.RemoveAt(i);
+                        break;
+                    }
+                }
+            }
+
+            BindingContext = GALLANEXConfigure.Extraction;
+            base.OnAppearing();
+            UpdateAll();
+        }
+
+        private void UpdateAll() 
+        {   
+            bool existVoice1 = false;
+            bool existVoice2 = false;
+            foreach (var item in ViewModels.GALLANEXLocationHandle.LocateList)
+            {
+                if (item.isMaleVoice == 1)
+                {
+                    existVoice1 = true;
+                }
+
+                if (item.isMaleVoice == 2)
+                {
+                    existVoice2 = true;
+                }
+            }
+
+            if (!existVoice1 || !existVoice2) 
+            {
+            }            
+        }
+        protected override void OnDisappearing()
+        {
+
+            base.OnDisappearing();
+        }
+
+        async void Button_Clicked(System.Object sender, System.EventArgs e)
+        {
+            Models.GALLANEXOurAppInfo curntApp = (Models.GALLANEXOurAppInfo)((Button)sender).BindingContext;
+            await Plugin.Share.CrossShare.Current.OpenBrowser(curntApp.Url);
+        }
+
+        async void ButChangeTopic_Clicked(System.Object sender, System.EventArgs e)
+        {
+            var poupChoseTopic = new GALLANEX.PopupApp.GALLANEXPopUpChooseConversation();
+            await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(poupChoseTopic);
+
+            while (!poupChoseTopic.IsAnswer) 
+            {
+                await Task.Delay(TimeSpan.FromSeconds(1));
+            }
+
+            UpdateAll();
+        }
+
+        async void ButChangeLevel_Clicked(System.Object sender, System.EventArgs e)
+        {
+            var poupChoseLevel = new GALLANEX.PopupApp.GALLANEXPopUpChooseLevel();
+            await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(poupChoseLevel);
+
+            while (!poupChoseLevel.IsAnswer)
+            {
+                await Task.Delay(TimeSpan.FromSeconds(1));
+            }
+
+            UpdateAll();
+        }
+
+        void ButShare_Clicked(System.Object sender, System.EventArgs e)
+        {
+            Plugin.Share.CrossShare.Current.Share(new Plugin.Share.Abstractions.ShareMessage()
+            {
+                Text = "Learn  Chinese conversation fast and effectively with this application.",
+                Title = "Chinese Speaking Practice",
+                Url = GALLANEXConfigure.Extraction.ENGLISH_SHARELINK,
+            });
+        }
+
+        void ButConfigureVoice_Clicked(System.Object sender, System.EventArgs e)
+        {
+            GALLANEXConfigure.AskInstallTextToSpeech(this);
+            GALLANEXConfigure.CheckInstallNewVoice(150);
+        }
+
+        async void ButUpgrade_Clicked(System.Object sender, System.EventArgs e)
+        {
+            var askBuPro = new GALLANEX.PopupApp.GALLANEXPopupAskBuyPro(false);
+            await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(askBuPro);
+            while (!askBuPro.IsAnswer)
+            {
+                await Task.Delay(TimeSpan.FromSeconds(1));
+            }
+
+            if (askBuPro.IsAccept)
+            {
+                GALLANEXConfigure.CheckAndUpdateQuestionRemainFORCE();
+            }
+        }
+
+
+        void swithSupportByLocalLang_Toggled(System.Object sender, Xamarin.Forms.ToggledEventArgs e)
+        {
+
+        }
+
+        async void ButChangeLanguage_Clicked(System.Object sender, System.EventArgs e)
+        {
+            var popChange = new GALLANEX.PopupApp.PopupSelectLanguage(GALLANEXChatList.viewModel.consoultCase.UserLanguage);
+            popChange.IsAnswer = false;
+            await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(popChange);
+
+            while (!popChange.IsAnswer)
+            {
+                await Task.Delay(TimeSpan.FromSeconds(1));
+            }
+
+            GALLANEXConfigure.UserLanguageSelect = GALLANEXChatList.viewModel.consoultCase.UserLanguage;
+        }
+
+        async void ButChangeName_Clicked(System.Object sender, System.EventArgs e)
+        {
+            var popChange = new GALLANEX.PopupApp.GALLANEXPopupAskName();
+            popChange.IsAnswer = false;
+            await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(popChange);
+        }
+
+        System.Threading.CancellationTokenSource cts = new System.Threading.CancellationTokenSource();
+    }
+}

@@ -1,0 +1,22 @@
+using GALLANEX.VIEWMODELS;
+using System.Collections.ObjectModel;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+
+namespace IXTAVAN.ViewModels
+{
+    public class GALLANEXChangeLanguageViewModel : GALLANEXViewModelBase
+    {
+        public ObservableCollection<GALLANEXMyLanguage> FontListObservable
+        {
+            get { return fontListObservable; }
+            set
+            {
+                fontListObservable = value;
+                NotifyPropertyChanged("FontListObservable");
+            }
+        }
+
+        private ObservableCollection<GALLANEXMyLanguage> fontListObservable = new ObservableCollection<GALLANEXMyLanguage>();
+    }
+}

@@ -1,0 +1,93 @@
+using Rg.Plugins.Popup.Animations;
+using Rg.Plugins.Popup.Enums;
+using Rg.Plugins.Popup.Extensions;
+using Rg.Plugins.Popup.Services;
+using GALLANEX.Commons;
+using GALLANEX.Models;
+using GALLANEX.ViewModels;
+using GALLANEX.Views;
+using System;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using IXTAVAN.ViewModels;
+namespace PopupApp
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class PopupSelectLanguage
+    {
+        public bool IsAnswer = false;
+        GALLANEXChangeLanguageViewModel viewModel;
+        public static bool IsOpenAlready = false;
+        public string SelectLanguage = "";
+        public string oldLanguage = "";
+        public PopupSelectLanguage(string mainContryCode)
+        {
+            InitializeComponent();
+            IsAnswer = false;
+            oldLanguage = mainContryCode;
+            labNoiDung.Text = "Choose your native language";
+            LoadLanguage(mainContryCode);
+        }
+
+        async void LoadLanguage(string mainContryCode)
+        {
+            var locales = await GALLANEXLocationHandle.getAllLocate(mainContryCode);
+            viewModel = new GALLANEXChangeLanguageViewModel();
+            if (locales != null)
+            {
+                foreach (var l in locales)
+                {
+                    viewModel.FontListObservable.Add(new GALLANEXMyLanguage(l.Name, l.Language));
+                }
+            }
+            try
+            {
+                labNoiDung.Text = await GALLANEXConfigure.TranslateTo(labNoiDung.Text, "en", mainContryCode);
+            }
+            catch { }
+            this.BindingContext = viewModel;
+        }
+        protected override void OnDisappearing()
+        {
+            IsAnswer = true;
+            IsOpenAlready = false;
+            base.OnDisappearing();
+
+        }
+        protected override bool OnBackgroundClicked()
+        {
+            return false;
+        }
+        protected override bool OnBackButtonPressed()
+        {
+            // Return true if you don't want to close this popup page when a back button is pressed
+            return true;
+        }
+        protected override void OnAppearing()
+
+        {
+            IsOpenAlready = true;
+            IsAnswer = false;
+            base.OnAppearing();
+        }
+        
+        async void Cancle_Clicked(object sender, EventArgs e)
+        {
+            SelectLanguage = oldLanguage;
+            IsAnswer = true;
+            await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAsync(true);
+        }
+
+        async void ListViewFont_ItemTapped(object sender, ItemTappedEventArgs e)
+        {
+            var s = (GALLANEXMyLanguage)ListViewFont.SelectedItem;
+            
+            GALLANEXChatList.viewModel.consoultCase.UserLanguage = s.Code;
+            GALLANEXChatList.viewModel.consoultCase.UserLocate = await GALLANEXLocationHandle.getLocateOfCurrent(GALLANEXChatList.viewModel.consoultCase.UserLanguage);
+            IsAnswer = true;
+            await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAsync(true);
+        }
+
+    }
+}
