@@ -33,7 +33,6 @@ using Plugin.DeviceInfo;
 using System.Threading;
 using Plugin.CurrentActivity;
 using Firebase.Messaging;
-using TalkInKOREAN;
 using Android.Net;
 using Object = Java.Lang.Object;
 

@@ -50,7 +50,7 @@ namespace GALLANEX.Views
             }
             string responseText = "";
 
-              string url1 = "https://api.openai.com/v1/chat/completions";
+              string url1 = PCLAppConfig.ConfigurationManager.AppSettings["OpenAIChatUrl"];
             hisUser = hisUser.Trim();
             if (hisUser.Length < 1)
             {

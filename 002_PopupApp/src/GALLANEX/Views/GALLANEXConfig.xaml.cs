@@ -68,7 +68,7 @@ namespace GALLANEX.Views
 
         async void ButChangeTopic_Clicked(System.Object sender, System.EventArgs e)
         {
-            var poupChoseTopic = new GALLANEX.PopupApp.GALLANEXPopUpChooseConversation();
+            var poupChoseTopic = new global::PopupApp.GALLANEXPopUpChooseConversation();
             await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(poupChoseTopic);
 
             while (!poupChoseTopic.IsAnswer) 
@@ -81,7 +81,7 @@ namespace GALLANEX.Views
 
         async void ButChangeLevel_Clicked(System.Object sender, System.EventArgs e)
         {
-            var poupChoseLevel = new GALLANEX.PopupApp.GALLANEXPopUpChooseLevel();
+            var poupChoseLevel = new global::PopupApp.GALLANEXPopUpChooseLevel();
             await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(poupChoseLevel);
 
             while (!poupChoseLevel.IsAnswer)
@@ -110,7 +110,7 @@ namespace GALLANEX.Views
 
         async void ButUpgrade_Clicked(System.Object sender, System.EventArgs e)
         {
-            var askBuPro = new GALLANEX.PopupApp.GALLANEXPopupAskBuyPro(false);
+            var askBuPro = new global::PopupApp.GALLANEXPopupAskBuyPro(false);
             await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(askBuPro);
             while (!askBuPro.IsAnswer)
             {
@@ -131,7 +131,7 @@ namespace GALLANEX.Views
 
         async void ButChangeLanguage_Clicked(System.Object sender, System.EventArgs e)
         {
-            var popChange = new GALLANEX.PopupApp.PopupSelectLanguage(GALLANEXChatList.viewModel.consoultCase.UserLanguage);
+            var popChange = new global::PopupApp.PopupSelectLanguage(GALLANEXChatList.viewModel.consoultCase.UserLanguage);
             popChange.IsAnswer = false;
             await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(popChange);
 
@@ -145,7 +145,7 @@ namespace GALLANEX.Views
 
         async void ButChangeName_Clicked(System.Object sender, System.EventArgs e)
         {
-            var popChange = new GALLANEX.PopupApp.GALLANEXPopupAskName();
+            var popChange = new global::PopupApp.GALLANEXPopupAskName();
             popChange.IsAnswer = false;
             await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(popChange);
         }

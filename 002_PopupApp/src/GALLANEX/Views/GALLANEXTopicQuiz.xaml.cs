@@ -26,7 +26,7 @@ namespace GALLANEX.Views
             viewModel = new GALLANEXVocabularyTopicViewModel();  
             IndicatorList.IsVisible = true;
             
-            Dictionary<int, GALLANEXVocabularyTopic> _vocabularyListcoll = await GALLANEXConfigure.GetVocabularyTopicListOfKOREAN();
+            Dictionary<int, Models.GALLANEXVocabularyTopic> _vocabularyListcoll = await GALLANEXConfigure.GetVocabularyTopicListOfKOREAN();
             if (_vocabularyListcoll != null)
             {
                 int i = 0;
