@@ -175,6 +175,7 @@ namespace GALLANEX.Views
             butShowSubtitle.VerticalOptions = LayoutOptions.End;
             butShowSubtitle.Clicked += butShowSubtitle_Clicked;
             gridButton.Children.Add(butShowSubtitle);
+            gridButton.Children.Add(butConfigure = NewButton("menu2.png", butConfigure_Clicked), 1, 0);
             MyLayOut.Children.Add(gridButton);
 
             Grid gridSetting = new Grid
@@ -212,6 +213,8 @@ namespace GALLANEX.Views
             butShare.VerticalOptions = LayoutOptions.End;
             butShare.Clicked += butShare_Clicked;
             gridSetting.Children.Add(butShare);
+            gridSetting.Children.Add(butChange = NewButton("changeTeacher.png", butChange_Clicked), 0, 0);
+            gridSetting.Children.Add(ButSample = NewButton("sample.png", ButSample_Clicked), 0, 1);
             MyLayOut.Children.Add(gridSetting);
             
 
@@ -524,6 +527,8 @@ namespace GALLANEX.Views
             butTranslate.VerticalOptions = LayoutOptions.End;
             butTranslate.Clicked += butTranslate_Clicked;
             gridTranslateButton.Children.Add(butTranslate);
+            gridTranslateButton.Children.Add(ButHelp = NewButton("help.png", ButHelp_Clicked), 2, 0);
+            gridTranslateButton.Children.Add(ButHowToSay = NewButton("HowToSay.png", ButHowToSay_Clicked), 3, 0);
             MyLayOut.Children.Add(gridTranslateButton);
 
             Grid.SetRow(IndicatorList, 1);

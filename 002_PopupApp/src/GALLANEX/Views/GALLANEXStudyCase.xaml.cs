@@ -407,15 +407,13 @@ namespace GALLANEX.Views
                     {
                         try
                         {
-                            // Falls back to the first page of the stack when the second is missing
-                            // or is not a TabbedPage.
+                            // Opens the practice page when no TabbedPage holds this page.
                             TabbedPage tab = Application.Current.MainPage.Navigation.NavigationStack[1] as TabbedPage;
                             tab.CurrentPage = tab.Children[1];
                         }
                         catch
                         {
-                            TabbedPage tab = Application.Current.MainPage.Navigation.NavigationStack[0] as TabbedPage;
-                            tab.CurrentPage = tab.Children[1];
+                            Navigation.PushAsync(new GALLANEXChatList());
                         }
                         
                         // Pausing after the tab switch parks this flow at the next WaitPauseIt

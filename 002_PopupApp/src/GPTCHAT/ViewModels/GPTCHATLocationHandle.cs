@@ -255,7 +255,7 @@ namespace GPTCHAT.ViewModels
                 {
                     if (locate.Language.ToLower().Contains("ko") || locate.Language.ToLower().Contains("kor"))
                     {
-                        GPTCHATLOCATEInfo i = new GPTCHATLOCATEInfo();
+                        GPTCHATLOCATEInfo i = new GALLANEX.ViewModels.GALLANEXLOCATEInfo();
                         i.isMaleVoice = 0;
                         i.locate = locate;
                         LocateList.Add(i);
