@@ -36,7 +36,7 @@ namespace DeviceHost
         }
 
         /// <summary>Waits until the screen and the output have stayed the same for quietMs (at most maxMs).</summary>
-        public static void Settle(int quietMs = 1200, int maxMs = 30000)
+        public static void Settle(int quietMs = 2500, int maxMs = 30000)
         {
             string last = null;
             int quiet = 0;
