@@ -1,5 +1,5 @@
 // Stand-in for Firebase Cloud Messaging (Firebase.Iid, Firebase.Messaging) and AndroidX.Core.Content's
-// FileProvider: a per-device token kept in the device folder, and push messages the Device delivers to
+// FileProvider: a per-device token kept in the device folder (renewed by RefreshToken), and push messages the Device delivers to
 // the app's messaging services.
 using System;
 using System.IO;
@@ -19,7 +19,7 @@ namespace Firebase.Iid
 		{
 			get
 			{
-				var path = Path.Combine(Context.DeviceDir, "fcm-token");
+				var path = TokenPath;
 				if (!File.Exists(path))
 				{
 					Directory.CreateDirectory(Context.DeviceDir);
@@ -28,11 +28,23 @@ namespace Firebase.Iid
 				return File.ReadAllText(path);
 			}
 		}
+
+		internal static string TokenPath => Path.Combine(Context.DeviceDir, "fcm-token");
 	}
 
 	public class FirebaseInstanceIdService : Service
 	{
 		public virtual void OnTokenRefresh() { }
+
+		/// <summary>Host: the device gets a new token; every instance-ID service of the loaded app is told on the UI loop. Returns their types.</summary>
+		public static Type[] RefreshToken()
+		{
+			File.Delete(FirebaseInstanceId.TokenPath);
+			var services = Firebase.Messaging.FirebaseMessagingService.AppServices(typeof(FirebaseInstanceIdService));
+			foreach (var type in services)
+				MainLooper.Invoke(() => ((FirebaseInstanceIdService)Activator.CreateInstance(type)).OnTokenRefresh());
+			return services;
+		}
 	}
 }
 
@@ -62,13 +74,14 @@ namespace Firebase.Messaging
 		/// <summary>Host: hands the message to a new instance of every messaging service of the loaded app, on the UI loop.</summary>
 		public static void Deliver(RemoteMessage message)
 		{
-			var services = AppDomain.CurrentDomain.GetAssemblies()
-				.Where(a => !a.IsDynamic)
-				.SelectMany(a => { try { return a.GetTypes(); } catch { return Type.EmptyTypes; } })
-				.Where(t => t.IsSubclassOf(typeof(FirebaseMessagingService)) && !t.IsAbstract);
-			foreach (var type in services)
+			foreach (var type in AppServices(typeof(FirebaseMessagingService)))
 				MainLooper.Post(() => ((FirebaseMessagingService)Activator.CreateInstance(type)).OnMessageReceived(message));
 		}
+
+		internal static Type[] AppServices(Type baseType) => AppDomain.CurrentDomain.GetAssemblies()
+			.Where(a => !a.IsDynamic)
+			.SelectMany(a => { try { return a.GetTypes(); } catch { return Type.EmptyTypes; } })
+			.Where(t => t.IsSubclassOf(baseType) && !t.IsAbstract).ToArray();
 	}
 }
 
