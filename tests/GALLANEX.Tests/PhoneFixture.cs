@@ -47,7 +47,7 @@ namespace GALLANEX.Tests
             {
                 var words = command.Split(' ');
                 if (words.Length > 1 && words[0] is "click" or "tap" or "type" or "pick" or "toggle")
-                    Assert.True(WaitFor(() => { Screen.Find(words[1], words[0] == "click" && words.Length > 2 ? int.Parse(words[2]) : null); return true; }),
+                    Assert.True(WaitFor(() => { return Screen.Find(words[1], words[0] == "click" && words.Length > 2 ? int.Parse(words[2]) : null) is var e && (words[0] != "tap" || Screen.Rows((Xamarin.Forms.ListView)e).Count > int.Parse(words[2])); }),
                         "never shown: " + words[1] + "\n" + Show());
                 Phone.Run(command);
             }
