@@ -90,10 +90,22 @@ namespace Xamarin.Forms
 
 			public Color GetNamedColor(string name) => Color.Default;
 			public async Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => await new HttpClient().GetStreamAsync(uri, cancellationToken);
-			public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
+			public IIsolatedStorageFile GetUserStoreForApplication() => new AppStore();
 			public void OpenUriAction(Uri uri) => Console.WriteLine("[browser] " + uri);
 			public void QuitApplication() => (Context as global::Android.App.Activity)?.Finish();
 			public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => new SizeRequest(new Size(40, 20));
+		}
+
+		/// <summary>The app's private files (UriImageSource's cache): the folder "files" in the device folder.</summary>
+		sealed class AppStore : IIsolatedStorageFile
+		{
+			static string Full(string path) => Path.Combine(global::Android.Content.Context.DeviceDir, "files", path);
+			public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Full(path)));
+			public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Full(path)));
+			public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Full(path)));
+			public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(Full(path))));
+			public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => OpenFileAsync(path, mode, access, FileShare.Read);
+			public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) => Task.FromResult<Stream>(new FileStream(Full(path), mode, access, share));
 		}
 
 		/// <summary>Animation frames every 16 ms on the UI loop while animations run.</summary>
@@ -190,7 +202,10 @@ namespace Xamarin.Forms.Platform.Android
 		static void EnablePlatform(Element element)
 		{
 			foreach (var e in new[] { element }.Concat(element.Descendants()))
+			{
 				if (e is VisualElement v && !v.IsPlatformEnabled) v.IsPlatformEnabled = true;
+				if (e is WebView web) WebViewRenderer.Attach(web);
+			}
 		}
 
 		/// <summary>Back goes to the top modal page or the main page (a NavigationPage pops); unhandled, the activity finishes.</summary>

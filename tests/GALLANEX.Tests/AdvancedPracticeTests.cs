@@ -1,0 +1,86 @@
+// Issue 7: advanced speaking practice (CBTChatListCBT) driving the stand-in web chat page in chromium.
+using System.Linq;
+using Android.OS;
+using Android.Speech;
+using DeviceHost;
+using GPTCHAT.Views;
+using Xamarin.Forms;
+using Xunit;
+
+namespace GALLANEX.Tests
+{
+    [Collection("phone")]
+    public class AdvancedPracticeTests
+    {
+        readonly PhoneFixture phone;
+        public AdvancedPracticeTests(PhoneFixture phone) { this.phone = phone; }
+
+        // Opens the page from the main menu; returns once the teacher has greeted and the microphone listens.
+        CBTChatListCBT Open()
+        {
+            int from = Phone.Lines.Count;
+            phone.Do("click butRelax");
+            Assert.True(Heard(from, "[speak ko-KR] 안녕하세요 alice"));
+            Assert.True(PhoneFixture.WaitFor(() => Microphone.Listening > 0));
+            return (CBTChatListCBT)Screen.TopPage();
+        }
+
+        static bool Heard(int from, string text, int ms = 30000) => PhoneFixture.WaitFor(() => Phone.Lines.Skip(from).Any(l => l.Contains(text)), ms);
+
+        static string Eval(CBTChatListCBT page, string script) =>
+            MainLooper.Invoke(() => page.FindByName<WebView>("webViewTest2").EvaluateJavaScriptAsync(script)).Result;
+
+        [Fact]
+        public void SaidWordsGoThroughTheChatPageAndItsReplyIsSpokenAndShown()
+        {
+            var page = Open();
+            int from = Phone.Lines.Count;
+            phone.Do("say 저는 학생입니다");
+            Assert.True(Heard(from, "라고 하셨네요"));
+            Assert.Contains("저는 학생입니다", Eval(page, "document.getElementsByClassName('chat-reply')[0].innerText"));
+            Assert.True(Heard(from, "에 대해 더 이야기해 볼까요"));
+            Assert.True(phone.WaitForText("에 대해 더 이야기해 볼까요"));
+            phone.Home();
+        }
+
+        [Fact]
+        public void APageWithoutTheTextBoxBringsTheRobotCheckAndBackClosesIt()
+        {
+            var page = Open();
+            bool shown = false; // the page checks only some loads (IsAlreadyReloadFinish), so load the page without the text box again till it does
+            for (int i = 0; i < 4 && !shown; i++)
+            {
+                MainLooper.Invoke(() => page.FindByName<WebView>("webViewTest2").Source = "http://127.0.0.1:5089/app");
+                shown = PhoneFixture.WaitFor(() => Screen.TopPage() is PopupApp.CBTCHATPopupCheckROBOT, 8000);
+            }
+            Assert.True(shown);
+            phone.Do("back");
+            Assert.Same(page, Screen.TopPage());
+            phone.Home();
+        }
+
+        [Fact]
+        public void APageThatNeverAnswersGivesTheErrorPathAndIsReloaded()
+        {
+            var page = Open();
+            Eval(page, "window.fetch = () => new Promise(() => {}); 1");
+            int from = Phone.Lines.Count;
+            phone.Do("say 안녕하세요");
+            Assert.True(Heard(from, "xin lỗi, kết nối không ổn định", 90000));
+            for (int i = 0; i < 50 && Eval(page, "String(window.fetch).includes('native code')") != "true"; i++) System.Threading.Thread.Sleep(200);
+            Assert.Equal("true", Eval(page, "String(window.fetch).includes('native code')")); // reloaded
+            phone.Home();
+        }
+
+        [Fact]
+        public void SpeakNowCleansTheReplyAndSpeaksItInSentenceGroups()
+        {
+            var page = Open();
+            int from = Phone.Lines.Count;
+            MainLooper.Invoke(() => page.SpeakNow("Minjun: Hello there! It is a sunny day.Shall we go to the park? ok\nassistant said: memory updated", 0, 0, true));
+            Assert.True(Heard(from, "[speak ko-KR]  ok . "));
+            Assert.Equal(new[] { "[speak ko-KR]  hello there.  it is a sunny day.  shall we go to the park. ", "[speak ko-KR]  ok . " }, Phone.Lines.Skip(from).Where(l => l.StartsWith("[speak")).ToArray());
+            phone.Home();
+        }
+    }
+}
