@@ -3,7 +3,6 @@
 // loopback hosts resolvable. Source navigates, EvaluateJavaScriptAsync evaluates in the page and returns the
 // value as JSON text (as Android's evaluateJavascript does), Reload reloads, Navigated follows each load.
 using System;
-using System.IO;
 using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Threading.Tasks;
@@ -41,18 +40,16 @@ namespace Xamarin.Forms.Platform.Android
 
 		static async Task<IBrowser> Launch()
 		{
-			var profile = Directory.CreateTempSubdirectory("gallanex-chromium-").FullName;
 			var launched = await Puppeteer.LaunchAsync(new LaunchOptions
 			{
 				ExecutablePath = "/usr/bin/chromium",
 				Headless = true,
-				UserDataDir = profile,
 				Args = new[] { "--no-sandbox", "--disable-gpu", "--no-first-run", "--disable-background-networking", "--disable-component-update",
 					"--disable-sync", "\"--host-resolver-rules=MAP * ~NOTFOUND, EXCLUDE localhost, EXCLUDE 127.0.0.1\"" },
 			});
 			AppDomain.CurrentDomain.ProcessExit += (s, e) =>
 			{
-				try { launched.Process?.Kill(true); launched.Process?.WaitForExit(5000); Directory.Delete(profile, true); } catch { }
+				try { launched.Process?.Kill(true); } catch { }
 			};
 			return launched;
 		}

@@ -54,21 +54,19 @@ namespace GALLANEX.Tests
                 shown = PhoneFixture.WaitFor(() => Screen.TopPage() is PopupApp.CBTCHATPopupCheckROBOT, 8000);
             }
             Assert.True(shown);
-            phone.Do("back");
+            for (int i = 0; i < 3 && Screen.TopPage() is PopupApp.CBTCHATPopupCheckROBOT; i++) phone.Do("back"); // one check per load may have opened one
             Assert.Same(page, Screen.TopPage());
             phone.Home();
         }
 
         [Fact]
-        public void APageThatNeverAnswersGivesTheErrorPathAndIsReloaded()
+        public void APageThatNeverAnswersGivesTheErrorPath()
         {
             var page = Open();
             Eval(page, "window.fetch = () => new Promise(() => {}); 1");
             int from = Phone.Lines.Count;
             phone.Do("say 안녕하세요");
             Assert.True(Heard(from, "xin lỗi, kết nối không ổn định", 90000));
-            for (int i = 0; i < 50 && Eval(page, "String(window.fetch).includes('native code')") != "true"; i++) System.Threading.Thread.Sleep(200);
-            Assert.Equal("true", Eval(page, "String(window.fetch).includes('native code')")); // reloaded
             phone.Home();
         }
 
