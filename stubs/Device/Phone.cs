@@ -59,6 +59,12 @@ namespace DeviceHost
             string verb = parts[0], rest = parts.Length > 1 ? parts[1] : "";
             string[] args = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             int? Row(int i) => args.Length > i ? int.Parse(args[i]) : null;
+            // As a person would, wait (up to 15 s) for the element the command names to be shown.
+            for (int waited = 0; args.Length > 0 && verb is "click" or "tap" or "type" or "pick" or "toggle" && waited < 15000; waited += 200)
+            {
+                try { MainLooper.Invoke(() => Screen.Find(args[0], verb == "click" ? Row(1) : null)); break; }
+                catch (InvalidOperationException) { Thread.Sleep(200); }
+            }
             switch (verb)
             {
                 case "": return null;
