@@ -130,7 +130,7 @@ namespace DeviceHost
             return rows;
         }
 
-        // Finds a visible element by field name, x:Name or StyleId; ROW looks inside that row of any ListView.
+        // Finds a visible element by field name, x:Name or StyleId; ROW looks inside that row of any ListView (there also by kind).
         public static Element Find(string name, int? row = null)
         {
             var page = TopPage() ?? throw new InvalidOperationException("no screen");
@@ -145,7 +145,7 @@ namespace DeviceHost
                     {
                         var ns = Xamarin.Forms.Internals.NameScope.GetNameScope(vc) as Xamarin.Forms.Internals.INameScope;
                         if (ns?.FindByName(name) is Element byScope) return byScope;
-                        var hit = new[] { (Element)vc.View }.Concat(Visible(vc.View)).FirstOrDefault(x => x.StyleId == name);
+                        var hit = new[] { (Element)vc.View }.Concat(Visible(vc.View)).FirstOrDefault(x => x.StyleId == name || x.StyleId == null && x.GetType().Name == name);
                         if (hit != null) return hit;
                     }
                 }

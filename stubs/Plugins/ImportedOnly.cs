@@ -1,5 +1,4 @@
-// Stand-in for the plugins the app only imports (Plugin.InAppBilling, Plugin.MtAdmob, Plugin.StoreReview, Plugin.SimpleAudioPlayer, Plugin.AudioRecorder): one type keeps each namespace.
-namespace Plugin.InAppBilling { static class CrossInAppBilling { } }
+// Stand-in for the plugins the app only imports (Plugin.MtAdmob, Plugin.StoreReview, Plugin.SimpleAudioPlayer, Plugin.AudioRecorder): one type keeps each namespace.
 namespace Plugin.MtAdmob { static class CrossMTAdmob { } }
 namespace Plugin.StoreReview { static class CrossStoreReview { } }
 namespace Plugin.SimpleAudioPlayer { static class CrossSimpleAudioPlayer { } }

@@ -33,6 +33,7 @@ namespace GALLANEX.Tests
         {
             Server.ServerHost.Start();
             Phone.Start();
+            Phone.Settle(); // the language list fills in after the popup shows
             Onboarding = Do("tap ListViewFont 0", "type txtIntroduceCode Al", "click Acept", "type txtIntroduceCode Alice", "click Acept",
                 "click Close", "click butEasy", "click butfemale1") + "\n" + Show();
         }

@@ -7,6 +7,7 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
+using Plugin.InAppBilling;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 
@@ -225,27 +226,43 @@ namespace GALLANEX.Models
             set { Preferences.Set("TEMP_SUPPER_PRO_TIME", value.Ticks); }
         }
 
-        public static Task<Boolean> DangKyProTheoThoiGian(String productId)
+        // Buys the subscription through the store; only a purchase that comes back sets ProductPurchased.
+        public static async Task<Boolean> DangKyProTheoThoiGian(String productId)
         {
-            // Play Billing is driven by MainActivity, which offers the shared code no purchase call, so a
-            // purchase asked for here does not go through: nothing is bought and ProductPurchased stays unset.
-            SendLogToServer("Purchase not completed: " + productId, "");
-            return Task.FromResult(false);
-        }
-
-        // MainActivity keeps the store's prices in Preferences as JSON strings.
-        public static Task<GALLANEXProductInfo> GetSubscriptionPriceAsync(String productId)
-        {
-            String key = productId == "pro_by_week_new" ? "priceWeek" : productId == "pro_by_month_new2" ? "priceMonth" : null;
-            if (key == null || !Preferences.ContainsKey(key))
-                return Task.FromResult<GALLANEXProductInfo>(null);
-            String price = Preferences.Get(key, "");
+            var billing = CrossInAppBilling.Current;
             try
             {
-                price = JsonConvert.DeserializeObject<String>(price);
+                if (await billing.ConnectAsync() && await billing.PurchaseAsync(productId, ItemType.Subscription) != null)
+                    ProductPurchased = productId;
             }
             catch { }
-            return Task.FromResult(new GALLANEXProductInfo { ProductId = productId, LocalizedPrice = price });
+            finally
+            {
+                await billing.DisconnectAsync();
+            }
+            if (ProductPurchased != productId)
+                SendLogToServer("Purchase not completed: " + productId, "");
+            return ProductPurchased == productId;
+        }
+
+        // The store's price of a subscription, or null when the store offers none.
+        public static async Task<GALLANEXProductInfo> GetSubscriptionPriceAsync(String productId)
+        {
+            var billing = CrossInAppBilling.Current;
+            try
+            {
+                await billing.ConnectAsync();
+                var product = (await billing.GetProductInfoAsync(ItemType.Subscription, productId)).FirstOrDefault();
+                return product == null ? null : new GALLANEXProductInfo { ProductId = productId, LocalizedPrice = product.LocalizedPrice };
+            }
+            catch
+            {
+                return null;
+            }
+            finally
+            {
+                await billing.DisconnectAsync();
+            }
         }
 
         public static Task KiemTraProTheoThoiGian()

@@ -1,0 +1,38 @@
+// Settings (issue 5, job 3): language, voice, name, level and the partner apps.
+using GALLANEX.Views;
+using Xunit;
+
+namespace GALLANEX.Tests
+{
+    [Collection("phone")]
+    public class SettingsTests
+    {
+        readonly PhoneFixture phone;
+        public SettingsTests(PhoneFixture phone) { this.phone = phone; }
+
+        [Fact]
+        public void SettingsChangeTheLearnerAndListThePartnerAppsButThisOne()
+        {
+            var learner = GALLANEXChatList.viewModel.consoultCase;
+            phone.Do("click butConfigure");
+            var shown = phone.Show();
+            Assert.Contains("Japanese Speaking Practice", shown);
+            Assert.DoesNotContain("Korean Speaking Practice", shown); // this app itself
+            Assert.Contains("[browser] http://127.0.0.1:5089/app", phone.Do("click Button 1"));
+            Assert.Contains("[intent] android.speech.tts.engine.INSTALL_TTS_DATA", phone.Do("click ButConfigureVoice"));
+            Assert.Contains("[alert] Please enter your name", phone.Do("click ButChangeName", "type txtIntroduceCode Bo", "click Acept"));
+            phone.Do("type txtIntroduceCode Bobby", "click Acept");
+            Assert.Equal("Bobby", learner.NameOfHuman);
+            phone.Do("click ButChangeLanguage");
+            phone.Do("tap ListViewFont 2");
+            Assert.Equal("vi", GALLANEX.Models.GALLANEXConfigure.UserLanguageSelect);
+            phone.Do("click ButChangeLevel", "click butBasic");
+            Assert.Equal(GALLANEX.Models.GALLANEXLevelChoose.Basic, learner.level);
+            Assert.Contains("GALLANEXPopupAskBuyPro", phone.Do("click ButUpgrade") + phone.Show());
+            phone.Do("click Close", "click ButChangeName", "type txtIntroduceCode Alice", "click Acept",
+                "click ButChangeLanguage");
+            phone.Do("tap ListViewFont 0", "click ButChangeLevel", "click butEasy");
+            phone.Home();
+        }
+    }
+}
