@@ -31,7 +31,10 @@ namespace GALLANEX.Tests
             Assert.Contains("GALLANEXPopupAskBuyPro", phone.Do("click ButUpgrade") + phone.Show());
             phone.Do("click Close", "click ButChangeName", "type txtIntroduceCode Alice", "click Acept",
                 "click ButChangeLanguage");
-            phone.Do("tap ListViewFont 0", "click ButChangeLevel", "click butEasy");
+            Assert.True(PhoneFixture.WaitFor(() => DeviceHost.Screen.Rows((Xamarin.Forms.ListView)DeviceHost.Screen.Find("ListViewFont")).Count > 2));
+            int english = Android.OS.MainLooper.Invoke(() => DeviceHost.Screen.Rows((Xamarin.Forms.ListView)DeviceHost.Screen.Find("ListViewFont")).FindIndex(r => ((IXTAVAN.ViewModels.GALLANEXMyLanguage)r.BindingContext).Code == "en"));
+            phone.Do("tap ListViewFont " + english, "click ButChangeLevel", "click butEasy");
+            Assert.Equal("en", GALLANEX.Models.GALLANEXConfigure.UserLanguageSelect);
             phone.Home();
         }
     }
