@@ -87,8 +87,11 @@ namespace GALLANEX.Tests
 			foreach (var (show, placement) in new (Action<Page>, string)[] { (GALLANEXConfigure.ShowInterstitialUnity, "Interstitial_Android"), (GALLANEXConfigure.ShowInterstitialDynamid, "Rewarded_Android") })
 			{
 				Preferences.Remove("IsShowAdvComplete");
-				Assert.Contains("[ad] " + placement, Send(() => show(Screen.TopPage())));
-				Assert.True(Preferences.Get("IsShowAdvComplete", false));
+				int from = Phone.Lines.Count;
+				MainLooper.Invoke(() => show(Screen.TopPage()));
+				// MainActivity polls the load once a second for up to 20 s before it shows the ad.
+				Assert.True(PhoneFixture.WaitFor(() => Preferences.Get("IsShowAdvComplete", false), 25000));
+				Assert.Contains("[ad] " + placement, string.Join("\n", Phone.Lines.Skip(from)));
 				Assert.False(Preferences.Get("IsShowAdvFaile", false));
 			}
 		}
