@@ -28,12 +28,13 @@ namespace GALLANEX.Tests
 
 		static MainActivity Main => MainActivity.thisMainActivity;
 
-		/// <summary>Runs the sending on the UI loop as the app does; returns what the device printed until it settled.</summary>
-		internal static string Send(Action send)
+		/// <summary>Runs the sending on the UI loop as the app does; returns what the device printed until it settled, or until done holds.</summary>
+		internal static string Send(Action send, Func<bool> done = null)
 		{
 			int from = Phone.Lines.Count;
 			MainLooper.Invoke(send);
-			Phone.Settle(1500);
+			if (done == null) Phone.Settle(1500);
+			else Assert.True(PhoneFixture.WaitFor(done, 25000));
 			return string.Join("\n", Phone.Lines.Skip(from));
 		}
 
@@ -87,11 +88,8 @@ namespace GALLANEX.Tests
 			foreach (var (show, placement) in new (Action<Page>, string)[] { (GALLANEXConfigure.ShowInterstitialUnity, "Interstitial_Android"), (GALLANEXConfigure.ShowInterstitialDynamid, "Rewarded_Android") })
 			{
 				Preferences.Remove("IsShowAdvComplete");
-				int from = Phone.Lines.Count;
-				MainLooper.Invoke(() => show(Screen.TopPage()));
 				// MainActivity polls the load once a second for up to 20 s before it shows the ad.
-				Assert.True(PhoneFixture.WaitFor(() => Preferences.Get("IsShowAdvComplete", false), 25000));
-				Assert.Contains("[ad] " + placement, string.Join("\n", Phone.Lines.Skip(from)));
+				Assert.Contains("[ad] " + placement, Send(() => show(Screen.TopPage()), () => Preferences.Get("IsShowAdvComplete", false)));
 				Assert.False(Preferences.Get("IsShowAdvFaile", false));
 			}
 		}
