@@ -35,6 +35,10 @@ namespace GALLANEX.Tests
             Assert.StartsWith("안녕하세요라고", rows[^1]); // the chat endpoint answers from the question
             Assert.Contains("[toast] [" + GALLANEXChatList.viewModel.consoultCase.UserLanguage + "] 안녕하세요라고", seen); // in the learner's language
             Assert.Contains("[speak ko-KR] 안녕하세요라고", seen);
+            phone.Do("click butChangeTopic", "click butHobbies", "click butBack"); // a topic with no hints
+            Ask("취미");
+            Assert.True(phone.WaitForText("labHint Label \"\""));
+            phone.Do("click butChangeTopic", "click butFamily", "click butBack");
             phone.Home();
         }
 

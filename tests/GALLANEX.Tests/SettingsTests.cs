@@ -1,5 +1,8 @@
 // Settings (issue 5, job 3): language, voice, name, level and the partner apps.
+using System.IO;
+using System.Text.Json;
 using GALLANEX.Views;
+using Xamarin.Essentials;
 using Xunit;
 
 namespace GALLANEX.Tests
@@ -35,6 +38,24 @@ namespace GALLANEX.Tests
             int english = Android.OS.MainLooper.Invoke(() => DeviceHost.Screen.Rows((Xamarin.Forms.ListView)DeviceHost.Screen.Find("ListViewFont")).FindIndex(r => ((IXTAVAN.ViewModels.GALLANEXMyLanguage)r.BindingContext).Code == "en"));
             phone.Do("tap ListViewFont " + english, "click ButChangeLevel", "click butEasy");
             Assert.Equal("en", GALLANEX.Models.GALLANEXConfigure.UserLanguageSelect);
+            phone.Home();
+        }
+
+        [Fact]
+        public void AfterAddVoiceTheTeachersAreStillListed()
+        {
+            var voices = Path.Combine(Platform.DeviceDirectory, "voices.json");
+            phone.Do("click butConfigure", "click ButConfigureVoice");
+            try
+            {
+                File.WriteAllText(voices, JsonSerializer.Serialize(new[] { new Locale("ko", "KR", "Korean (South Korea) male", ""),
+                    new Locale("ko", "KR", "Korean (South Korea) female", ""), new Locale("ko", "KR", "Korean (South Korea) new", ""), new Locale("en", "US", "English (United States)", "") }));
+                Assert.True(PhoneFixture.WaitFor(() => GALLANEX.ViewModels.GALLANEXLocationHandle.LocateList.Count == 3)); // the app has reloaded the voices
+                phone.Do("back", "click butPractise", "click butChange");
+                Assert.Contains("butTeacher1Emma", phone.Show());
+                phone.Do("click butTeacher1Emma", "click butfemale1");
+            }
+            finally { File.Delete(voices); }
             phone.Home();
         }
     }

@@ -444,6 +444,7 @@ namespace GALLANEX.Models
                     if ((await TextToSpeech.GetLocalesAsync()).Count() != count)
                     {
                         await GALLANEX.ViewModels.GALLANEXLocationHandle.getAllKoreanLocate();
+                        GALLANEX.ViewModels.GALLANEXLocationHandle.UpdateLocateInfoFromProperty();
                         return;
                     }
                 }

@@ -86,6 +86,8 @@ namespace GALLANEX.Views
         {
             if (sampleQuestionHintList == null || sampleQuestionHintList.Count == 0)
             {
+                currentHint = new GALLANEXSampleQuestionItem(0, "", "");
+                Device.BeginInvokeOnMainThread(() => labHint.Text = "");
                 return;
             }
             indexHint = (indexHint + 1) % sampleQuestionHintList.Count;
