@@ -67,16 +67,10 @@ namespace Android.BillingClient.Api
 
 		public class Builder : Java.Lang.Object
 		{
-			IPurchasesUpdatedListener listener;
-			bool pendingPurchases;
-			public Builder EnablePendingPurchases() { pendingPurchases = true; return this; }
-			public Builder SetListener(IPurchasesUpdatedListener listener) { this.listener = listener; return this; }
-			public BillingClient Build()
-			{
-				if (listener == null) throw new ArgumentException("Please provide a valid listener for purchases updates.");
-				if (!pendingPurchases) throw new ArgumentException("Support for pending purchases must be enabled.");
-				return new StoreClient();
-			}
+			// A store that sells nothing never reports a purchase to the listener.
+			public Builder EnablePendingPurchases() => this;
+			public Builder SetListener(IPurchasesUpdatedListener listener) => this;
+			public BillingClient Build() => new StoreClient();
 		}
 
 		/// <summary>A store in which this app sells nothing.</summary>

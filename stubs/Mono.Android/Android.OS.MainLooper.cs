@@ -15,7 +15,6 @@ namespace Android.OS
 		static readonly List<(long due, long seq, Action action)> timers = new List<(long, long, Action)>();
 		static readonly Stopwatch clock = Stopwatch.StartNew();
 		static long seq;
-		static bool busy;
 		static readonly Thread thread;
 
 		/// <summary>The exception that stopped the loop (unhandled by AndroidEnvironment.UnhandledExceptionRaiser); null while it runs.</summary>
@@ -71,32 +70,6 @@ namespace Android.OS
 			return result;
 		}
 
-		/// <summary>Waits until the queue is empty and no timer is due within the next 50 ms (or timeout). False on timeout or crash.</summary>
-		public static bool RunUntilIdle(TimeSpan timeout) => RunUntil(() => true, timeout);
-
-		/// <summary>Waits until cond (evaluated on the loop while it is idle) holds. False on timeout or crash.</summary>
-		public static bool RunUntil(Func<bool> cond, TimeSpan timeout)
-		{
-			var end = clock.ElapsedMilliseconds + (long)timeout.TotalMilliseconds;
-			while (Crash == null)
-			{
-				if (IsMainThread) { if (!RunOne(0) && cond()) return true; }
-				else
-				{
-					bool met = false;
-					lock (gate)
-					{
-						if (!busy && queue.Count == 0 && (timers.Count == 0 || timers[0].due > clock.ElapsedMilliseconds + 50))
-							met = true;
-					}
-					if (met && Invoke(cond)) return true;
-				}
-				if (clock.ElapsedMilliseconds > end) return false;
-				if (!IsMainThread) Thread.Sleep(10);
-			}
-			return false;
-		}
-
 		static void Loop()
 		{
 			SynchronizationContext.SetSynchronizationContext(new LooperSynchronizationContext());
@@ -118,7 +91,6 @@ namespace Android.OS
 					int ms = timers.Count > 0 ? (int)Math.Min(int.MaxValue, timers[0].due - now) : Timeout.Infinite;
 					Monitor.Wait(gate, ms);
 				}
-				busy = true;
 			}
 			try { action(); }
 			catch (Exception e)
@@ -129,7 +101,6 @@ namespace Android.OS
 					Crash = e;
 				}
 			}
-			finally { lock (gate) busy = false; }
 			return true;
 		}
 

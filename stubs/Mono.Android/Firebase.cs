@@ -1,6 +1,6 @@
 // Stand-in for Firebase Cloud Messaging (Firebase.Iid, Firebase.Messaging) and AndroidX.Core.Content's
-// FileProvider: a per-device token kept in the device folder (renewed by RefreshToken), and push messages the Device delivers to
-// the app's messaging services.
+// FileProvider: a per-device token kept in the device folder, and push messages the Device delivers to the app's
+// messaging services.
 using System;
 using System.IO;
 using System.Linq;
@@ -35,16 +35,6 @@ namespace Firebase.Iid
 	public class FirebaseInstanceIdService : Service
 	{
 		public virtual void OnTokenRefresh() { }
-
-		/// <summary>Host: the device gets a new token; every instance-ID service of the loaded app is told on the UI loop. Returns their types.</summary>
-		public static Type[] RefreshToken()
-		{
-			File.Delete(FirebaseInstanceId.TokenPath);
-			var services = Firebase.Messaging.FirebaseMessagingService.AppServices(typeof(FirebaseInstanceIdService));
-			foreach (var type in services)
-				MainLooper.Invoke(() => ((FirebaseInstanceIdService)Activator.CreateInstance(type)).OnTokenRefresh());
-			return services;
-		}
 	}
 }
 

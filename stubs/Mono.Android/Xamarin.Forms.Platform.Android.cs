@@ -1,9 +1,8 @@
 // Stand-in for Xamarin.Forms.Platform.Android (the Android platform of Xamarin.Forms): Forms.Init's
 // platform services over the UI loop, and FormsAppCompatActivity doing what its renderers do for the
 // app: platform-enabled pages, Start/Sleep/Resume, appearing/disappearing on navigation, Back, and
-// alerts and action sheets printed as "[alert] title: message".
+// alerts printed as "[alert] title: message".
 using System;
-using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -36,14 +35,7 @@ namespace Xamarin.Forms
 			MessagingCenter.Subscribe<Page, AlertArguments>(typeof(Forms), "Xamarin.SendAlert", (page, args) =>
 			{
 				Console.WriteLine($"[alert] {args.Title}: {args.Message}");
-				var answer = AlertAnswers.Next();
-				MainLooper.Post(() => args.SetResult(answer != null && answer == args.Accept));
-			});
-			MessagingCenter.Subscribe<Page, ActionSheetArguments>(typeof(Forms), "Xamarin.ShowActionSheet", (page, args) =>
-			{
-				Console.WriteLine($"[alert] {args.Title}: {string.Join(" | ", args.Buttons ?? Enumerable.Empty<string>())}");
-				var answer = AlertAnswers.Next() ?? args.Cancel;
-				MainLooper.Post(() => args.SetResult(answer));
+				MainLooper.Post(() => args.SetResult(false)); // the one button closes it
 			});
 		}
 
@@ -129,14 +121,6 @@ namespace Xamarin.Forms
 
 namespace Xamarin.Forms.Platform.Android
 {
-	/// <summary>Host: the buttons the user will press on the next alerts/action sheets, in order (an alert's Accept text answers true; none: Cancel).</summary>
-	public static class AlertAnswers
-	{
-		static readonly ConcurrentQueue<string> answers = new ConcurrentQueue<string>();
-		public static void Enqueue(string button) => answers.Enqueue(button);
-		internal static string Next() => answers.TryDequeue(out var a) ? a : null;
-	}
-
 	public class FormsAppCompatActivity : global::Android.App.Activity
 	{
 		Application application;

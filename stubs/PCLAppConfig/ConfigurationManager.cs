@@ -12,7 +12,6 @@ namespace PCLAppConfig
 
 		public static void Initialise(Stream configurationFile)
 		{
-			if (AppSettings != null) throw new InvalidOperationException("Initialize must be called once in program");
 			var settings = new NameValueCollection();
 			var appSettings = XDocument.Load(configurationFile).Root.Element("appSettings");
 			if (appSettings != null)

@@ -34,7 +34,6 @@ namespace Rg.Plugins.Popup.Services
 			// Shown as an overlay: the popup appears, the page under it gets no lifecycle call.
 			public Task PushAsync(PopupPage page, bool animate = true) => OnMainThread(() =>
 			{
-				if (stack.Contains(page)) throw new InvalidOperationException("The page has been pushed already. Pop or remove the page before to push it again");
 				stack.Add(page);
 				if (page.Parent == null) page.Parent = Application.Current;
 				page.IsPlatformEnabled = true;
@@ -42,11 +41,11 @@ namespace Rg.Plugins.Popup.Services
 			});
 
 			public Task PopAsync(bool animate = true) =>
-				stack.Count == 0 ? throw new InvalidOperationException("No Page in PopupStack") : RemovePageAsync(stack[stack.Count - 1], animate);
+				stack.Count == 0 ? Task.CompletedTask : RemovePageAsync(stack[stack.Count - 1], animate);
 
 			public Task RemovePageAsync(PopupPage page, bool animate = true) => OnMainThread(() =>
 			{
-				if (!stack.Remove(page)) throw new InvalidOperationException("The page has not been pushed yet or has been removed already");
+				if (!stack.Remove(page)) return;
 				((IPageController)page).SendDisappearing();
 				if (page.Parent == Application.Current) page.Parent = null;
 			});

@@ -30,12 +30,6 @@ namespace Rg.Plugins.Popup.Pages
 			set => SetValue(AnimationProperty, value);
 		}
 
-		/// <summary>A tap outside the popup's content (the console renderer calls this): removes the popup when OnBackgroundClicked says so.</summary>
-		public void SendBackgroundClick()
-		{
-			if (OnBackgroundClicked()) PopupNavigation.Instance.RemovePageAsync(this);
-		}
-
 		protected virtual bool OnBackgroundClicked() => CloseWhenBackgroundIsClicked;
 
 		protected override bool OnBackButtonPressed() => false;

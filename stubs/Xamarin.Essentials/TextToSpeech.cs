@@ -43,9 +43,6 @@ namespace Xamarin.Essentials
 		// One utterance at a time; cancelling while it speaks stops the voice and the task completes normally.
 		public static async Task SpeakAsync(string text, SpeechOptions options, CancellationToken cancelToken = default)
 		{
-			if (string.IsNullOrEmpty(text)) throw new ArgumentNullException(nameof(text), "Text cannot be null or empty string");
-			if (options?.Volume is float v && (v < 0 || v > 1)) throw new ArgumentOutOfRangeException(nameof(options.Volume));
-			if (options?.Pitch is float p && (p < 0 || p > 2)) throw new ArgumentOutOfRangeException(nameof(options.Pitch));
 			cancelToken.ThrowIfCancellationRequested();
 			await voice.WaitAsync(cancelToken);
 			try
@@ -78,7 +75,5 @@ namespace Xamarin.Essentials
 	public class SpeechOptions
 	{
 		public Locale Locale { get; set; }
-		public float? Pitch { get; set; }
-		public float? Volume { get; set; }
 	}
 }

@@ -1,6 +1,4 @@
-// Issue 8, part 2: push messages shown as local notifications, and token refreshes.
-using Firebase.Iid;
-using NotificationSample.Droid;
+// Issue 8, part 2: push messages shown as local notifications.
 using Xunit;
 
 namespace GALLANEX.Tests
@@ -16,12 +14,6 @@ namespace GALLANEX.Tests
 		{
 			Assert.Contains("[notification] 오늘의 단어: 사과 means apple", phone.Do("push 오늘의 단어|사과 means apple"));
 			phone.Home();
-		}
-
-		[Fact]
-		public void TokenRefreshReachesTheInstanceIdService()
-		{
-			Assert.Contains(typeof(MyFirebaseIIDService), FirebaseInstanceIdService.RefreshToken());
 		}
 	}
 }

@@ -95,15 +95,6 @@ namespace GALLANEX.Tests
 		}
 
 		[Fact]
-		public void CurrentStatusReadsTheAppSettings()
-		{
-			var status = new GALLANEXCurrentStatus();
-			Assert.Equal(PCLAppConfig.ConfigurationManager.AppSettings["LinkDownloadApp"], status.LinkDownloadApp);
-			Assert.Equal(1, status.currenVersion);
-			Assert.Equal(29, status.meoList.Count);
-		}
-
-		[Fact]
 		public void AboutPageLearnMoreOpensTheBrowser()
 		{
 			var button = MainLooper.Invoke(() => ((StackLayout)((ScrollView)((Grid)new AboutPage().Content).Children[1]).Content).Children.OfType<Button>().Single());

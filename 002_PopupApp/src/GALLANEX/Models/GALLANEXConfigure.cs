@@ -125,7 +125,7 @@ namespace GALLANEX.Models
             }
         }
 
-        // Days of pro time a promotion code gives (0 = refused).
+        // The server's answer on a promotion code: 0 = refused, 1 = 15 days of pro, another positive value = 30 days.
         public static async Task<Int32> GetCheckProkeyIsValid(String code)
         {
             try

@@ -416,8 +416,8 @@ namespace GALLANEX.Views
                             Navigation.PushAsync(new GALLANEXChatList());
                         }
                         
-                        // Pausing after the tab switch parks this flow at the next WaitPauseIt
-                        // until the page appears again or CONTINUE is pressed.
+                        // Pausing after switching tab or opening practice parks the flow at the next
+                        // WaitPauseIt until it reappears or CONTINUE is pressed.
                         PauseIt();
                     }
 
