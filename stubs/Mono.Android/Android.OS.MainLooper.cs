@@ -73,11 +73,11 @@ namespace Android.OS
 		static void Loop()
 		{
 			SynchronizationContext.SetSynchronizationContext(new LooperSynchronizationContext());
-			while (Crash == null) RunOne(Timeout.Infinite);
+			while (Crash == null) RunOne();
 		}
 
-		// Takes the next due item (waiting up to wait ms for one) and runs it; false when none ran.
-		static bool RunOne(int wait)
+		// Waits for the next due item and runs it.
+		static void RunOne()
 		{
 			Action action = null;
 			lock (gate)
@@ -87,7 +87,6 @@ namespace Android.OS
 					long now = clock.ElapsedMilliseconds;
 					if (queue.Count > 0) { action = queue.Dequeue(); break; }
 					if (timers.Count > 0 && timers[0].due <= now) { action = timers[0].action; timers.RemoveAt(0); break; }
-					if (wait == 0) return false;
 					int ms = timers.Count > 0 ? (int)Math.Min(int.MaxValue, timers[0].due - now) : Timeout.Infinite;
 					Monitor.Wait(gate, ms);
 				}
@@ -101,7 +100,6 @@ namespace Android.OS
 					Crash = e;
 				}
 			}
-			return true;
 		}
 
 		sealed class LooperSynchronizationContext : SynchronizationContext
