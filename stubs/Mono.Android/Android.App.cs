@@ -81,9 +81,12 @@ namespace Android.App
 			MainLooper.Post(() => OnRequestPermissionsResult(requestCode, permissions, permissions.Select(p => Permission.Granted).ToArray()));
 		}
 
-		/// <summary>The speech recognizer's activity takes what the microphone hears next; other activities are not installed.</summary>
+		/// <summary>The speech recognizer's activity takes what the microphone hears next; other activities are not installed.
+		/// As in AndroidX's FragmentActivity, only the lower 16 bits may carry the request code.</summary>
 		public void StartActivityForResult(Intent intent, int requestCode)
 		{
+			if ((requestCode & 0xffff0000) != 0)
+				throw new ArgumentException("Can only use lower 16 bits for requestCode");
 			if (intent.Action != RecognizerIntent.ActionRecognizeSpeech)
 				throw new ActivityNotFoundException("No Activity found to handle " + intent);
 			Console.WriteLine("[intent] " + intent);

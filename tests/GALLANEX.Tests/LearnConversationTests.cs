@@ -56,7 +56,11 @@ namespace GALLANEX.Tests
             WaitForPopup("Don't focus too much on grammar.");
             phone.Do("click butContinue");
             WaitForPopup("Are you ready?");
-            seen = phone.Do("click butContinue") + SayRole("네, 안녕하세요.");
+            int from = Phone.Lines.Count;
+            Phone.Run("click butContinue");
+            Assert.True(PhoneFixture.WaitFor(() => Phone.Lines.Skip(from).Any(l => l.Contains("In Korean The first person will say:"))));
+            Assert.DoesNotContain("[speak", phone.Do("click butConfigure")); // paused while a line is spoken: the next lines wait
+            seen = string.Join("\n", Phone.Lines.Skip(from)) + phone.Do("click butClose") + SayRole("네, 안녕하세요.");
             Assert.Contains("This is the situation: You meet your new neighbour in the hallway.", seen);
             Assert.Contains("[speak ko-KR] 안녕하세요..", seen);
             Assert.Contains("[speak ko-KR] 네, 안녕하세요..", seen);

@@ -1,4 +1,7 @@
 // Issue 8, part 2: push messages shown as local notifications.
+using System;
+using System.IO;
+using Firebase.Messaging;
 using Xunit;
 
 namespace GALLANEX.Tests
@@ -13,6 +16,12 @@ namespace GALLANEX.Tests
 		public void PushIsShownAsANotification()
 		{
 			Assert.Contains("[notification] 오늘의 단어: 사과 means apple", phone.Do("push 오늘의 단어|사과 means apple"));
+			var errors = new StringWriter();
+			var stderr = Console.Error;
+			Console.SetError(errors);
+			try { Assert.DoesNotContain("[notification]", MainActivityHandlerTests.Send(() => FirebaseMessagingService.Deliver(new RemoteMessage(null)))); }
+			finally { Console.SetError(stderr); }
+			Assert.DoesNotContain("[unhandled]", errors.ToString()); // a data-only message
 			phone.Home();
 		}
 	}

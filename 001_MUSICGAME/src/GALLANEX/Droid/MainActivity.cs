@@ -67,7 +67,7 @@ namespace GALLANEX.Droid
 		/// <summary>
 		/// Request code matched in OnActivityResult to pick out the speech recognizer's result.
 		/// </summary>
-		const int RESULT_SPEECH = 198988;
+		const int RESULT_SPEECH = 19898;
 
 		#endregion
 

@@ -44,7 +44,8 @@ namespace GALLANEX.Droid
                 taskResult.TrySetCanceled();
             }))
             {
-                return await taskResult.Task;
+                try { return await taskResult.Task; }
+                finally { StopRecording(); }
             }
         }
 
@@ -61,7 +62,7 @@ namespace GALLANEX.Droid
             Locale locale = Locale.ForLanguageTag(cultureInfo.Name);
             speechIntent.PutExtra(RecognizerIntent.ExtraLanguage, locale);
             speechIntent.PutExtra(RecognizerIntent.ExtraLanguageModel, RecognizerIntent.LanguageModelFreeForm);
-            speechIntent.PutExtra(RecognizerIntent.ExtraLanguage, "en-US");
+            speechIntent.PutExtra(RecognizerIntent.ExtraLanguage, cultureInfo.Name);
             speechIntent.PutExtra(RecognizerIntent.ExtraCallingPackage, Application.Context.PackageName);
             speechIntent.PutExtra(RecognizerIntent.ExtraPartialResults, true);
             return speechIntent;

@@ -37,8 +37,9 @@ namespace NotificationSample.Droid
         {
             base.OnMessageReceived(message);
             // Only the title and body of the notification payload are shown as a local
-            // notification; the message's data fields are not read.
-            new NotificationHelper().CreateNotification(message.GetNotification().Title, message.GetNotification().Body);
+            // notification; the message's data fields are not read, and a data-only message shows nothing.
+            if (message.GetNotification() != null)
+                new NotificationHelper().CreateNotification(message.GetNotification().Title, message.GetNotification().Body);
         }
     }
 }
