@@ -18,7 +18,8 @@ namespace GALLANEX.Tests
         public void EachAnswerIsMarkedAndTheScoreShown()
         {
             var food = new Dictionary<string, string> { ["kimchi"] = "김치", ["cooked rice, meal"] = "밥", ["water"] = "물", ["apple"] = "사과" };
-            phone.Do("click butVocabularyQuiz", "click butWord2Text 0");
+            phone.Do("click butVocabularyQuiz", "click butWord1Text 1"); // row 1: the third topic
+            phone.Do("back", "click butWord2Text 0");
             for (int q = 0; q < 4; q++)
             {
                 var answer = food[MainLooper.Invoke(() => ((Label)Screen.Find("labQuestion")).Text).Split(". ", 2)[1]];

@@ -37,11 +37,11 @@ namespace GALLANEX.Views
                     {
                         _VocabularyTopicGroup = new GALLANEXVocabularyTopicGroup();
                         _VocabularyTopicGroup.Topic1 = item;
+                        viewModel.VocabularyTopicList.Add(_VocabularyTopicGroup);
                     }
                     else
                     {
                         _VocabularyTopicGroup.Topic2 = item;
-                        viewModel.VocabularyTopicList.Add(_VocabularyTopicGroup);
                     }
                     i++;
                 }                
