@@ -47,24 +47,34 @@ namespace GALLANEX.Tests
         public void APageWithoutTheTextBoxBringsTheRobotCheckAndBackClosesIt()
         {
             var page = Open();
-            bool shown = false; // the page checks only some loads (IsAlreadyReloadFinish), so load the page without the text box again till it does
-            for (int i = 0; i < 4 && !shown; i++)
+            for (int check = 0; check < 2; check++) // once answered, later loads are checked again
             {
-                MainLooper.Invoke(() => page.FindByName<WebView>("webViewTest2").Source = "http://127.0.0.1:5089/app");
-                shown = PhoneFixture.WaitFor(() => Screen.TopPage() is PopupApp.CBTCHATPopupCheckROBOT, 8000);
+                bool shown = false; // the page checks only some loads (IsAlreadyReloadFinish), so load the page without the text box again till it does
+                for (int i = 0; i < 4 && !shown; i++)
+                {
+                    MainLooper.Invoke(() => page.FindByName<WebView>("webViewTest2").Source = "http://127.0.0.1:5089/app");
+                    shown = PhoneFixture.WaitFor(() => Screen.TopPage() is PopupApp.CBTCHATPopupCheckROBOT, 8000);
+                }
+                Assert.True(shown);
+                for (int i = 0; i < 3 && Screen.TopPage() is PopupApp.CBTCHATPopupCheckROBOT; i++) phone.Do("back"); // one check per load may have opened one
+                Assert.Same(page, Screen.TopPage());
             }
-            Assert.True(shown);
-            for (int i = 0; i < 3 && Screen.TopPage() is PopupApp.CBTCHATPopupCheckROBOT; i++) phone.Do("back"); // one check per load may have opened one
-            Assert.Same(page, Screen.TopPage());
             phone.Home();
         }
 
         [Fact]
         public void APageThatNeverAnswersGivesTheErrorPath()
         {
-            var page = Open();
-            Eval(page, "window.fetch = () => new Promise(() => {}); 1");
+            var page = Open(); // a short reply that is gone when read again
+            Eval(page, "window.fetch = async () => ({ json: async () => ({ choices: [{ message: { content: '안녕' } }] }) }); var reads = 0, byClass = document.getElementsByClassName.bind(document); document.getElementsByClassName = c => { var e = byClass(c); if (e.length && reads++) e[0].remove(); return byClass(c); }; 1");
             int from = Phone.Lines.Count;
+            phone.Do("say 안녕하세요");
+            Assert.True(Heard(from, "xin lỗi, kết nối không ổn định", 90000));
+            phone.Home();
+
+            page = Open();
+            Eval(page, "window.fetch = () => new Promise(() => {}); 1");
+            from = Phone.Lines.Count;
             phone.Do("say 안녕하세요");
             Assert.True(Heard(from, "xin lỗi, kết nối không ổn định", 90000));
             phone.Home();

@@ -200,7 +200,7 @@ public partial class CBTChatListCBT : ContentPage
         catch (Exception e)
         {
             var b = e.Message;
-
+            IsFinishInitOtherThing = true;
         }
     }
 
@@ -412,7 +412,7 @@ public partial class CBTChatListCBT : ContentPage
                 ReloadWebViewOnlyNotGetContent();
                 IsNeedResetQuestion = true;
                 labStatus.Text = "20";
-                var SpeakError = await GALLANEXConfigure.TranslateTo("Xin lỗi, kết nối không ổn định nên tôi chưa nắm rõ ý của bạn, bạn có thể nói lại không?", "auto", "vi");
+                var SpeakError = await GALLANEXConfigure.TranslateTo("Xin lỗi, kết nối không ổn định nên tôi chưa nắm rõ ý của bạn, bạn có thể nói lại không?", "auto", "ko");
                 await SpeakNow(SpeakError, CurentTalkingID,1);
                 IsTemporaryStopForADS = 1;
                 WaitingTalk(TalkingId); 
@@ -422,7 +422,7 @@ public partial class CBTChatListCBT : ContentPage
 
             else if (!GALLANEXConfigure.IsPro && IsDontAskRating != 0 && NumberQuestionAsk % 5 == 4)
             {
-                var SpeakError = await GALLANEXConfigure.TranslateTo("vui lòng xem quảng cáo hoặc nâng cấp để tăng cường trai nghiệm", "auto", "vi");
+                var SpeakError = await GALLANEXConfigure.TranslateTo("vui lòng xem quảng cáo hoặc nâng cấp để tăng cường trai nghiệm", "auto", "ko");
                 await SpeakNow(SpeakError, TalkingId,1);
                 NumberQuestionAsk++;
                 GALLANEXConfigure.ShowInterstitialUnity(this);
@@ -473,7 +473,9 @@ public partial class CBTChatListCBT : ContentPage
         }
         catch
         {
-
+            StopThinking();
+            butMicro.IsVisible = true;
+            WaitingTalk(TalkingId);
         }
 
 
@@ -718,6 +720,10 @@ public partial class CBTChatListCBT : ContentPage
             }
 
         }
+        if (kq == null)
+        {
+            return "ERROR";
+        }
 
 
 
@@ -887,7 +893,7 @@ var event = new Event('input', {{
             kq = await webViewTest2.EvaluateJavaScriptAsync($"document.querySelector('button[data-testid*=\"{sendButtonId}\"]').disabled;");
         }
 
-        if (loop >= 10)
+        if (kq == null || kq == "true")
         {
             return "ERROR";
         }
@@ -1122,6 +1128,7 @@ if (textarea) {
                 }
                
                 await Task.Delay(500);
+                NeedToWait = false;
                 return;
             }
         }
@@ -1281,7 +1288,7 @@ if (textarea) {
                 }
 
                 needSpeechContent += asentence + ". ";
-                AlreadyTalkLength = AlreadyTalkLength + needSpeechContent.Length;
+                AlreadyTalkLength = AlreadyTalkLength + asentence.Length + 2;
                 
                 if (needSpeechContent.Length > 150 || AlreadyTalkLength + 10 > TotalLength || (i == SentenceList.Length - 1 && needSpeechContent.Trim().Length > 10))
                 {
