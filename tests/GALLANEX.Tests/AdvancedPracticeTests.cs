@@ -1,4 +1,5 @@
 // Issue 7: advanced speaking practice (CBTChatListCBT) driving the stand-in web chat page in chromium.
+using System.Collections.Generic;
 using System.Linq;
 using Android.OS;
 using Android.Speech;
@@ -33,6 +34,12 @@ namespace GALLANEX.Tests
         [Fact]
         public void SaidWordsGoThroughTheChatPageAndItsReplyIsSpokenAndShown()
         {
+            var voices = GALLANEX.ViewModels.GALLANEXLocationHandle.LocateList;
+            GALLANEX.ViewModels.GALLANEXLocationHandle.LocateList = new List<GPTCHAT.ViewModels.GPTCHATLOCATEInfo>();
+            try { Open(); } // no Korean voice listed: the teacher still greets
+            finally { GALLANEX.ViewModels.GALLANEXLocationHandle.LocateList = voices; }
+            phone.Home();
+
             var page = Open();
             int from = Phone.Lines.Count;
             phone.Do("say 저는 학생입니다");

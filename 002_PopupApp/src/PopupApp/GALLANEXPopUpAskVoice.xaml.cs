@@ -82,7 +82,7 @@ namespace PopupApp
         {
             await GALLANEXConfigure.SpeakByUserLanguage("For better learning, we need voice testing. Please tell us the following voice is clear? Is it a male or female voice?", cts);
             await Task.Delay(2000);
-            Button_Clicked(null, null);
+            if (ButStart.IsVisible) Button_Clicked(null, null);
         }
         public async void ContinueTestVoiceList()
         {

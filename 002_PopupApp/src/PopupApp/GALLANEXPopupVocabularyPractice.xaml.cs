@@ -46,6 +46,7 @@ namespace PopupApp
         protected override void OnDisappearing()
         {
             IsAnswer = true;
+            GALLANEXConfigure.CancelSpeech(cts);
             base.OnDisappearing();
         }
 

@@ -74,6 +74,8 @@ namespace Cognitive.Models
 
         }
 
+        static readonly Random random = new Random();
+
         public static string GetRandomString(List<string> strings)
         {
             if (strings == null || strings.Count == 0)
@@ -81,7 +83,6 @@ namespace Cognitive.Models
                 return "";
             }
 
-            Random random = new Random();
             int randomIndex = random.Next(0, strings.Count);
 
             return strings[randomIndex];

@@ -135,7 +135,10 @@ await Models.GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, "ko-KR");
                     ImageNhanVat.Source = "NhanVatImLang.png";
                 });
             }
-            catch { }
+            catch
+            {
+                Device.BeginInvokeOnMainThread(() => ImageNhanVat.Source = "NhanVatImLang.png");
+            }
 
         }
 
@@ -368,6 +371,10 @@ await Models.GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, "ko-KR");
             {
                 needSayKoreanLanguage =
 await Models.GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, viewModel.consoultCase.UserLanguage);
+            }
+            if (needSayKoreanLanguage.ToLower().Replace("\"", "") == "Error".ToLower().Replace("\"", ""))
+            {
+                return;
             }
 
 

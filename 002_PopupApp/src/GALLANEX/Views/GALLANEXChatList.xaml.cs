@@ -92,6 +92,7 @@ namespace GALLANEX.Views
             var stream = request.GetRequestStream();
             var memStream = new MemoryStream(Encoding.UTF8.GetBytes(param));
             memStream.CopyTo(stream);
+            stream.Close();
 
             HttpWebResponse response = null;
             bool isError = false;
@@ -144,7 +145,7 @@ namespace GALLANEX.Views
         public async Task<string> GetResultFromChatGPTLearnEnglishFromProSERVERFAST(int MaxToken, string prompt, string orgQuestion)
         {
             string answer = await GALLANEXConfigure.GetChatGPTFromServerFAST(MaxToken, prompt, orgQuestion);
-            answer = answer.Replace("human:", "").Replace("Human:", "").Replace("Ai:","").Replace("ai:","").Replace("AI:", "").Replace("HUMAN:", "");
+            answer = answer?.Replace("human:", "").Replace("Human:", "").Replace("Ai:","").Replace("ai:","").Replace("AI:", "").Replace("HUMAN:", "");
             if (answer == null|| answer.Contains("error occurred"))
             {
                 answer = "An error occurred: " + "Too many people sent questions to our server at once. Please try again or upgrade your account for higher priority.";
@@ -165,7 +166,7 @@ namespace GALLANEX.Views
             string temperature = "1";
             string enginesId = "text-davinci-003";
             string url = "https://api.openai.com/v1/completions";
-            string param = "{\"prompt\":\"" + prompt + "\",\"max_tokens\":" + maxToken + ",\"temperature\":" + temperature + ",\"model\":\"" + enginesId + "\"}";
+            string param = "{\"prompt\":" + JsonConvert.ToString(prompt) + ",\"max_tokens\":" + maxToken + ",\"temperature\":" + temperature + ",\"model\":\"" + enginesId + "\"}";
             ServicePointManager.Expect100Continue = true;
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
@@ -176,11 +177,13 @@ namespace GALLANEX.Views
             var stream = request.GetRequestStream();
             var memStream = new MemoryStream(Encoding.UTF8.GetBytes(param));
             memStream.CopyTo(stream);
+            stream.Close();
             bool isError = false;
             try
             {
                 var response = (HttpWebResponse)request.GetResponse();
                 responseText = new StreamReader(response.GetResponseStream()).ReadToEnd();
+                response.Close();
                 Console.WriteLine(responseText);
             }
             catch (WebException ex)
@@ -238,6 +241,7 @@ namespace GALLANEX.Views
                         {
 
                         }
+                        viewModel.Busy = false;
                          return;
                     }
                 }
@@ -279,6 +283,7 @@ namespace GALLANEX.Views
                     }
                     else
                     {
+                        viewModel.Busy = false;
                         return;
                     }
                 }
@@ -453,10 +458,9 @@ namespace GALLANEX.Views
                         if (tempCheckError.Contains("error occurred") || (tempCheckError.Contains("error") && tempCheckError.Contains("server") && tempCheckError.Contains("occurr")))
                         {
                             GALLANEXConfigure.ChangeChatGPTAPIKey();
-                            if (GALLANEXConfigure.QuestionRemain > 0)
+                            if (GALLANEXConfigure.QuestionRemain >= 0)
                             {
                                 GALLANEXConfigure.QuestionRemain++;
-                                GALLANEXConfigure.TotalNumberAsk--;
                             }
                             if (isLastError == false)
                             {

@@ -216,7 +216,7 @@ namespace GALLANEX.Views
                     }
                     string item = SentenceList[i];
                     needSpeechContent += item + ".";
-                    if (needSpeechContent.Length > 150 || (i == SentenceList.Length - 1 && needSpeechContent.Length > 10))
+                    if (needSpeechContent.Length > 150 || (i == SentenceList.Length - 1 && needSpeechContent.Length > 1))
                     {
                         await GALLANEXConfigure.SpeakNow(needSpeechContent, GALLANEXChatList.viewModel.consoultCase.modelChoose.modelLocate, cts);
                         needSpeechContent = "";

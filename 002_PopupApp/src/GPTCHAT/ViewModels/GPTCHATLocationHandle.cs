@@ -180,12 +180,11 @@ namespace GPTCHAT.ViewModels
     {
         public int Compare(GPTCHATLOCATEInfo x, GPTCHATLOCATEInfo y)
         {
-            if (x.locate.Country.ToUpper().Contains("US")|| x.locate.Language.ToUpper().Contains("US"))
+            bool xLast = (x.locate.Country.ToUpper().Contains("US")|| x.locate.Language.ToUpper().Contains("US")) && x.clearRate > 0.45;
+            bool yLast = (y.locate.Country.ToUpper().Contains("US")|| y.locate.Language.ToUpper().Contains("US")) && y.clearRate > 0.45;
+            if (xLast != yLast)
             {
-                if (x.clearRate > 0.45)
-                {
-                    return 1.CompareTo(0);
-                }
+                return xLast.CompareTo(yLast);
             }
             return x.clearRate.CompareTo(y.clearRate);
         }
@@ -201,7 +200,7 @@ namespace GPTCHAT.ViewModels
         public static Locale getFemaleVoiceLocation()
         {
 
-            for (int i = 0; i < 100; i++)
+            for (int i = 0; i < 100 && LocateList.Count > 0; i++)
             {
                 
                 IndexVoiceFindingMale++;
@@ -223,7 +222,7 @@ namespace GPTCHAT.ViewModels
         public static Locale getMaleVoiceLocation()
         {
 
-            for (int i = 0; i < 100; i++)
+            for (int i = 0; i < 100 && LocateList.Count > 0; i++)
             {
                 IndexVoiceFindingFemale++;
                 if (IndexVoiceFindingFemale >= LocateList.Count)
