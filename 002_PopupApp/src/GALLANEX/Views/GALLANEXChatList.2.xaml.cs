@@ -130,14 +130,14 @@ await Models.GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, "ko-KR");
                     }
 
                 }
+            }
+            catch { }
+            finally
+            {
                 Device.BeginInvokeOnMainThread(() =>
                 {
                     ImageNhanVat.Source = "NhanVatImLang.png";
                 });
-            }
-            catch
-            {
-                Device.BeginInvokeOnMainThread(() => ImageNhanVat.Source = "NhanVatImLang.png");
             }
 
         }

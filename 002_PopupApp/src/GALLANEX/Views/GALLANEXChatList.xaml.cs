@@ -458,10 +458,7 @@ namespace GALLANEX.Views
                         if (tempCheckError.Contains("error occurred") || (tempCheckError.Contains("error") && tempCheckError.Contains("server") && tempCheckError.Contains("occurr")))
                         {
                             GALLANEXConfigure.ChangeChatGPTAPIKey();
-                            if (GALLANEXConfigure.QuestionRemain >= 0)
-                            {
-                                GALLANEXConfigure.QuestionRemain++;
-                            }
+                            GALLANEXConfigure.QuestionRemain++;
                             if (isLastError == false)
                             {
                                 IsErrorOrccur = true;

@@ -964,9 +964,9 @@ namespace GALLANEX.Views
         /// <summary>
         /// Speaks Korean text with the chosen teacher's voice. It cancels any speech in progress,
         /// waits 500 ms and while the lesson is paused, then installs a new token. Text is split at
-        /// '.' and sent in chunks that exceed 150 characters or end the text. Sentences of 100 and 80 characters give 101
-        /// characters after the first, which is not over 150, so both go out together as one
-        /// 182-character chunk.
+        /// '.' and sent in chunks that exceed 150 characters or end the text. Sentences of 100 and
+        /// 80 characters give 101 characters after the first, which is not over 150, so both go out
+        /// together as one 182-character chunk.
         /// </summary>
         public async Task SpeakNow(string content)
         {

@@ -180,8 +180,8 @@ namespace GPTCHAT.ViewModels
     {
         public int Compare(GPTCHATLOCATEInfo x, GPTCHATLOCATEInfo y)
         {
-            bool xLast = (x.locate.Country.ToUpper().Contains("US")|| x.locate.Language.ToUpper().Contains("US")) && x.clearRate > 0.45;
-            bool yLast = (y.locate.Country.ToUpper().Contains("US")|| y.locate.Language.ToUpper().Contains("US")) && y.clearRate > 0.45;
+            bool IsClearUS(GPTCHATLOCATEInfo l) => (l.locate.Country.ToUpper().Contains("US")|| l.locate.Language.ToUpper().Contains("US")) && l.clearRate > 0.45;
+            bool xLast = IsClearUS(x), yLast = IsClearUS(y);
             if (xLast != yLast)
             {
                 return xLast.CompareTo(yLast);
