@@ -1,4 +1,4 @@
-// Issue 7: advanced speaking practice (CBTChatListCBT) driving the stand-in web chat page in chromium.
+// Advanced speaking practice (CBTChatListCBT) driving the stand-in web chat page in chromium.
 using System.Collections.Generic;
 using System.Linq;
 using Android.OS;

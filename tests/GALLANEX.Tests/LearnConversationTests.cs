@@ -1,4 +1,4 @@
-// Job: learn conversation (LEARN CONVERSATION -> GALLANEXLeaning, the study-case page) and the rules it rests on.
+// Learn conversation (LEARN CONVERSATION -> GALLANEXLeaning, the study-case page) and the rules it rests on.
 using System;
 using System.Collections.Generic;
 using System.Linq;

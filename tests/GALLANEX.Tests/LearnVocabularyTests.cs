@@ -1,4 +1,4 @@
-// Job: learn vocabulary (LEARN VOCABULARY -> GALLANEXVocabularyTopic -> GALLANEXPopupVocabularyPractice).
+// Learn vocabulary (LEARN VOCABULARY -> GALLANEXVocabularyTopic -> GALLANEXPopupVocabularyPractice).
 using Android.OS;
 using DeviceHost;
 using GALLANEX.Models;

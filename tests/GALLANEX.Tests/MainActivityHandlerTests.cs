@@ -1,4 +1,4 @@
-// Issue 8, part 1: MainActivity's MessagingCenter handlers, each sent from the app's side (GALLANEXConfigure,
+// MainActivity's MessagingCenter handlers, each sent from the app's side (GALLANEXConfigure,
 // or as the app would send those the shared code never sends) and checked on the stand-in device.
 using System;
 using System.Diagnostics;

@@ -1,4 +1,4 @@
-// Onboarding and main menu (issue 5, job 1): a next start remembers the language and the name.
+// Onboarding and main menu: a next start remembers the language and the name.
 using System;
 using System.Diagnostics;
 using System.IO;

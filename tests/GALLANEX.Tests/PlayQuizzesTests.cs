@@ -1,4 +1,4 @@
-// Job: play quizzes (PLAY QUIZZES -> GALLANEXTopicQuiz -> GALLANEXVocabularyQuizFull).
+// Play quizzes (PLAY QUIZZES -> GALLANEXTopicQuiz -> GALLANEXVocabularyQuizFull).
 using System.Collections.Generic;
 using System.Linq;
 using Android.OS;

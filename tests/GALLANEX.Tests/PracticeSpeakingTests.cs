@@ -1,4 +1,4 @@
-// Practice speaking (issue 5, job 2): the teacher answers what is said, and the rules of the free account and of a failing chat.
+// Practice speaking: the teacher answers what is said, and the rules of the free account and of a failing chat.
 using System.Collections.Generic;
 using System.Linq;
 using GALLANEX.Models;

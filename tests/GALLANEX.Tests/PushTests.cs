@@ -1,4 +1,4 @@
-// Issue 8, part 2: push messages shown as local notifications.
+// Push messages shown as local notifications.
 using System;
 using System.IO;
 using Firebase.Messaging;

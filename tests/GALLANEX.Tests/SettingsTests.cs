@@ -1,4 +1,4 @@
-// Settings (issue 5, job 3): language, voice, name, level and the partner apps.
+// Settings: language, voice, name, level and the partner apps.
 using System.IO;
 using System.Text.Json;
 using GALLANEX.Views;

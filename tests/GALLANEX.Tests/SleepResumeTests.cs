@@ -1,4 +1,4 @@
-// Sleep and resume (issue 5, job 5): the name and level are saved on sleep and restored on resume.
+// Sleep and resume: the name and level are saved on sleep and restored on resume.
 using GALLANEX.Models;
 using GALLANEX.Views;
 using Xamarin.Essentials;

@@ -1,4 +1,4 @@
-// Start (issue 4) and onboarding: the app boots on the Device through SplashScreen and MainActivity.
+// Start and onboarding: the app boots on the Device through SplashScreen and MainActivity.
 using Xunit;
 
 namespace GALLANEX.Tests

@@ -1,4 +1,4 @@
-// Issue 8, part 3: calls the app's code offers that nothing in the app makes yet, each through the class itself.
+// Calls the app's code offers that nothing in the app makes yet, each through the class itself.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;

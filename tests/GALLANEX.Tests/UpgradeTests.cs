@@ -1,4 +1,4 @@
-// Upgrade and promotion code (issue 5, job 4): every buy button asks the store, which answers unpaid; promotion codes are refused.
+// Upgrade and promotion code: every buy button asks the store, which answers unpaid; promotion codes are refused.
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using GALLANEX.Models;
