@@ -79,7 +79,7 @@ namespace GALLANEX.Droid
 		private readonly string _placementBannerId = "Banner_Android";
 
 		private readonly bool _isTestMode = true;
-		bool isNotShowAskInstallTexttoSpeek = true;
+		bool isNotShowAskInstallSpeechToText = true;
 		#endregion
 
 		public class PurchasesUpdatedListener : Java.Lang.Object, IPurchasesUpdatedListener
@@ -141,8 +141,8 @@ namespace GALLANEX.Droid
 				{
 					// The message argument is the int resource ID of a RelativeLayout in this
 					// activity's view tree. Any other type throws on the cast and is ignored.
-					RelativeLayout id = FindViewById<RelativeLayout>((int)sender);
-					DisplayBanner(_placementBannerId, id);
+					RelativeLayout bannerLayout = FindViewById<RelativeLayout>((int)sender);
+					DisplayBanner(_placementBannerId, bannerLayout);
 				}
 				catch (Exception) { }
 			});
@@ -205,11 +205,9 @@ namespace GALLANEX.Droid
 			{
 				try
 				{
-					string refreshedToken = FirebaseInstanceId.Instance.Token;
-
 					// Values are stored JSON-serialized, so readers must deserialize them. For
 					// example, "1 USD" is stored as "\"1 USD\"".
-					Preferences.Set("FCMTokenId", JsonConvert.SerializeObject(refreshedToken, Newtonsoft.Json.Formatting.Indented));
+					Preferences.Set("FCMTokenId", JsonConvert.SerializeObject(FirebaseInstanceId.Instance.Token, Newtonsoft.Json.Formatting.Indented));
 				}
 				catch { }
 			});
@@ -219,8 +217,7 @@ namespace GALLANEX.Droid
 			{
 				try
 				{
-					var test1 = (Xamarin.Forms.Forms.Context as Android.App.Activity);
-					test1?.Finish();
+					(Xamarin.Forms.Forms.Context as Android.App.Activity)?.Finish();
 				}
 				catch
 				{
@@ -254,14 +251,13 @@ namespace GALLANEX.Droid
 					// "Error" means permission was refused or listening threw.
 					string RecognitionText = "";
 
-					var access = await speechToText.RequestPermissions();
-					if (access)
+					if (await speechToText.RequestPermissions())
 					{
 
 						try
 						{
 							// The culture is fixed to en-US regardless of the lesson language.
-							var words = await speechToText.Listen(CultureInfo.GetCultureInfo("en-US"), new Progress<string>(partialText =>
+							RecognitionText = await speechToText.Listen(CultureInfo.GetCultureInfo("en-US"), new Progress<string>(partialText =>
 							{
 								// On Android each partial result replaces the text; elsewhere
 								// partials are appended. Both are overwritten by the final result.
@@ -274,8 +270,6 @@ namespace GALLANEX.Droid
 									RecognitionText += partialText + " ";
 								}
 							}), tokenSource.Token);
-
-							RecognitionText = words;
 
 						}
 						catch (Exception)
@@ -321,9 +315,9 @@ namespace GALLANEX.Droid
 					// The delay lets the toast show before the store opens. The flag limits the
 					// store prompt to once per activity instance.
 					await Task.Delay(3500);
-					if (isNotShowAskInstallTexttoSpeek)
+					if (isNotShowAskInstallSpeechToText)
 					{
-						isNotShowAskInstallTexttoSpeek = false;
+						isNotShowAskInstallSpeechToText = false;
 						var uri = Android.Net.Uri.Parse("market://details?id=com.google.android.googlequicksearchbox");
 						var intent = new Intent(Intent.ActionView);
 						intent.SetData(uri);
@@ -469,7 +463,7 @@ namespace GALLANEX.Droid
 		protected override void OnStart()
 		{
 			base.OnStart();
-			var test = CrossDeviceInfo.Current.VersionNumber.Major;
+			var osMajorVersion = CrossDeviceInfo.Current.VersionNumber.Major;
 		}
 
 		private class UnityAdsInitListioner : Java.Lang.Object, IUnityAdsInitializationListener

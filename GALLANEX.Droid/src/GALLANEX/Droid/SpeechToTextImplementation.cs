@@ -59,8 +59,7 @@ namespace GALLANEX.Droid
         {
             var speechIntent = new Intent(RecognizerIntent.ActionRecognizeSpeech);
             speechIntent.PutExtra(RecognizerIntent.ExtraLanguagePreference, Locale.Default);
-            Locale locale = Locale.ForLanguageTag(cultureInfo.Name);
-            speechIntent.PutExtra(RecognizerIntent.ExtraLanguage, locale);
+            speechIntent.PutExtra(RecognizerIntent.ExtraLanguage, Locale.ForLanguageTag(cultureInfo.Name));
             speechIntent.PutExtra(RecognizerIntent.ExtraLanguageModel, RecognizerIntent.LanguageModelFreeForm);
             speechIntent.PutExtra(RecognizerIntent.ExtraLanguage, cultureInfo.Name);
             speechIntent.PutExtra(RecognizerIntent.ExtraCallingPackage, Application.Context.PackageName);

@@ -17,8 +17,7 @@ namespace NotificationSample.Droid
 
         public override void OnTokenRefresh()
         {
-            var refreshedToken = FirebaseInstanceId.Instance.Token;      
-            SendRegistrationToServer(refreshedToken);
+            SendRegistrationToServer(FirebaseInstanceId.Instance.Token);
         }
         void SendRegistrationToServer(string token)
         {

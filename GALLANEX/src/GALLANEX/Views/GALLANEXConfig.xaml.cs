@@ -35,22 +35,22 @@ namespace GALLANEX.Views
 
         private void UpdateAll() 
         {   
-            bool existVoice1 = false;
-            bool existVoice2 = false;
+            bool existMaleVoice = false;
+            bool existFemaleVoice = false;
             foreach (var item in ViewModels.GALLANEXLocationHandle.LocateList)
             {
                 if (item.isMaleVoice == 1)
                 {
-                    existVoice1 = true;
+                    existMaleVoice = true;
                 }
 
                 if (item.isMaleVoice == 2)
                 {
-                    existVoice2 = true;
+                    existFemaleVoice = true;
                 }
             }
 
-            if (!existVoice1 || !existVoice2) 
+            if (!existMaleVoice || !existFemaleVoice) 
             {
             }            
         }
@@ -62,16 +62,16 @@ namespace GALLANEX.Views
 
         async void Button_Clicked(System.Object sender, System.EventArgs e)
         {
-            Models.GALLANEXOurAppInfo curntApp = (Models.GALLANEXOurAppInfo)((Button)sender).BindingContext;
-            await Plugin.Share.CrossShare.Current.OpenBrowser(curntApp.Url);
+            Models.GALLANEXOurAppInfo currentApp = (Models.GALLANEXOurAppInfo)((Button)sender).BindingContext;
+            await Plugin.Share.CrossShare.Current.OpenBrowser(currentApp.Url);
         }
 
         async void ButChangeTopic_Clicked(System.Object sender, System.EventArgs e)
         {
-            var poupChoseTopic = new global::PopupApp.GALLANEXPopUpChooseConversation();
-            await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(poupChoseTopic);
+            var popupChooseTopic = new global::PopupApp.GALLANEXPopUpChooseConversation();
+            await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(popupChooseTopic);
 
-            while (!poupChoseTopic.IsAnswer) 
+            while (!popupChooseTopic.IsAnswer) 
             {
                 await Task.Delay(TimeSpan.FromSeconds(1));
             }
@@ -81,10 +81,10 @@ namespace GALLANEX.Views
 
         async void ButChangeLevel_Clicked(System.Object sender, System.EventArgs e)
         {
-            var poupChoseLevel = new global::PopupApp.GALLANEXPopUpChooseLevel();
-            await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(poupChoseLevel);
+            var popupChooseLevel = new global::PopupApp.GALLANEXPopUpChooseLevel();
+            await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(popupChooseLevel);
 
-            while (!poupChoseLevel.IsAnswer)
+            while (!popupChooseLevel.IsAnswer)
             {
                 await Task.Delay(TimeSpan.FromSeconds(1));
             }

@@ -26,12 +26,12 @@ namespace GALLANEX.Views
             viewModel = new GALLANEXVocabularyTopicViewModel();  
             IndicatorList.IsVisible = true;
             
-            Dictionary<int, Models.GALLANEXVocabularyTopic> _vocabularyListcoll = await GALLANEXConfigure.GetVocabularyTopicListOfKOREAN();
-            if (_vocabularyListcoll != null)
+            Dictionary<int, Models.GALLANEXVocabularyTopic> topicList = await GALLANEXConfigure.GetVocabularyTopicListOfKOREAN();
+            if (topicList != null)
             {
                 int i = 0;
                 GALLANEXVocabularyTopicGroup _VocabularyTopicGroup = new GALLANEXVocabularyTopicGroup();
-                foreach (var item in _vocabularyListcoll.Values)
+                foreach (var item in topicList.Values)
                 {
                     if (i % 2 == 0)
                     {
@@ -61,8 +61,7 @@ namespace GALLANEX.Views
 
         private async void butWord1Img_Clicked(object sender, EventArgs e)
         {
-            var menuItem = (sender as ImageButton);
-            var vocabularyTopic = (menuItem.BindingContext as GALLANEXVocabularyTopicGroup).Topic1;
+            var vocabularyTopic = ((sender as ImageButton).BindingContext as GALLANEXVocabularyTopicGroup).Topic1;
             var _vocabularyList = await GALLANEXConfigure.GetVocabularyList(vocabularyTopic.TopicId);
             var detailPage = new GALLANEXVocabularyQuizFull(_vocabularyList, false);
             await Navigation.PushAsync(detailPage);
@@ -70,8 +69,7 @@ namespace GALLANEX.Views
 
         private async void butWord1Text_Clicked(object sender, EventArgs e)
         {
-            var menuItem = (sender as Button);
-            var vocabularyTopic = (menuItem.BindingContext as GALLANEXVocabularyTopicGroup).Topic1;
+            var vocabularyTopic = ((sender as Button).BindingContext as GALLANEXVocabularyTopicGroup).Topic1;
             var _vocabularyList = await GALLANEXConfigure.GetVocabularyList(vocabularyTopic.TopicId);
             var detailPage = new GALLANEXVocabularyQuizFull(_vocabularyList, false);
             await Navigation.PushAsync(detailPage);
@@ -79,8 +77,7 @@ namespace GALLANEX.Views
 
         private async void butWord2Img_Clicked(object sender, EventArgs e)
         {
-            var menuItem = (sender as ImageButton);
-            var vocabularyTopic = (menuItem.BindingContext as GALLANEXVocabularyTopicGroup).Topic2;
+            var vocabularyTopic = ((sender as ImageButton).BindingContext as GALLANEXVocabularyTopicGroup).Topic2;
             var _vocabularyList = await GALLANEXConfigure.GetVocabularyList(vocabularyTopic.TopicId);
             var detailPage = new GALLANEXVocabularyQuizFull(_vocabularyList, false);
             await Navigation.PushAsync(detailPage);
@@ -88,8 +85,7 @@ namespace GALLANEX.Views
 
         private async void butWord2Text_Clicked(object sender, EventArgs e)
         {
-            var menuItem = (sender as Button);
-            var vocabularyTopic = (menuItem.BindingContext as GALLANEXVocabularyTopicGroup).Topic2;
+            var vocabularyTopic = ((sender as Button).BindingContext as GALLANEXVocabularyTopicGroup).Topic2;
             var _vocabularyList = await GALLANEXConfigure.GetVocabularyList(vocabularyTopic.TopicId);
             var detailPage = new GALLANEXVocabularyQuizFull(_vocabularyList, false);
             await Navigation.PushAsync(detailPage);
