@@ -83,25 +83,23 @@ namespace Cognitive.Models
                 return "";
             }
 
-            int randomIndex = random.Next(0, strings.Count);
-
-            return strings[randomIndex];
+            return strings[random.Next(0, strings.Count)];
         }
 
         public static List<string> GetRandom5Item()
         {
-            List<string> dsitem = new List<string>();
+            List<string> items = new List<string>();
             string item1 = CBTVUI_VIE.GetRandomString(ListVui1_VIE);
             string item2 = CBTVUI_VIE.GetRandomString(ListVui2_VIE);
             string item3 = CBTVUI_VIE.GetRandomString(ListVui3_VIE);
             string item4 = CBTVUI_VIE.GetRandomString(ListVui4_VIE);
             string item5 = CBTVUI_VIE.GetRandomString(ListVui5_VIE);
-            dsitem.Add(item1);
-            dsitem.Add(item2);
-            dsitem.Add(item3);
-            dsitem.Add(item4);
-            dsitem.Add(item5);
-            return dsitem;
+            items.Add(item1);
+            items.Add(item2);
+            items.Add(item3);
+            items.Add(item4);
+            items.Add(item5);
+            return items;
         }
 
         #region [DANH SÁCH KEY VUI VIE]

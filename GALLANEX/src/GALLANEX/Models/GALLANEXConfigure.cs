@@ -469,8 +469,8 @@ namespace GALLANEX.Models
 
         public static async Task SpeakByUserLanguage(String text, CancellationTokenSource cts)
         {
-            var consoultCase = GALLANEX.Views.GALLANEXChatList.viewModel.consoultCase;
-            await Speak(text, consoultCase.UserLocate ?? await FindVoice(consoultCase.UserLanguage), cts);
+            var consultCase = GALLANEX.Views.GALLANEXChatList.viewModel.consoultCase;
+            await Speak(text, consultCase.UserLocate ?? await FindVoice(consultCase.UserLanguage), cts);
         }
 
         static async Task<Locale> FindVoice(String language)

@@ -39,12 +39,12 @@ namespace GALLANEX.Models
         {
             get {
 
-                var x = GALLANEXConfigure.MucDoPhanTichDuocChon;
+                var analysisLevel = GALLANEXConfigure.MucDoPhanTichDuocChon;
 
-                if (x > 65)
+                if (analysisLevel > 65)
                     return "Slow - High accuracy";
 
-                if(x > 35)
+                if(analysisLevel > 35)
                     return"Normal - Medium accuracy";
 
 

@@ -112,25 +112,25 @@ namespace GALLANEX.Models
 
 
 
-        private Single currentProgess;
+        private Single currentProgress;
         public Single CurrentProgess {
-            get { return currentProgess; }
+            get { return currentProgress; }
 
             set
             {
-                currentProgess = value;
+                currentProgress = value;
                 NotifyPropertyChanged("CurrentProgess");
             }
         }
 
 
 
-        private Boolean isRunnning = false;
+        private Boolean isRunning = false;
         public Boolean IsRunnning {
-            get { return isRunnning;  }
+            get { return isRunning;  }
 
             set {
-                isRunnning = value;
+                isRunning = value;
 
                 NotifyPropertyChanged("IsRunnning");
                 NotifyPropertyChanged("IsNotRunnning");
@@ -140,7 +140,7 @@ namespace GALLANEX.Models
         public Boolean IsNotRunnning {
             get {
 
-                return !isRunnning;
+                return !isRunning;
             }
         }
 

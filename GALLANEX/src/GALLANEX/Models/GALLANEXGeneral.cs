@@ -96,7 +96,7 @@ namespace GALLANEX.Models
 
 
         private static System.Random rand = new System.Random((int)DateTime.Now.Ticks);
-        public static GALLANEXGeneral startRunLuckyWheel(Int32 currentPoint, Int32 numberAlreadyDevided, Boolean IsNotAllowOver = true)
+        public static GALLANEXGeneral startRunLuckyWheel(Int32 currentPoint, Int32 numberAlreadyDivided, Boolean IsNotAllowOver = true)
         {
 
             if (GALLANEXConfigure.IsThisUserLucky == 1)
@@ -114,11 +114,10 @@ namespace GALLANEX.Models
             if (currentPoint < 5500)
             {
 
-                var n = rand.Next(3);
 
 
 
-                switch (n)
+                switch (rand.Next(3))
                 {
                     case 0:
                         return new GALLANEXGeneral(GALLANEXLuckyPoint._5000Points);
@@ -139,12 +138,11 @@ namespace GALLANEX.Models
             if (extraction > 205000)
             {
                 
-                if(IsNotAllowOver || numberAlreadyDevided <= GALLANEXConfigure.Extraction.MAX_DEVIDE_BY_2)
+                if(IsNotAllowOver || numberAlreadyDivided <= GALLANEXConfigure.Extraction.MAX_DEVIDE_BY_2)
                 {
                     return new GALLANEXGeneral(GALLANEXLuckyPoint.Devideby2);
                 }
-                var x = rand.Next(8);
-                switch (x)
+                switch (rand.Next(8))
                 {
                     case 0:
                         return new GALLANEXGeneral(GALLANEXLuckyPoint._1Points);
@@ -174,16 +172,14 @@ namespace GALLANEX.Models
 
             if (extraction > 180000)
             {
-                var q = rand.Next(5);
-                if(q== 0)
+                if(rand.Next(5)== 0)
                 {                    return new GALLANEXGeneral(GALLANEXLuckyPoint.Devideby2);
                 }
 
 
 
 
-                var x = rand.Next(8);
-                switch (x)
+                switch (rand.Next(8))
                 {
                     case 0:
                         return new GALLANEXGeneral(GALLANEXLuckyPoint._1Points);
@@ -217,8 +213,7 @@ namespace GALLANEX.Models
                     return new GALLANEXGeneral(GALLANEXLuckyPoint._5000Points);
                 }
 
-                var x = rand.Next(8);
-                switch (x)
+                switch (rand.Next(8))
                 {
                     case 0:
                         return new GALLANEXGeneral(GALLANEXLuckyPoint._1Points);
@@ -251,8 +246,7 @@ namespace GALLANEX.Models
                 {
                     return new GALLANEXGeneral(GALLANEXLuckyPoint._5000Points);
                 }
-                var x = rand.Next(8);
-                switch (x)
+                switch (rand.Next(8))
                 {
                     case 0:
                         return new GALLANEXGeneral(GALLANEXLuckyPoint._1Points);
@@ -291,8 +285,7 @@ namespace GALLANEX.Models
                 }
 
 
-                var x = rand.Next(8);
-                switch (x)
+                switch (rand.Next(8))
                 {
                     case 0:
                         return new GALLANEXGeneral(GALLANEXLuckyPoint._50Points);

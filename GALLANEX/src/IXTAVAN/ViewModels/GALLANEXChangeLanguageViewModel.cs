@@ -9,14 +9,14 @@ namespace IXTAVAN.ViewModels
     {
         public ObservableCollection<GALLANEXMyLanguage> FontListObservable
         {
-            get { return fontListObservable; }
+            get { return languageListObservable; }
             set
             {
-                fontListObservable = value;
+                languageListObservable = value;
                 NotifyPropertyChanged("FontListObservable");
             }
         }
 
-        private ObservableCollection<GALLANEXMyLanguage> fontListObservable = new ObservableCollection<GALLANEXMyLanguage>();
+        private ObservableCollection<GALLANEXMyLanguage> languageListObservable = new ObservableCollection<GALLANEXMyLanguage>();
     }
 }

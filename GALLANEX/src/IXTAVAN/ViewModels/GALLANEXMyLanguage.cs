@@ -24,11 +24,11 @@ namespace IXTAVAN.ViewModels
 					CultureInfo info = cultureInfos[i];
 					try
 					{
-						string c2 = info.TwoLetterISOLanguageName;
-						string symbol = info.ThreeLetterISOLanguageName.ToLower();
-						if (!languageCodesDict.ContainsKey(symbol))
+						string twoLetterCode = info.TwoLetterISOLanguageName;
+						string threeLetterCode = info.ThreeLetterISOLanguageName.ToLower();
+						if (!languageCodesDict.ContainsKey(threeLetterCode))
 						{
-							languageCodesDict.Add(symbol, c2);
+							languageCodesDict.Add(threeLetterCode, twoLetterCode);
 						}
 					}
 					catch (CultureNotFoundException)

@@ -161,11 +161,11 @@ namespace MoneyOnline.Models
 
     public class LiveWithRartnerClass
     {
-        LiveWithRartner liveWithRartner;
+        LiveWithRartner liveWithPartner;
 
         public string ToStringENG()
         {
-            switch (liveWithRartner)
+            switch (liveWithPartner)
             {
                 case LiveWithRartner.Yes: return "Living with partner";
                 case LiveWithRartner.No: return "Does not live with your partner";
@@ -175,9 +175,9 @@ namespace MoneyOnline.Models
             }
         }
 
-        public LiveWithRartnerClass(LiveWithRartner isLiveWithRartner)
+        public LiveWithRartnerClass(LiveWithRartner isLiveWithPartner)
         {
-            liveWithRartner = isLiveWithRartner;
+            liveWithPartner = isLiveWithPartner;
         }
 
 
