@@ -20,7 +20,7 @@ namespace PopupApp
     {
         public bool IsAnswer;
         public string QuestionContent;
-        int indexrandQuestion;
+        int questionIndex;
         protected override void OnAppearing()
         {
             IsAnswer = false;
@@ -69,16 +69,16 @@ namespace PopupApp
             testVoiceList.Add(new GALLANEXTextVoiceInfo(GALLANEXTopicChoose.Work, "일은 삶의 일부입니다."));
 
             GALLANEXLocationHandle.ResetAllLocateList();
-            indexrandQuestion = rand.Next(1000000) % testVoiceList.Count;
+            questionIndex = rand.Next(1000000) % testVoiceList.Count;
 
             GALLANEXConfigure.SetMaxVolume(this);
             labDescription.Text = "The voices is clear or not?" + Environment.NewLine + "Is it a male or female voice?";
-            SayTestListionning();
+            SayTestListening();
 
             //gửi tin xác nhận số voice lúc nhấn speaking
             GALLANEXConfigure.SendLogToServer("Popup AskVoice: " + GALLANEXLocationHandle.LocateList.Count.ToString() + " voices", "");
         }
-        async void SayTestListionning()
+        async void SayTestListening()
         {
             await GALLANEXConfigure.SpeakByUserLanguage("For better learning, we need voice testing. Please tell us the following voice is clear? Is it a male or female voice?", cts);
             await Task.Delay(2000);
@@ -103,12 +103,12 @@ namespace PopupApp
                 this.IsAnswer = true;
                 return;
             }
-            indexrandQuestion++;
-            if(indexrandQuestion >= testVoiceList.Count)
+            questionIndex++;
+            if(questionIndex >= testVoiceList.Count)
             {
-                indexrandQuestion = 0;
+                questionIndex = 0;
             }
-            QuestionContent = testVoiceList[indexrandQuestion].sentence;
+            QuestionContent = testVoiceList[questionIndex].sentence;
 
             cts = new CancellationTokenSource();
             await GALLANEXConfigure.SpeakNow(QuestionContent, GALLANEXLocationHandle.LocateList[CurrentLocateIndex].locate, cts);

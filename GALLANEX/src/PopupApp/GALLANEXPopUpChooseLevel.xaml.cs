@@ -47,11 +47,11 @@ namespace PopupApp
         {
             InitializeComponent();
             this.CloseWhenBackgroundIsClicked = false;
-            TranslateToUserLangue();
+            TranslateToUserLanguage();
 
         }
 
-        void TranslateToUserLangue()
+        void TranslateToUserLanguage()
         {
             Device.BeginInvokeOnMainThread(async () =>
             {

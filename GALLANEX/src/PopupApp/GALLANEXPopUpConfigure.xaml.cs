@@ -77,14 +77,14 @@ namespace PopupApp
 
         async void ButChangeLevel_Clicked(object sender, EventArgs e)
         {
-            GALLANEXPopUpChooseLevel poupChoseLevel = new GALLANEXPopUpChooseLevel();
-            await PushAndWait(poupChoseLevel, () => poupChoseLevel.IsAnswer);
+            GALLANEXPopUpChooseLevel popupChooseLevel = new GALLANEXPopUpChooseLevel();
+            await PushAndWait(popupChooseLevel, () => popupChooseLevel.IsAnswer);
         }
 
         async void ButChangeTopic_Clicked(object sender, EventArgs e)
         {
-            GALLANEXPopUpChooseConversation poupChoseTopic = new GALLANEXPopUpChooseConversation();
-            await PushAndWait(poupChoseTopic, () => poupChoseTopic.IsAnswer);
+            GALLANEXPopUpChooseConversation popupChooseTopic = new GALLANEXPopUpChooseConversation();
+            await PushAndWait(popupChooseTopic, () => popupChooseTopic.IsAnswer);
         }
 
         async void ButUpgrade_Clicked(object sender, EventArgs e)

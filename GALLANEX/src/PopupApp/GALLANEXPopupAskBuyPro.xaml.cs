@@ -38,10 +38,10 @@ namespace PopupApp
             if (productMonth != null) priceMonth = productMonth.LocalizedPrice;
             BuyProTuan.Text = "PRO 1: " + priceWeek.Replace("\"", "").ToUpper() + " /WEEK" + Environment.NewLine + "No trial";
             BuyProThang.Text = "PRO 2: " + priceMonth.Replace("\"", "").ToUpper() + " /MONTH" + Environment.NewLine + "3 days free trial before charged" + Environment.NewLine + "Cancel within 3 days to avoid charges";
-            DichNghia();
+            TranslateToUserLanguage();
         }
 
-        async void DichNghia()
+        async void TranslateToUserLanguage()
         {
             labTitle.Text = await GALLANEXConfigure.TranslateTo(labTitle.Text, "auto", GALLANEXChatList.viewModel.consoultCase.UserLanguage);
             labContent.Text = await GALLANEXConfigure.TranslateTo(labContent.Text, "auto", GALLANEXChatList.viewModel.consoultCase.UserLanguage);

@@ -34,17 +34,17 @@ namespace PopupApp
 
             IsAnswer = false;
 
-            var listin = new List<MoneyOnline.Models.GenderIdentifyClass>();
-            listin.Add(new MoneyOnline.Models.GenderIdentifyClass(MoneyOnline.Models.GenderIdentify.Male));
-            listin.Add(new MoneyOnline.Models.GenderIdentifyClass(MoneyOnline.Models.GenderIdentify.Female));
-            listin.Add(new MoneyOnline.Models.GenderIdentifyClass(MoneyOnline.Models.GenderIdentify.Other));
+            var genderList = new List<MoneyOnline.Models.GenderIdentifyClass>();
+            genderList.Add(new MoneyOnline.Models.GenderIdentifyClass(MoneyOnline.Models.GenderIdentify.Male));
+            genderList.Add(new MoneyOnline.Models.GenderIdentifyClass(MoneyOnline.Models.GenderIdentify.Female));
+            genderList.Add(new MoneyOnline.Models.GenderIdentifyClass(MoneyOnline.Models.GenderIdentify.Other));
 
-            pickerGender.ItemsSource = listin;
+            pickerGender.ItemsSource = genderList;
 
 
-            DichNghia();
+            TranslateToUserLanguage();
         }
-        private async void DichNghia()
+        private async void TranslateToUserLanguage()
         {
             labTitle.Text = await GALLANEXConfigure.TranslateTo(labTitle.Text, "auto", GALLANEXChatList.viewModel.consoultCase.UserLanguage);
             labNoiDung.Text = await GALLANEXConfigure.TranslateTo(labNoiDung.Text, "auto", GALLANEXChatList.viewModel.consoultCase.UserLanguage);

@@ -18,7 +18,7 @@ namespace PopupApp
         /// <summary>
         /// Constructor khi la màn hình xin huy qc
         /// </summary>
-        public GALLANEXPopupAskRemoveAds(string noidung)
+        public GALLANEXPopupAskRemoveAds(string content)
         {
 
             InitializeComponent();
@@ -26,7 +26,7 @@ namespace PopupApp
             // close the popup.
             CloseWhenBackgroundIsClicked = false;
             IsAnswer = false;
-            labNoiDung.Text = noidung;
+            labNoiDung.Text = content;
 
         }
 

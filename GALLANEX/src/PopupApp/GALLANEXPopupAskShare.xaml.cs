@@ -75,11 +75,11 @@ namespace PopupApp
 
         private async void ImageButton_Clicked(object sender, EventArgs e)
         {
-            string voice = GALLANEXConfigure.Extraction.SampleSharePostClip; ;
+            string videoUrl = GALLANEXConfigure.Extraction.SampleSharePostClip; ;
             if (isShareImageWhoView)
-                voice = GALLANEXConfigure.Extraction.SampleSharePostImage;
-            GALLANEXPopupPlayVideo popupLoading = new GALLANEXPopupPlayVideo(voice, "SAMPLE ADS");
-            await PopupNavigation.Instance.PushAsync(popupLoading);
+                videoUrl = GALLANEXConfigure.Extraction.SampleSharePostImage;
+            GALLANEXPopupPlayVideo popupPlayVideo = new GALLANEXPopupPlayVideo(videoUrl, "SAMPLE ADS");
+            await PopupNavigation.Instance.PushAsync(popupPlayVideo);
         }
 
         protected override bool OnBackButtonPressed()

@@ -34,44 +34,36 @@ namespace PopupApp
             {
                 teacherList = new List<GALLANEXModel>();
                 GALLANEXModel model = new GALLANEXModel(0);
-                Locale locale = GALLANEXLocationHandle.getMaleVoiceLocation();
-                model.modelLocate = locale;
+                model.modelLocate = GALLANEXLocationHandle.getMaleVoiceLocation();
                 teacherList.Add(model);
 
                 GALLANEXModel model1 = new GALLANEXModel(1);
-                Locale locale1 = GALLANEXLocationHandle.getFemaleVoiceLocation();
-                model1.modelLocate = locale1;
+                model1.modelLocate = GALLANEXLocationHandle.getFemaleVoiceLocation();
                 teacherList.Add(model1);
 
 
                 GALLANEXModel model2 = new GALLANEXModel(2);
-                Locale locale2 = GALLANEXLocationHandle.getMaleVoiceLocation();
-                model2.modelLocate = locale2;
+                model2.modelLocate = GALLANEXLocationHandle.getMaleVoiceLocation();
                 teacherList.Add(model2);
 
                 GALLANEXModel model3 = new GALLANEXModel(3);
-                Locale locale3 = GALLANEXLocationHandle.getFemaleVoiceLocation();
-                model3.modelLocate = locale3;
+                model3.modelLocate = GALLANEXLocationHandle.getFemaleVoiceLocation();
                 teacherList.Add(model3);
 
                 GALLANEXModel model4 = new GALLANEXModel(4);
-                Locale locale4 = GALLANEXLocationHandle.getMaleVoiceLocation();
-                model4.modelLocate = locale4;
+                model4.modelLocate = GALLANEXLocationHandle.getMaleVoiceLocation();
                 teacherList.Add(model4);
 
                 GALLANEXModel model5 = new GALLANEXModel(5);
-                Locale locale5 = GALLANEXLocationHandle.getFemaleVoiceLocation();
-                model5.modelLocate = locale5;
+                model5.modelLocate = GALLANEXLocationHandle.getFemaleVoiceLocation();
                 teacherList.Add(model5);
 
                 GALLANEXModel model6 = new GALLANEXModel(6);
-                Locale locale6 = GALLANEXLocationHandle.getMaleVoiceLocation();
-                model6.modelLocate = locale6;
+                model6.modelLocate = GALLANEXLocationHandle.getMaleVoiceLocation();
                 teacherList.Add(model6);
 
                 GALLANEXModel model7 = new GALLANEXModel(7);
-                Locale locale7 = GALLANEXLocationHandle.getFemaleVoiceLocation();
-                model7.modelLocate = locale7;
+                model7.modelLocate = GALLANEXLocationHandle.getFemaleVoiceLocation();
                 teacherList.Add(model7);
             }
             if (teacherList[0].modelLocate == null)
@@ -169,9 +161,9 @@ namespace PopupApp
             }
             if (promptFlag)
             {
-                GALLANEXPopUpAskVoice poupAskTestVoice = new GALLANEXPopUpAskVoice();
-                await PopupNavigation.Instance.PushAsync(poupAskTestVoice);
-                while (poupAskTestVoice.IsAnswer == false)
+                GALLANEXPopUpAskVoice popupAskTestVoice = new GALLANEXPopUpAskVoice();
+                await PopupNavigation.Instance.PushAsync(popupAskTestVoice);
+                while (popupAskTestVoice.IsAnswer == false)
                 {
                     await Task.Delay(TimeSpan.FromSeconds(1f));
                 }

@@ -25,7 +25,7 @@ namespace PopupApp
         private int numberTryThisWord = 0;
 
         private CancellationTokenSource cts = new CancellationTokenSource();
-        bool isClickTakAlready = false;
+        bool isClickTalkAlready = false;
         bool isJustOpen = true;
         private bool IsSpeaking=false;
         private int countSpeaking=0;
@@ -37,7 +37,7 @@ namespace PopupApp
         private async void ShowTipAfter10Second()
         {
             await Task.Delay(TimeSpan.FromSeconds(10));
-            if(!isClickTakAlready)
+            if(!isClickTalkAlready)
             {
                 butAskTalkTip.IsVisible = true;
             }
@@ -50,7 +50,7 @@ namespace PopupApp
             base.OnDisappearing();
         }
 
-        public GALLANEXPopupVocabularyPractice(string sentence,string phienam,string dich,string image, Locale voice)
+        public GALLANEXPopupVocabularyPractice(string sentence,string phonetic,string meaning,string image, Locale voice)
         {
             InitializeComponent();
             IsAnswer = false;
@@ -58,12 +58,12 @@ namespace PopupApp
             SentenceToSpeak = sentence;
             numberTryThisWord = 0;
             labSentenceToRead.Text = sentence;
-            labSentencePhienAm.Text = phienam;
+            labSentencePhienAm.Text = phonetic;
             labPercenCorrect.Text = "Wait for speaking ...";
             labPercenCorrect.TextColor = Color.Gray;
             labPercenCorrect.FontSize=15;
             labPercenCorrect.FontAttributes = FontAttributes.None;
-            labSentenceDich.Text = dich;
+            labSentenceDich.Text = meaning;
             ImageSentence.Source = image;
             butSpeak_Clicked(null, null);
         }
@@ -89,7 +89,7 @@ namespace PopupApp
 
         private async void butSpeak_Clicked(object sender, EventArgs e)
         {
-            isClickTakAlready = true;
+            isClickTalkAlready = true;
             butAskTalkTip.IsVisible = false;
             if (IsSpeaking == true)
             {
@@ -114,29 +114,29 @@ namespace PopupApp
             countSpeaking=0;
             IsSpeaking = true;
             butSpeak.Source = "Micro3.png";
-            string requestBody = "";
-            requestBody = await GALLANEXConfigure.GetTextFromSpeechByGoogleService(this,"ko-KR");
-            if (requestBody.ToLower().Replace("\"","") == "Error".ToLower().Replace("\"", ""))
+            string spokenText = "";
+            spokenText = await GALLANEXConfigure.GetTextFromSpeechByGoogleService(this,"ko-KR");
+            if (spokenText.ToLower().Replace("\"","") == "Error".ToLower().Replace("\"", ""))
             {
-                requestBody = await GALLANEXConfigure.GetTextFromSpeechByGoogleService(this,"ko-KR");
-                if (requestBody.ToLower().Replace("\"", "") == "Error".ToLower().Replace("\"", ""))
-                    requestBody = "Can not read";
+                spokenText = await GALLANEXConfigure.GetTextFromSpeechByGoogleService(this,"ko-KR");
+                if (spokenText.ToLower().Replace("\"", "") == "Error".ToLower().Replace("\"", ""))
+                    spokenText = "Can not read";
             }
-            int percen = 0;
-            if (requestBody.Length > 0)
+            int percent = 0;
+            if (spokenText.Length > 0)
             {
-                percen = checkPercentCorrect(requestBody, SentenceToSpeak);
+                percent = checkPercentCorrect(spokenText, SentenceToSpeak);
             }
-            labPercenCorrect.Text = percen + "%";
-            labSentenceToRead.Text = toHTMLResult(requestBody, SentenceToSpeak);
+            labPercenCorrect.Text = percent + "%";
+            labSentenceToRead.Text = toHTMLResult(spokenText, SentenceToSpeak);
             labPercenCorrect.FontSize = 25;
             labPercenCorrect.FontAttributes = FontAttributes.Bold;
             butSpeak.Source = "Micro.png";
            
-            if (percen >= 80)
+            if (percent >= 80)
             {
                 labPercenCorrect.TextColor = Color.DarkGreen;
-                if(percen >= 95)
+                if(percent >= 95)
                 {
                     labPercenCorrect.Text += " - Excellent";
                     GALLANEXConfigure.PlaySoundTraLoiDung();
@@ -149,7 +149,7 @@ namespace PopupApp
                 }
                 GALLANEXConfigure.IncreateCurrentTopicPoint();
             }
-            else if(percen > 50){
+            else if(percent > 50){
 
                 labPercenCorrect.TextColor = Color.Gray;
                 labPercenCorrect.Text += " - Try a little more";
@@ -207,33 +207,31 @@ namespace PopupApp
         {
             string pattern = @"[\p{P}\p{S}]+"; // punctuation or symbol
             string replacement = " ";
-            Regex regex = new Regex(pattern);
-            return regex.Replace(input, replacement);
+            return new Regex(pattern).Replace(input, replacement);
         }
-        private int checkPercentCorrect(string Speaksting, string CorrectString)
+        private int checkPercentCorrect(string SpokenString, string CorrectString)
         {
-            Speaksting = RemovePunctuation(Speaksting.Replace(@",","")).ToLower().Replace("  ", " ").Trim();
+            SpokenString = RemovePunctuation(SpokenString.Replace(@",","")).ToLower().Replace("  ", " ").Trim();
             CorrectString = RemovePunctuation(CorrectString.ToLower().Trim().Replace("  "," "));
             CorrectString = CorrectString.Replace(" ", "");
             int numberCorrect = 0;
             string[] CorrectWords = GALLANEX.Models.GALLANEXUtility.SplitString(CorrectString);
             foreach (var word in CorrectWords)
             {
-                if (Speaksting.Contains(word))
+                if (SpokenString.Contains(word))
                     numberCorrect++;
             }
-            int percencorrect=100 * numberCorrect / CorrectWords.Length;
-            return percencorrect;
+            return 100 * numberCorrect / CorrectWords.Length;
         }
-        private string toHTMLResult(string Speaksting, string CorrectString)
+        private string toHTMLResult(string SpokenString, string CorrectString)
         {         
             string stringResult = "";
-            Speaksting = RemovePunctuation(Speaksting.Replace(@",","")).ToLower().Replace("  "," ").Trim();
+            SpokenString = RemovePunctuation(SpokenString.Replace(@",","")).ToLower().Replace("  "," ").Trim();
             CorrectString = RemovePunctuation(CorrectString.ToLower().Trim().Replace("  "," "));
             string[] CorrectWords = GALLANEX.Models.GALLANEXUtility.SplitString(CorrectString);
             foreach (var word in CorrectWords)
             {
-                if (Speaksting.Contains(word))
+                if (SpokenString.Contains(word))
                     stringResult += "<span style=\"color:#056107\">" + word + "</span>";
                 else
                     stringResult += "<span style=\"color:red\">" + word + "</span>";

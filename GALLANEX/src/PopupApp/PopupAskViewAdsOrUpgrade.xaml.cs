@@ -21,9 +21,9 @@ namespace PopupApp
             isShareImageWhoView = isShareWhoView;
             InitializeComponent();
             CloseWhenBackgroundIsClicked = false;
-            DichNoiDung();
+            TranslateContent();
         }
-        async void DichNoiDung()
+        async void TranslateContent()
         {
             if (TileLocalLanguage == "")
                 TileLocalLanguage = await GALLANEXConfigure.TranslateTo(LabTitle.Text, "auto", GALLANEXChatList.viewModel.consoultCase.UserLanguage);

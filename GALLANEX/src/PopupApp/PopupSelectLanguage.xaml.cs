@@ -21,18 +21,18 @@ namespace PopupApp
         public static bool IsOpenAlready = false;
         public string SelectLanguage = "";
         public string oldLanguage = "";
-        public PopupSelectLanguage(string mainContryCode)
+        public PopupSelectLanguage(string mainLanguageCode)
         {
             InitializeComponent();
             IsAnswer = false;
-            oldLanguage = mainContryCode;
+            oldLanguage = mainLanguageCode;
             labNoiDung.Text = "Choose your native language";
-            LoadLanguage(mainContryCode);
+            LoadLanguage(mainLanguageCode);
         }
 
-        async void LoadLanguage(string mainContryCode)
+        async void LoadLanguage(string mainLanguageCode)
         {
-            var locales = await GALLANEXLocationHandle.getAllLocate(mainContryCode);
+            var locales = await GALLANEXLocationHandle.getAllLocate(mainLanguageCode);
             viewModel = new GALLANEXChangeLanguageViewModel();
             if (locales != null)
             {
@@ -43,7 +43,7 @@ namespace PopupApp
             }
             try
             {
-                labNoiDung.Text = await GALLANEXConfigure.TranslateTo(labNoiDung.Text, "en", mainContryCode);
+                labNoiDung.Text = await GALLANEXConfigure.TranslateTo(labNoiDung.Text, "en", mainLanguageCode);
             }
             catch { }
             this.BindingContext = viewModel;
@@ -72,7 +72,7 @@ namespace PopupApp
             base.OnAppearing();
         }
         
-        async void Cancle_Clicked(object sender, EventArgs e)
+        async void Cancel_Clicked(object sender, EventArgs e)
         {
             SelectLanguage = oldLanguage;
             IsAnswer = true;
@@ -81,9 +81,9 @@ namespace PopupApp
 
         async void ListViewFont_ItemTapped(object sender, ItemTappedEventArgs e)
         {
-            var s = (GALLANEXMyLanguage)ListViewFont.SelectedItem;
+            var selectedLanguage = (GALLANEXMyLanguage)ListViewFont.SelectedItem;
             
-            GALLANEXChatList.viewModel.consoultCase.UserLanguage = s.Code;
+            GALLANEXChatList.viewModel.consoultCase.UserLanguage = selectedLanguage.Code;
             GALLANEXChatList.viewModel.consoultCase.UserLocate = await GALLANEXLocationHandle.getLocateOfCurrent(GALLANEXChatList.viewModel.consoultCase.UserLanguage);
             IsAnswer = true;
             await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAsync(true);
