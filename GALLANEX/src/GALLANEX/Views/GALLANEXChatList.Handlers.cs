@@ -12,7 +12,7 @@ namespace GALLANEX.Views
 {
     public partial class GALLANEXChatList : ContentPage
     {
-        private async void butDelte_Clicked(object sender, EventArgs e)
+        private async void butRecord_Clicked(object sender, EventArgs e)
         {
             butAskTalkTip.IsVisible = false;
             BoxHideAllRecord.IsVisible = false;
@@ -22,8 +22,8 @@ namespace GALLANEX.Views
             Random r = new Random();
 
             butAskTalkTip.IsVisible = false;
-            int ykeyTip = CurrentykeyShowTip = (int)DateTime.Now.Ticks;
-            ShowTipAfterSomeSecond(ykeyTip, 10);
+            int tipKey = CurrentTipKey = (int)DateTime.Now.Ticks;
+            ShowTipAfterSomeSecond(tipKey, 10);
 
             Models.GALLANEXConfigure.CancelSpeech(cts);
             await Task.Delay(100);
@@ -59,16 +59,16 @@ await Models.GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, "ko-KR");
             ImageAddXP.IsVisible = false;
 
         }
-        private async void updateReferencyAndSampleByTopic()
+        private async void updateReferenceAndSampleByTopic()
         {
-            string UserVoiceChoose = viewModel.consoultCase.TopicChoose.Replace(" ", "").ToUpper();
+            string topicKey = viewModel.consoultCase.TopicChoose.Replace(" ", "").ToUpper();
 
             string content = await Models.GALLANEXConfigure.GetTopicReference((int)viewModel.consoultCase.topic, (int)viewModel.consoultCase.level);
 
             sampleQuestionHintList = await Models.GALLANEXConfigure.GetSampleQuestionHint((int)viewModel.consoultCase.topic);
             labSampleContent.Text = content;
 
-            samepleStringOfChat = await Models.GALLANEXConfigure.GetTopicSample(UserVoiceChoose);
+            sampleStringOfChat = await Models.GALLANEXConfigure.GetTopicSample(topicKey);
 
 
         }
@@ -88,7 +88,7 @@ await Models.GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, "ko-KR");
                     });
                 cts = new CancellationTokenSource();
 
-                var currentTokne = cts;
+                var currentToken = cts;
 
 
                 string[] SentenceList = content.Split('.');
@@ -96,7 +96,7 @@ await Models.GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, "ko-KR");
 
                 for (int i = 0; i < SentenceList.Length; i++)
                 {
-                    if (currentTokne.Equals(cts) == false)
+                    if (currentToken.Equals(cts) == false)
                     {
                         break;
                     }
@@ -108,7 +108,7 @@ await Models.GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, "ko-KR");
                     {
                         if (needSpeechContent.Length > 1)
                         {
-                            StartMediaAfter1s();
+                            StartMediaAfterDelay();
 
                             if (IsUseSubtitle == true)
                             {
@@ -118,8 +118,7 @@ await Models.GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, "ko-KR");
                             }
                             else
                             {
-                                string stringTranslate = await Models.GALLANEXConfigure.TranslateTo(needSpeechContent, "auto", viewModel.consoultCase.UserLanguage);
-                                await Models.GALLANEXConfigure.SpeakByUserLanguage(stringTranslate, cts);
+                                await Models.GALLANEXConfigure.SpeakByUserLanguage(await Models.GALLANEXConfigure.TranslateTo(needSpeechContent, "auto", viewModel.consoultCase.UserLanguage), cts);
                             }
 
                             needSpeechContent = "";
@@ -145,34 +144,34 @@ await Models.GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, "ko-KR");
         private async Task AskSeeDialogue()
         {
             SpeakNowOfHELP("Would you like to see a sample conversation on this topic?");
-            GALLANEXPopupContinueOrBack poupThongBaoAskContinueOrLearnAgain = new GALLANEXPopupContinueOrBack("Would you like to see a sample conversation on this topic?",
+            GALLANEXPopupContinueOrBack popupAskSeeSample = new GALLANEXPopupContinueOrBack("Would you like to see a sample conversation on this topic?",
                    "Yes, please",
                    true,
                    "No need", "");
-            await PopupNavigation.Instance.PushAsync(poupThongBaoAskContinueOrLearnAgain, true);
+            await PopupNavigation.Instance.PushAsync(popupAskSeeSample, true);
 
-            while (poupThongBaoAskContinueOrLearnAgain.IsAnswer == false)
+            while (popupAskSeeSample.IsAnswer == false)
             {
                 await Task.Delay(TimeSpan.FromSeconds(1));
             }
 
-            if (poupThongBaoAskContinueOrLearnAgain.IsBack == false)
+            if (popupAskSeeSample.IsBack == false)
             {
-                var MainPage = new Views.GALLANEXLeaning();
-                await Navigation.PushAsync(MainPage);
+                var learningPage = new Views.GALLANEXLeaning();
+                await Navigation.PushAsync(learningPage);
             }
 
         }
         private async void butChangeTopic_Clicked(object sender, EventArgs e)
         {
-            PopupApp.GALLANEXPopUpChooseConversation poupChoseTopic = new PopupApp.GALLANEXPopUpChooseConversation();
-            await PopupNavigation.Instance.PushAsync(poupChoseTopic, true);
+            PopupApp.GALLANEXPopUpChooseConversation popupChooseTopic = new PopupApp.GALLANEXPopUpChooseConversation();
+            await PopupNavigation.Instance.PushAsync(popupChooseTopic, true);
 
-            while (poupChoseTopic.IsAnswer == false)
+            while (popupChooseTopic.IsAnswer == false)
             {
                 await Task.Delay(TimeSpan.FromSeconds(1));
             }
-            updateReferencyAndSampleByTopic();
+            updateReferenceAndSampleByTopic();
 
             string textOutput = "환영," + viewModel.consoultCase.NameOfHuman + ", 새로운 화제에";
             if (ListViewChat.IsVisible == true)
@@ -227,10 +226,10 @@ await Models.GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, "ko-KR");
             string Userlanguage = viewModel.consoultCase.UserLanguage;
 
 
-            PopupApp.GALLANEXPopupTranslate poupTranslate = new PopupApp.GALLANEXPopupTranslate(Models.GALLANEXConfigure.AiHistory, Userlanguage);
-            await PopupNavigation.Instance.PushAsync(poupTranslate, true);
+            PopupApp.GALLANEXPopupTranslate popupTranslate = new PopupApp.GALLANEXPopupTranslate(Models.GALLANEXConfigure.AiHistory, Userlanguage);
+            await PopupNavigation.Instance.PushAsync(popupTranslate, true);
 
-            while (poupTranslate.IsAnswer == false)
+            while (popupTranslate.IsAnswer == false)
             {
                 await Task.Delay(TimeSpan.FromSeconds(1));
             }
@@ -240,10 +239,10 @@ await Models.GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, "ko-KR");
         private async void butShowChangeLevel_Clicked(object sender, EventArgs e)
         {
 
-            PopupApp.GALLANEXPopUpChooseLevel poupChoseLevel = new PopupApp.GALLANEXPopUpChooseLevel();
-            await PopupNavigation.Instance.PushAsync(poupChoseLevel, true);
+            PopupApp.GALLANEXPopUpChooseLevel popupChooseLevel = new PopupApp.GALLANEXPopUpChooseLevel();
+            await PopupNavigation.Instance.PushAsync(popupChooseLevel, true);
 
-            while (poupChoseLevel.IsAnswer == false)
+            while (popupChooseLevel.IsAnswer == false)
             {
                 await Task.Delay(TimeSpan.FromSeconds(1));
             }
@@ -285,12 +284,12 @@ await Models.GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, "ko-KR");
         {
             string Userlanguage = viewModel.consoultCase.UserLanguage;
 
-            PopupApp.GALLANEXPopupTranslate poupTranslate = new PopupApp.GALLANEXPopupTranslate(
+            PopupApp.GALLANEXPopupTranslate popupTranslate = new PopupApp.GALLANEXPopupTranslate(
              labSampleContent.Text,
                Userlanguage);
-            await PopupNavigation.Instance.PushAsync(poupTranslate, true);
+            await PopupNavigation.Instance.PushAsync(popupTranslate, true);
 
-            while (poupTranslate.IsAnswer == false)
+            while (popupTranslate.IsAnswer == false)
             {
                 await Task.Delay(TimeSpan.FromSeconds(1));
             }
@@ -298,13 +297,12 @@ await Models.GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, "ko-KR");
 
         private async void OnLabelTapped(object sender, EventArgs e)
         {
-            string needPRonounce = ((Label)sender).Text;
+            string tappedText = ((Label)sender).Text;
 
-            string Userlanguage = viewModel.consoultCase.UserLanguage;
-            PopupApp.GALLANEXPopupTranslate poupTranslate = new PopupApp.GALLANEXPopupTranslate(needPRonounce, Userlanguage);
-            await PopupNavigation.Instance.PushAsync(poupTranslate, true);
+            PopupApp.GALLANEXPopupTranslate popupTranslate = new PopupApp.GALLANEXPopupTranslate(tappedText, viewModel.consoultCase.UserLanguage);
+            await PopupNavigation.Instance.PushAsync(popupTranslate, true);
 
-            while (poupTranslate.IsAnswer == false)
+            while (popupTranslate.IsAnswer == false)
             {
                 await Task.Delay(TimeSpan.FromSeconds(1));
             }
@@ -386,20 +384,17 @@ await Models.GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, viewModel.
 
         private async void TranslateChatItem_Clicked(object sender, EventArgs e)
         {
-            if (IsStranSlating == true)
+            if (IsTranslating == true)
             {
                 return;
             }
-            IsStranSlating = true;
+            IsTranslating = true;
             string content = ((GALLANEX.ViewModels.GALLANEXChatItem)((ImageButton)sender).BindingContext).Content;
-            string UserlanguType;
-            UserlanguType = viewModel.consoultCase.UserLanguage;
-            string contentToTran = await Models.GALLANEXConfigure.TranslateTo(content, "auto", UserlanguType);
 
-            await Models.GALLANEXConfigure.SpeakNow(contentToTran, viewModel.consoultCase.UserLocate, cts);
+            await Models.GALLANEXConfigure.SpeakNow(await Models.GALLANEXConfigure.TranslateTo(content, "auto", viewModel.consoultCase.UserLanguage), viewModel.consoultCase.UserLocate, cts);
 
 
-            IsStranSlating = false;
+            IsTranslating = false;
         }
 
         private void butShare_Clicked(object sender, EventArgs e)
@@ -418,8 +413,8 @@ await Models.GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, viewModel.
             Models.GALLANEXConfigure.CancelSpeech(cts);
             cts = new CancellationTokenSource();
 
-            var MainPage = new Views.GALLANEXLeaning();
-            Navigation.PushAsync(MainPage);
+            var learningPage = new Views.GALLANEXLeaning();
+            Navigation.PushAsync(learningPage);
         }
 
         private async void butTranslate_Clicked(object sender, EventArgs e)
@@ -432,8 +427,7 @@ await Models.GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, viewModel.
             butTranslate.IsVisible = false;
 
             string Userlanguage = viewModel.consoultCase.UserLanguage;
-            string contentToTran = await Models.GALLANEXConfigure.TranslateTo(ToRepeat, "auto", Userlanguage);
-            await SpeakLocalLanguage(contentToTran);
+            await SpeakLocalLanguage(await Models.GALLANEXConfigure.TranslateTo(ToRepeat, "auto", Userlanguage));
 
             await Task.Delay(TimeSpan.FromSeconds(1));
             butTranslate.IsVisible = true;
@@ -457,7 +451,7 @@ await Models.GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, viewModel.
         async void ShowTipAfterSomeSecond(int activateKey, int NumberSecondWait = 3)
         {
             await Task.Delay(TimeSpan.FromSeconds(NumberSecondWait));
-            if (activateKey == CurrentykeyShowTip)
+            if (activateKey == CurrentTipKey)
             {
                 if (butAuto.IsToggled == false)
                 {
@@ -486,8 +480,7 @@ await Models.GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, viewModel.
         {
 
             string Userlanguage = viewModel.consoultCase.UserLanguage;
-            string contentToTran = await Models.GALLANEXConfigure.TranslateTo(currentHint.SampleSentence, "auto", Userlanguage);
-            await SpeakLocalLanguage(contentToTran);
+            await SpeakLocalLanguage(await Models.GALLANEXConfigure.TranslateTo(currentHint.SampleSentence, "auto", Userlanguage));
         }
 
         private async void butSoundHint_Clicked(object sender, EventArgs e)

@@ -101,7 +101,7 @@ namespace GALLANEX.Views
                 };
 
                 NameScope.SetNameScope(MyCell, new NameScope());
-                ((INameScope)NameScope.GetNameScope(MyCell)).RegisterName("TranslateChatItem", btn);
+                NameScope.GetNameScope(MyCell).RegisterName("TranslateChatItem", btn);
                 btn.StyleId = btn.StyleId ?? "TranslateChatItem";
 
                 return MyCell;

@@ -391,7 +391,7 @@ namespace GALLANEX.Views
             butRecord.HorizontalOptions = LayoutOptions.End;
             butRecord.HeightRequest = 50;
             butRecord.BackgroundColor = Color.Transparent;
-            butRecord.Clicked += butDelte_Clicked;
+            butRecord.Clicked += butRecord_Clicked;
 
             Grid.SetRow(butRecord, 0);
             Grid.SetColumn(butRecord, 3);

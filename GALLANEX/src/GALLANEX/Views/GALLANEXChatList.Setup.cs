@@ -11,15 +11,15 @@ namespace GALLANEX.Views
     public partial class GALLANEXChatList : ContentPage
     {
         string ToRepeat = "";
-        bool isFristimeCheck = true;
+        bool isFirstTimeCheck = true;
         bool IsChecking = false;
         int countChecking = 0;
         bool isLastError = false;
-        int CurrentykeyShowTip = 0;
+        int CurrentTipKey = 0;
         bool IsUseSubtitle = false;
-        bool IsStranSlating = false;
+        bool IsTranslating = false;
         List<GALLANEXSampleQuestionItem> sampleQuestionHintList = new List<GALLANEXSampleQuestionItem>();
-        string samepleStringOfChat = "";
+        string sampleStringOfChat = "";
         GALLANEXSampleQuestionItem currentHint = new GALLANEXSampleQuestionItem(0, "", "");
         int indexHint = -1;
         bool isAskedDownloadVoice = false;
@@ -36,7 +36,7 @@ namespace GALLANEX.Views
             BindingContext = viewModel;
             ListViewChat.ItemTemplate = LoadDataTemplate();
             MediaPlay.Source = "ms-appx:///" + viewModel.consoultCase.ModelAIVideo;
-            updateReferencyAndSampleByTopic();
+            updateReferenceAndSampleByTopic();
         }
 
         ImageButton NewButton(string source, EventHandler clicked)

@@ -29,28 +29,28 @@ namespace GALLANEX.Views
                 key = apiKeySpecial;
             }
             key = GALLANEXConfigure.Decrypt(key, "DECRYPTION_KEY_PLACEHOLDER");
-            string apiMaxToken = "100";
+            string maxWords = "100";
             switch (Level)
             {
                 case "easy":
-                    apiMaxToken = "15";
+                    maxWords = "15";
                     break;
                 case "basic":
-                    apiMaxToken = "30";
+                    maxWords = "30";
                     break;
                 case "intermediate":
-                    apiMaxToken = "50";
+                    maxWords = "50";
                     break;
                 case "difficult":
-                    apiMaxToken = "70";
+                    maxWords = "70";
                     break;
                 case "expert":
-                    apiMaxToken = "100";
+                    maxWords = "100";
                     break;
             }
             string responseText = "";
 
-              string url1 = PCLAppConfig.ConfigurationManager.AppSettings["OpenAIChatUrl"];
+              string url = PCLAppConfig.ConfigurationManager.AppSettings["OpenAIChatUrl"];
             hisUser = hisUser.Trim();
             if (hisUser.Length < 1)
             {
@@ -66,12 +66,12 @@ namespace GALLANEX.Views
                 hisAI = hisAI.Split('.')[0];
             }
             catch { }
-            string tooMuchKeyWords = topic;
+            string keyWords = topic;
             foreach (var word in GALLANEXWordItem.ListWordLearnToday.Values)
             {
-                tooMuchKeyWords+=", " + word.Word;
+                keyWords+=", " + word.Word;
             }
-            var messages = new[] { new { role = "system", content = "You are an Korean assistant named " + NameOfTeacher + ", you are teaching Korean speaking practice at an " + Level + " level on the topic of " + topic + " to a user named " + NameOfUser + ". You should often compliment users and keep the conversation short and easy to understand. Please answer in Korean, less than " + apiMaxToken + " words, and ask the user something related to the words: "+ tooMuchKeyWords }, new { role = "user", content = hisUser }, new { role = "assistant", content = hisAI }, new { role = "user", content = question } };
+            var messages = new[] { new { role = "system", content = "You are an Korean assistant named " + NameOfTeacher + ", you are teaching Korean speaking practice at an " + Level + " level on the topic of " + topic + " to a user named " + NameOfUser + ". You should often compliment users and keep the conversation short and easy to understand. Please answer in Korean, less than " + maxWords + " words, and ask the user something related to the words: "+ keyWords }, new { role = "user", content = hisUser }, new { role = "assistant", content = hisAI }, new { role = "user", content = question } };
             string param = JsonConvert.SerializeObject(new
             {
                 model = GALLANEXConfigure.Extraction.ModelChoose,
@@ -82,7 +82,7 @@ namespace GALLANEX.Views
             ServicePointManager.Expect100Continue = true;
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
-            var request = (HttpWebRequest)WebRequest.Create(url1);
+            var request = (HttpWebRequest)WebRequest.Create(url);
 
             request.Method = "POST";
             request.ContentType = "application/json";
@@ -115,22 +115,22 @@ namespace GALLANEX.Views
                 }
             }
 
-            string resultFi = "";
+            string result = "";
             if (!isError)
             {
-                resultFi = (JsonConvert.DeserializeObject<Response>(responseText)).choices[0].message.content;
-                resultFi = JsonConvert.SerializeObject(resultFi, Formatting.Indented);
+                result = (JsonConvert.DeserializeObject<Response>(responseText)).choices[0].message.content;
+                result = JsonConvert.SerializeObject(result, Formatting.Indented);
             }
             else
             {
-                resultFi = responseText;
+                result = responseText;
             }
             try
             {
-                resultFi = resultFi.Split('(')[0];
+                result = result.Split('(')[0];
             }
             catch { }
-            return resultFi;
+            return result;
         }
         public async Task<string> GetResultFromChatGPTLearnEnglishFromProSERVER(int MaxToken, string hisUser, string hisAI, string question, string NameOfTeacher, string NameOfUser, int maxTimeOut, string Level = "easy", string topic = "work")
         {
@@ -191,17 +191,17 @@ namespace GALLANEX.Views
                 responseText = "An error occurred:" + ex.Message;
                 isError = true;
             }
-            string resultFi = "";
+            string result = "";
             if (!isError)
             {
-                resultFi = (JsonConvert.DeserializeObject<Response>(responseText)).choices[0].text;
-                resultFi = JsonConvert.SerializeObject(resultFi, Formatting.Indented);
+                result = (JsonConvert.DeserializeObject<Response>(responseText)).choices[0].text;
+                result = JsonConvert.SerializeObject(result, Formatting.Indented);
             }
             else
             {
-                resultFi = responseText;
+                result = responseText;
             }
-            return resultFi;
+            return result;
         }
         private async void butSend_Clicked(object sender, EventArgs e)
         {
@@ -305,7 +305,7 @@ namespace GALLANEX.Views
                 {
                     GALLANEXConfigure.QuestionRemain--;
                 }
-                WaitTogetResultFromGPT(MaxToken, question);
+                WaitToGetResultFromGPT(MaxToken, question);
 
             }
             catch { }
@@ -313,18 +313,18 @@ namespace GALLANEX.Views
         public async Task<Locale> getLocateByName(string name = "us")
         {
             var locales = await TextToSpeech.GetLocalesAsync();
-            foreach (var local in locales)
+            foreach (var locale in locales)
             {
-                var local_string = local.Name.ToLower() + " " + local.Language.ToLower() + " " + local.Country.ToLower();
-                if (local_string.Contains("en") && local_string.Contains(name))
+                var localeText = locale.Name.ToLower() + " " + locale.Language.ToLower() + " " + locale.Country.ToLower();
+                if (localeText.Contains("en") && localeText.Contains(name))
                 {
-                    return local;
+                    return locale;
                 }
             }
             return null;
         }
 
-        private async void StartMediaAfter1s()
+        private async void StartMediaAfterDelay()
         {
             await Task.Delay(TimeSpan.FromSeconds(0.45));
             MediaPlay.Position = TimeSpan.Zero;
@@ -339,12 +339,12 @@ namespace GALLANEX.Views
                 await Task.Delay(500);
                 
                 cts = new CancellationTokenSource();
-                CancellationTokenSource currentTokne = cts;
+                CancellationTokenSource currentToken = cts;
                 var SentenceList = content.Split('.');
                 string needSpeechContent = "";
                 for (int i = 0; i < SentenceList.Length; i++)
                 {
-                    if(currentTokne.Equals(cts)==false)
+                    if(currentToken.Equals(cts)==false)
                     {
                         break;
                     }
@@ -352,7 +352,7 @@ namespace GALLANEX.Views
                     needSpeechContent = needSpeechContent + sentence + ".";
                     if (needSpeechContent.Length > 150 || (i == SentenceList.Length - 1 && needSpeechContent.Length > 1))
                     {
-                        StartMediaAfter1s();
+                        StartMediaAfterDelay();
                         await GALLANEXConfigure.SpeakNow(needSpeechContent, viewModel.consoultCase.modelChoose.modelLocate, cts);
                         needSpeechContent = "";
                         MediaPlay.Stop();
@@ -373,7 +373,7 @@ namespace GALLANEX.Views
                 await Task.Delay(500);
 
                 cts = new CancellationTokenSource();
-                var curentTokne = cts;
+                var currentToken = cts;
                 
                 
 
@@ -382,11 +382,11 @@ namespace GALLANEX.Views
             }
             catch { }
         }
-        private async Task WaitTogetResultFromGPT(int MaxToken, string question)
+        private async Task WaitToGetResultFromGPT(int MaxToken, string question)
         {
-            if(isFristimeCheck)
+            if(isFirstTimeCheck)
             {
-                isFristimeCheck = false;
+                isFirstTimeCheck = false;
                 GALLANEXConfigure.ChangeChatGPTAPIKey();
             }
             try
@@ -404,7 +404,7 @@ namespace GALLANEX.Views
                 }
                 countChecking = 0;
                 IsChecking = true;
-                bool IsErrorOrccur = false;
+                bool isErrorOccurred = false;
                 await Task.Run(async () =>
                 {
                     try
@@ -445,15 +445,15 @@ namespace GALLANEX.Views
 
                             promptQuestion = "You are " + viewModel.consoultCase.ModelAIName + ". " + promptQuestion + "?. Please answer " + constraint + " that favor the topic of " + viewModel.consoultCase.TopicChoose + ". ";
                             GALLANEXConfigure.ChangeChatGPTAPIKey();
-                            string resilt_sub = "";
-                            resilt_sub = await GetResultFromChatGPTLearnEnglishFromProSERVERFAST(MaxToken,promptQuestion,orgQuestion);
-                            result = resilt_sub;
+                            string fallbackResult = "";
+                            fallbackResult = await GetResultFromChatGPTLearnEnglishFromProSERVERFAST(MaxToken,promptQuestion,orgQuestion);
+                            result = fallbackResult;
                             result = result.Replace("\\n\\n", "\n").Replace("\\t", "\n").Replace("\\n", "\n");
                             result = result.Substring(result.IndexOf("\n") + 1);
                             result = result.Replace("\n", Environment.NewLine).Replace("\"", "").Replace("\\", "").Trim();
                             tempCheckError = result.ToLower();
-                            resilt_sub = await GALLANEXConfigure.TranslateTo(result, "en", "ko");
-                            result = resilt_sub;
+                            fallbackResult = await GALLANEXConfigure.TranslateTo(result, "en", "ko");
+                            result = fallbackResult;
                         }
                         if (tempCheckError.Contains("error occurred") || (tempCheckError.Contains("error") && tempCheckError.Contains("server") && tempCheckError.Contains("occurr")))
                         {
@@ -461,7 +461,7 @@ namespace GALLANEX.Views
                             GALLANEXConfigure.QuestionRemain++;
                             if (isLastError == false)
                             {
-                                IsErrorOrccur = true;
+                                isErrorOccurred = true;
                                 GALLANEXConfigure.HumanHistory = "Hello";
                                 GALLANEXConfigure.AiHistory = "Hello";
                             }
@@ -483,7 +483,7 @@ namespace GALLANEX.Views
                         {
                             try
                             {
-                                if (IsErrorOrccur)
+                                if (isErrorOccurred)
                                 {
                                     txtQuestion.Text = question;
                                 }
@@ -502,8 +502,7 @@ namespace GALLANEX.Views
                                     viewModel.Busy = false;
                                     if (this.ListViewChat.IsVisible == true)
                                     {
-                                        string ttsContent = await GALLANEXConfigure.TranslateTo(result, "auto", viewModel.consoultCase.UserLanguage);
-                                        GALLANEXConfigure.ShowToast(this, ttsContent);
+                                        GALLANEXConfigure.ShowToast(this, await GALLANEXConfigure.TranslateTo(result, "auto", viewModel.consoultCase.UserLanguage));
                                     }
                                     await SpeakNow(result);
                                 }
@@ -511,17 +510,16 @@ namespace GALLANEX.Views
                                 {
                                     if (this.ListViewChat.IsVisible == true)
                                     {
-                                        string ttsContent = await GALLANEXConfigure.TranslateTo(result, "auto", viewModel.consoultCase.UserLanguage);
-                                        GALLANEXConfigure.ShowToast(this, ttsContent);
+                                        GALLANEXConfigure.ShowToast(this, await GALLANEXConfigure.TranslateTo(result, "auto", viewModel.consoultCase.UserLanguage));
                                     }
 
                                     SpeakNow(result);
                                 }
                                 if(result.Contains("our server is overloaded"))
                                 {
-                                    PopupApp.GALLANEXPopupThongBao poupThongBao = new PopupApp.GALLANEXPopupThongBao("Let's Learn Speaking".ToUpper(), "Too many questions have been sent in and our server is overloaded. I suggest we go back to learning speaking skills and then come back to practice later.", "OK","");
-                                    await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(poupThongBao, true);
-                                    while (poupThongBao.IsAnswer == false)
+                                    PopupApp.GALLANEXPopupThongBao popupNotice = new PopupApp.GALLANEXPopupThongBao("Let's Learn Speaking".ToUpper(), "Too many questions have been sent in and our server is overloaded. I suggest we go back to learning speaking skills and then come back to practice later.", "OK","");
+                                    await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(popupNotice, true);
+                                    while (popupNotice.IsAnswer == false)
                                     {
                                         await Task.Delay(TimeSpan.FromSeconds(1));
                                     }
@@ -539,7 +537,7 @@ namespace GALLANEX.Views
                                     viewModel.Busy = false;
                                     IsChecking = false;
                                     int currentTicks2 = (int)DateTime.Now.Ticks;
-                                    this.CurrentykeyShowTip = currentTicks2;
+                                    this.CurrentTipKey = currentTicks2;
                                     ShowTipAfterSomeSecond(currentTicks2, 3);
                                     return;
                                 }
@@ -560,7 +558,7 @@ namespace GALLANEX.Views
                                         viewModel.Busy = false;
                                         IsChecking = false;
                                         int currentTick2 = (int)DateTime.Now.Ticks;
-                                        this.CurrentykeyShowTip = currentTick2;
+                                        this.CurrentTipKey = currentTick2;
                                         ShowTipAfterSomeSecond(currentTick2, 3);
                                         return;
                                     }
@@ -569,7 +567,7 @@ namespace GALLANEX.Views
                                 viewModel.Busy = false;
                                 IsChecking = false;
                                 int currentTicks = (int)DateTime.Now.Ticks;
-                                this.CurrentykeyShowTip = currentTicks;
+                                this.CurrentTipKey = currentTicks;
                                 ShowTipAfterSomeSecond(currentTicks, 3);
                                 if (butAuto.IsToggled)
                                 {
@@ -580,7 +578,7 @@ namespace GALLANEX.Views
                                 viewModel.Busy = false;
                                 IsChecking = false;
                                 int currentTicks = (int)DateTime.Now.Ticks;
-                                this.CurrentykeyShowTip = currentTicks;
+                                this.CurrentTipKey = currentTicks;
                                 ShowTipAfterSomeSecond(currentTicks, 3);
                             }
                         });
@@ -589,7 +587,7 @@ namespace GALLANEX.Views
                     {
                         viewModel.Busy = false;
 
-                        int currentTicks = this.CurrentykeyShowTip = (int)DateTime.Now.Ticks;
+                        int currentTicks = this.CurrentTipKey = (int)DateTime.Now.Ticks;
                         ShowTipAfterSomeSecond(currentTicks, 3);
                         IsChecking = false;
                     }
@@ -608,14 +606,14 @@ namespace GALLANEX.Views
 
         private async void butChange_Clicked(object sender, EventArgs e)
         {
-            int isExpertOldChoose = viewModel.consoultCase.modelChoose.ModelID;
-            PopupApp.GALLANEXPopupChooseModel poupChoseModel = new PopupApp.GALLANEXPopupChooseModel();
-            await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(poupChoseModel, true);
-            while (poupChoseModel.IsAnswer == false)
+            int oldModelID = viewModel.consoultCase.modelChoose.ModelID;
+            PopupApp.GALLANEXPopupChooseModel popupChooseModel = new PopupApp.GALLANEXPopupChooseModel();
+            await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(popupChooseModel, true);
+            while (popupChooseModel.IsAnswer == false)
             {
                 await Task.Delay(TimeSpan.FromSeconds(1));
             }
-            if (isExpertOldChoose != viewModel.consoultCase.modelChoose.ModelID)
+            if (oldModelID != viewModel.consoultCase.modelChoose.ModelID)
             {
                 {
                     var txtAiWait2 = viewModel.consoultCase.ModelAIName + " is typing...";
@@ -631,8 +629,8 @@ namespace GALLANEX.Views
                     MediaPlay.Source = "ms-appx:///" + viewModel.consoultCase.ModelAIVideo;
                     MediaPlay.Position = TimeSpan.Zero;
                     MediaPlay.Stop();
-                    string wellcome = "안녕하세요," + viewModel.consoultCase.NameOfHuman + ", 만나서 반가워요!";
-                    var mAI = new GALLANEX.ViewModels.GALLANEXChatItem(false, wellcome, viewModel.consoultCase.ModelAIImage);
+                    string welcome = "안녕하세요," + viewModel.consoultCase.NameOfHuman + ", 만나서 반가워요!";
+                    var mAI = new GALLANEX.ViewModels.GALLANEXChatItem(false, welcome, viewModel.consoultCase.ModelAIImage);
                     viewModel.ChatListObservable.Add(mAI);
                     if (viewModel.ChatListObservable != null && viewModel.ChatListObservable.Count > 1)
                     {
@@ -643,9 +641,9 @@ namespace GALLANEX.Views
                     viewModel.Busy = false;
                     if (this.ListViewChat.IsVisible == true)
                     {
-                        GALLANEXConfigure.ShowToast(this, await GALLANEXConfigure.TranslateTo(wellcome, "auto", viewModel.consoultCase.UserLanguage));
+                        GALLANEXConfigure.ShowToast(this, await GALLANEXConfigure.TranslateTo(welcome, "auto", viewModel.consoultCase.UserLanguage));
                     }
-                    SpeakNow(wellcome);
+                    SpeakNow(welcome);
                 } 
             }
         }
@@ -654,7 +652,7 @@ namespace GALLANEX.Views
             await Task.Delay(1);
             if (butRecord.IsEnabled == false)
                 return;
-            butDelte_Clicked(null, null);
+            butRecord_Clicked(null, null);
         }
     }
 }

@@ -19,7 +19,7 @@ namespace GALLANEX.Views
     public partial class GALLANEXStarting : ContentPage
     {
         CancellationTokenSource cts = new CancellationTokenSource();
-        GALLANEXPopUpChooseLevel poupAskLevel;
+        GALLANEXPopUpChooseLevel popupAskLevel;
         public GALLANEXStarting()
         {
             InitializeComponent();
@@ -96,10 +96,10 @@ namespace GALLANEX.Views
 
                 if (GALLANEXChatList.viewModel.consoultCase.NameOfHuman == null || GALLANEXChatList.viewModel.consoultCase.NameOfHuman.Length < 3)
                 {
-                    GALLANEXPopupAskName poupAskName = new GALLANEXPopupAskName();
+                    GALLANEXPopupAskName popupAskName = new GALLANEXPopupAskName();
                     GALLANEXConfigure.SendLogToServer("Poup Ask Name", "");
-                    await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(poupAskName, true);
-                    while (!poupAskName.IsAnswer)
+                    await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(popupAskName, true);
+                    while (!popupAskName.IsAnswer)
                     {
                         await Task.Delay(TimeSpan.FromSeconds(1));
                     }
@@ -119,29 +119,29 @@ namespace GALLANEX.Views
                
                 if (GALLANEXChatList.viewModel.consoultCase.level == GALLANEXLevelChoose.NotChooseYet)
                 {
-                    poupAskLevel = new GALLANEXPopUpChooseLevel();
-                    await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(poupAskLevel, true);
-                    while (!poupAskLevel.IsAnswer)
+                    popupAskLevel = new GALLANEXPopUpChooseLevel();
+                    await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(popupAskLevel, true);
+                    while (!popupAskLevel.IsAnswer)
                     {
                         await Task.Delay(TimeSpan.FromSeconds(1));
                     }
                 }
                 
                 GALLANEXLocationHandle.UpdateLocateInfoFromProperty();
-                bool isExistFemaleVoice = false;
+                bool isAnyVoiceClassified = false;
                 foreach (var item in GALLANEXLocationHandle.LocateList)
                 {
                     if (item.isMaleVoice != 0)
                     {
-                        isExistFemaleVoice = true;
+                        isAnyVoiceClassified = true;
                         break;
                     }
                 }
-                if (!isExistFemaleVoice)
+                if (!isAnyVoiceClassified)
                 {
-                    GALLANEXPopUpAskVoice poupAskTestVoice = new GALLANEXPopUpAskVoice();
-                    await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(poupAskTestVoice, true);
-                    while (!poupAskTestVoice.IsAnswer)
+                    GALLANEXPopUpAskVoice popupAskTestVoice = new GALLANEXPopUpAskVoice();
+                    await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(popupAskTestVoice, true);
+                    while (!popupAskTestVoice.IsAnswer)
                     {
                         await Task.Delay(TimeSpan.FromSeconds(1));
                     }
@@ -150,8 +150,7 @@ namespace GALLANEX.Views
             }
             catch (Exception ex)
             {
-                string Error = ex.Message;
-                GALLANEXConfigure.SendLogToServer("Exception: " + Error, "");
+                GALLANEXConfigure.SendLogToServer("Exception: " + ex.Message, "");
             }
             butConversation.IsVisible = true;
             butPractise.IsVisible = true;
@@ -160,10 +159,10 @@ namespace GALLANEX.Views
             butConfigure.IsVisible = true;
             butRelax.IsVisible = true;
             IndicatorList.IsVisible = false;
-            DoiNgonNgu();
+            TranslatePageTexts();
         }
 
-        private async void DoiNgonNgu()
+        private async void TranslatePageTexts()
         {
             try
             {
@@ -205,12 +204,12 @@ namespace GALLANEX.Views
                 GALLANEXConfigure.CancelSpeech(cts);
                 await Task.Delay(500);
                 cts = new CancellationTokenSource();
-                var currentTokne = cts;
+                var currentToken = cts;
                 var SentenceList = content.Split('.');
                 string needSpeechContent = "";
                 for (int i = 0; i < SentenceList.Length; i++)
                 {
-                    if (currentTokne.Equals(cts) == false)
+                    if (currentToken.Equals(cts) == false)
                     {
                         break;
                     }
@@ -233,10 +232,10 @@ namespace GALLANEX.Views
 
         private async void butShowChangeLevel_Clicked(object sender, EventArgs e)
         {
-            GALLANEXPopUpChooseLevel poupChoseLevel = new GALLANEXPopUpChooseLevel();
+            GALLANEXPopUpChooseLevel popupChooseLevel = new GALLANEXPopUpChooseLevel();
 
-            await PopupNavigation.Instance.PushAsync(poupChoseLevel, true);
-            while (!poupChoseLevel.IsAnswer)
+            await PopupNavigation.Instance.PushAsync(popupChooseLevel, true);
+            while (!popupChooseLevel.IsAnswer)
             {
                 await Task.Delay(TimeSpan.FromSeconds(1));
             }
@@ -256,14 +255,14 @@ namespace GALLANEX.Views
 
         private async void butVocabualaryQuiz_Clicked(object sender, EventArgs e)
         {
-            GALLANEXTopicQuiz gallaNexCauGiai = new GALLANEXTopicQuiz();
-            await Navigation.PushAsync(gallaNexCauGiai);
+            GALLANEXTopicQuiz quizPage = new GALLANEXTopicQuiz();
+            await Navigation.PushAsync(quizPage);
         }
 
         private async void butPractice_Clicked(object sender, EventArgs e)
         {
-            GALLANEXChatList gallaNexchatList = new GALLANEXChatList();
-            await Navigation.PushAsync(gallaNexchatList);
+            GALLANEXChatList chatListPage = new GALLANEXChatList();
+            await Navigation.PushAsync(chatListPage);
         }
 
 
