@@ -37,7 +37,7 @@ namespace GALLANEX.Views
         public bool isPause = false;
         private bool isJustOpen = true;
         public bool IsOnApprearing = false;
-        bool IsStranSlating = false;
+        bool IsTranslating = false;
         private string ToRepeat = "";
 
         /// <summary>
@@ -80,7 +80,7 @@ namespace GALLANEX.Views
         /// </summary>
         private GALLANEXQuestionCase getNewQuestionCase()
         {
-            Dictionary<int, GALLANEXQuestionCase> AlredyLearn = GALLANEXConfigure.AlreadyLearnQuestionCase;
+            Dictionary<int, GALLANEXQuestionCase> AlreadyLearn = GALLANEXConfigure.AlreadyLearnQuestionCase;
             int CurrentLevel = (int)GALLANEXChatList.viewModel.consoultCase.level;
 
             int MaxCaseLength = CurrentLevel * 5 + 5;
@@ -88,7 +88,7 @@ namespace GALLANEX.Views
 
             foreach (KeyValuePair<int, GALLANEXQuestionCase> pair in QuestionCaseList)
             {
-                if (!AlredyLearn.ContainsKey(pair.Key))
+                if (!AlreadyLearn.ContainsKey(pair.Key))
                 {
                     if (pair.Value.User1Content.Length < MaxCaseLength && pair.Value.User2Content.Length < MaxCaseLength)
                     {
@@ -104,7 +104,7 @@ namespace GALLANEX.Views
             MaxCaseLength = CurrentLevel * 5 + 5;
             foreach (KeyValuePair<int, GALLANEXQuestionCase> pair in QuestionCaseList)
             {
-                if (!AlredyLearn.ContainsKey(pair.Key))
+                if (!AlreadyLearn.ContainsKey(pair.Key))
                 {
                     if (pair.Value.User1Content.Length < MaxCaseLength && pair.Value.User2Content.Length < MaxCaseLength)
                     {
@@ -120,7 +120,7 @@ namespace GALLANEX.Views
             MaxCaseLength = CurrentLevel * 5 + 5;
             foreach (KeyValuePair<int, GALLANEXQuestionCase> pair in QuestionCaseList)
             {
-                if (!AlredyLearn.ContainsKey(pair.Key))
+                if (!AlreadyLearn.ContainsKey(pair.Key))
                 {
                     if (pair.Value.User1Content.Length < MaxCaseLength && pair.Value.User2Content.Length < MaxCaseLength)
                     {
@@ -136,7 +136,7 @@ namespace GALLANEX.Views
             MaxCaseLength = CurrentLevel * 5 + 5;
             foreach (KeyValuePair<int, GALLANEXQuestionCase> pair in QuestionCaseList)
             {
-                if (!AlredyLearn.ContainsKey(pair.Key))
+                if (!AlreadyLearn.ContainsKey(pair.Key))
                 {
                     if (pair.Value.User1Content.Length < MaxCaseLength && pair.Value.User2Content.Length < MaxCaseLength)
                     {
@@ -152,7 +152,7 @@ namespace GALLANEX.Views
             MaxCaseLength = int.MaxValue;
             foreach (KeyValuePair<int, GALLANEXQuestionCase> pair in QuestionCaseList)
             {
-                if (!AlredyLearn.ContainsKey(pair.Key))
+                if (!AlreadyLearn.ContainsKey(pair.Key))
                 {
                     if (pair.Value.User1Content.Length < MaxCaseLength && pair.Value.User2Content.Length < MaxCaseLength)
                     {
@@ -168,9 +168,9 @@ namespace GALLANEX.Views
                 int index = random.Next(QuestionCaseList.Count); // Generates a random index within the range of dictionary count
 
                 // Get the key at the randomly generated index
-                int selectedWord = QuestionCaseList.Keys.ElementAt(index);
+                int selectedKey = QuestionCaseList.Keys.ElementAt(index);
 
-                return QuestionCaseList[selectedWord];
+                return QuestionCaseList[selectedKey];
             }
 
             return null;
@@ -307,10 +307,10 @@ namespace GALLANEX.Views
             // showing the speaking popup does not pause or resume the lesson. It must be cleared
             // once the popup answers, or leaving the page later would not pause.
             IsOnApprearing = true;
-            GALLANEXPopupSayIt poupSayItAsSenconPeople = new GALLANEXPopupSayIt(CurrentQuestionCase, CurrentQuestionCase.User2, GALLANEXChatList.viewModel.consoultCase.modelChoose.modelLocate, 0);
-            await PopupNavigation.Instance.PushAsync(poupSayItAsSenconPeople);
+            GALLANEXPopupSayIt popupSayItAsSecondPerson = new GALLANEXPopupSayIt(CurrentQuestionCase, CurrentQuestionCase.User2, GALLANEXChatList.viewModel.consoultCase.modelChoose.modelLocate, 0);
+            await PopupNavigation.Instance.PushAsync(popupSayItAsSecondPerson);
 
-            while (!poupSayItAsSenconPeople.IsAnswer)
+            while (!popupSayItAsSecondPerson.IsAnswer)
             {
                 await Task.Delay(TimeSpan.FromSeconds(1));
             }
@@ -341,9 +341,9 @@ namespace GALLANEX.Views
             });
 
             IsOnApprearing = true;
-            GALLANEXPopupSayIt poupSayItAsFirstPeople = new GALLANEXPopupSayIt(CurrentQuestionCase, CurrentQuestionCase.User1, GALLANEXChatList.viewModel.consoultCase.modelChoose.modelLocate, 0);
-            await PopupNavigation.Instance.PushAsync(poupSayItAsFirstPeople);
-            while (!poupSayItAsFirstPeople.IsAnswer)
+            GALLANEXPopupSayIt popupSayItAsFirstPerson = new GALLANEXPopupSayIt(CurrentQuestionCase, CurrentQuestionCase.User1, GALLANEXChatList.viewModel.consoultCase.modelChoose.modelLocate, 0);
+            await PopupNavigation.Instance.PushAsync(popupSayItAsFirstPerson);
+            while (!popupSayItAsFirstPerson.IsAnswer)
             {
                 await Task.Delay(TimeSpan.FromSeconds(1));
             }
@@ -397,13 +397,13 @@ namespace GALLANEX.Views
                         message = "Do you want to move on to speaking practice?";
                         SpeakNowOfHELP("Do you want to move on to speaking practice?");
                     }
-                    GALLANEXPopupContinueOrBack poupThongBaoAskMoveToPractise = new GALLANEXPopupContinueOrBack(message, "Practice now".ToUpper(),true, "KEEP LEARNING","");
-                    await PopupNavigation.Instance.PushAsync(poupThongBaoAskMoveToPractise);
-                    while (!poupThongBaoAskMoveToPractise.IsAnswer)
+                    GALLANEXPopupContinueOrBack popupAskMoveToPractice = new GALLANEXPopupContinueOrBack(message, "Practice now".ToUpper(),true, "KEEP LEARNING","");
+                    await PopupNavigation.Instance.PushAsync(popupAskMoveToPractice);
+                    while (!popupAskMoveToPractice.IsAnswer)
                     {
                         await Task.Delay(TimeSpan.FromSeconds(1));
                     }
-                    if (!poupThongBaoAskMoveToPractise.IsBack)
+                    if (!popupAskMoveToPractice.IsBack)
                     {
                         try
                         {
@@ -455,13 +455,13 @@ namespace GALLANEX.Views
             await WaitPauseIt();
             // Not awaited, so the question is spoken while its popup is shown.
             SpeakNowOfHELP("Do you want to learn new lessons or learn again this lesson?");
-            GALLANEXPopupContinueOrBack poupThongBaoAskContinueOrLearnAgain = new GALLANEXPopupContinueOrBack("Do you want to learn new lessons or learn again?", "New lesson", true,"LEARN AGAIN","");
-            await PopupNavigation.Instance.PushAsync(poupThongBaoAskContinueOrLearnAgain);
-            while (!poupThongBaoAskContinueOrLearnAgain.IsAnswer)
+            GALLANEXPopupContinueOrBack popupAskContinueOrLearnAgain = new GALLANEXPopupContinueOrBack("Do you want to learn new lessons or learn again?", "New lesson", true,"LEARN AGAIN","");
+            await PopupNavigation.Instance.PushAsync(popupAskContinueOrLearnAgain);
+            while (!popupAskContinueOrLearnAgain.IsAnswer)
             {
                 await Task.Delay(TimeSpan.FromSeconds(1));
             }
-            if (poupThongBaoAskContinueOrLearnAgain.IsBack)
+            if (popupAskContinueOrLearnAgain.IsBack)
             {
                 LearnAgain();
 
@@ -492,9 +492,9 @@ namespace GALLANEX.Views
             });
 
             IsOnApprearing = true;
-            GALLANEXPopupSayIt poupSayItAsSenconPeople = new GALLANEXPopupSayIt(CurrentQuestionCase, CurrentQuestionCase.User2, GALLANEXChatList.viewModel.consoultCase.modelChoose.modelLocate, 3);
-            await PopupNavigation.Instance.PushAsync(poupSayItAsSenconPeople);
-            while (!poupSayItAsSenconPeople.IsAnswer)
+            GALLANEXPopupSayIt popupSayItAsSecondPerson = new GALLANEXPopupSayIt(CurrentQuestionCase, CurrentQuestionCase.User2, GALLANEXChatList.viewModel.consoultCase.modelChoose.modelLocate, 3);
+            await PopupNavigation.Instance.PushAsync(popupSayItAsSecondPerson);
+            while (!popupSayItAsSecondPerson.IsAnswer)
             {
                 await Task.Delay(TimeSpan.FromSeconds(1));
             }
@@ -513,9 +513,9 @@ namespace GALLANEX.Views
                 labUser2Content.IsVisible = false;
             });
             IsOnApprearing = true;
-            GALLANEXPopupSayIt poupSayItAsFirstPeople = new GALLANEXPopupSayIt(CurrentQuestionCase, CurrentQuestionCase.User1, GALLANEXChatList.viewModel.consoultCase.modelChoose.modelLocate, 3);
-            await PopupNavigation.Instance.PushAsync(poupSayItAsFirstPeople);
-            while (!poupSayItAsFirstPeople.IsAnswer)
+            GALLANEXPopupSayIt popupSayItAsFirstPerson = new GALLANEXPopupSayIt(CurrentQuestionCase, CurrentQuestionCase.User1, GALLANEXChatList.viewModel.consoultCase.modelChoose.modelLocate, 3);
+            await PopupNavigation.Instance.PushAsync(popupSayItAsFirstPerson);
+            while (!popupSayItAsFirstPerson.IsAnswer)
             {
                 await Task.Delay(TimeSpan.FromSeconds(1));
             }
@@ -557,19 +557,19 @@ namespace GALLANEX.Views
 
             await WaitPauseIt();
             SpeakNowOfHELP("Do you want to learn new lessons or learn again this lesson?");
-            GALLANEXPopupContinueOrBack poupThongBaoAskContinueOrLearnAgain = new GALLANEXPopupContinueOrBack("Do you want to learn new lessons or learn again?", "New lesson", true, "Learn Again".ToUpper(), "Back to main menu".ToUpper());
-            await PopupNavigation.Instance.PushAsync(poupThongBaoAskContinueOrLearnAgain);
-            while (!poupThongBaoAskContinueOrLearnAgain.IsAnswer)
+            GALLANEXPopupContinueOrBack popupAskContinueOrLearnAgain = new GALLANEXPopupContinueOrBack("Do you want to learn new lessons or learn again?", "New lesson", true, "Learn Again".ToUpper(), "Back to main menu".ToUpper());
+            await PopupNavigation.Instance.PushAsync(popupAskContinueOrLearnAgain);
+            while (!popupAskContinueOrLearnAgain.IsAnswer)
             {
                 await Task.Delay(TimeSpan.FromSeconds(1));
             }
             // Leaving is checked before the other choices. Pausing first keeps any running flow
             // parked at WaitPauseIt after the page is popped.
-            if (poupThongBaoAskContinueOrLearnAgain.IsChooseOther)
+            if (popupAskContinueOrLearnAgain.IsChooseOther)
             {
                 PauseIt();
                 await Navigation.PopAsync();
-            }else if (poupThongBaoAskContinueOrLearnAgain.IsBack)
+            }else if (popupAskContinueOrLearnAgain.IsBack)
             {
                 LearnAgain();
 
@@ -584,22 +584,22 @@ namespace GALLANEX.Views
         /// Returns the learned case with the lowest NumberLearn. On a tie the first in dictionary
         /// order wins. Returns null when nothing is learned.
         /// </summary>
-        private GALLANEXQuestionCase getSmallQuestionCaseOfAlreadyLearn()
+        private GALLANEXQuestionCase getLeastLearnedQuestionCase()
         {
-            Dictionary<int, GALLANEXQuestionCase> AlredyLearn = GALLANEXConfigure.AlreadyLearnQuestionCase;
-            if (AlredyLearn == null || AlredyLearn.Count == 0)
+            Dictionary<int, GALLANEXQuestionCase> AlreadyLearn = GALLANEXConfigure.AlreadyLearnQuestionCase;
+            if (AlreadyLearn == null || AlreadyLearn.Count == 0)
             {
                 return null;
             }
-            GALLANEXQuestionCase NeedPractive = AlredyLearn.FirstOrDefault().Value;
-            foreach (KeyValuePair<int, GALLANEXQuestionCase> pair in AlredyLearn)
+            GALLANEXQuestionCase NeedPractice = AlreadyLearn.FirstOrDefault().Value;
+            foreach (KeyValuePair<int, GALLANEXQuestionCase> pair in AlreadyLearn)
             {
-                if (pair.Value.NumberLearn < NeedPractive.NumberLearn)
+                if (pair.Value.NumberLearn < NeedPractice.NumberLearn)
                 {
-                    NeedPractive=pair.Value;
+                    NeedPractice=pair.Value;
                 }
             }
-            return NeedPractive;
+            return NeedPractice;
         }
 
         /// <summary>
@@ -609,19 +609,19 @@ namespace GALLANEX.Views
         /// </summary>
         private async Task learnAgainQuestionCase()
         {
-            Dictionary<int, GALLANEXQuestionCase> AlredyLearn = GALLANEXConfigure.AlreadyLearnQuestionCase;
-            if (AlredyLearn == null || AlredyLearn.Count == 0)
+            Dictionary<int, GALLANEXQuestionCase> AlreadyLearn = GALLANEXConfigure.AlreadyLearnQuestionCase;
+            if (AlreadyLearn == null || AlreadyLearn.Count == 0)
             {
                 return;
             }
             int numberLoop = 5;
-            if (numberLoop >= AlredyLearn.Count)
+            if (numberLoop >= AlreadyLearn.Count)
             {
-                numberLoop = AlredyLearn.Count;
+                numberLoop = AlreadyLearn.Count;
             }
             for (int i = 0; i < numberLoop; i++)
             {
-                CurrentQuestionCase = getSmallQuestionCaseOfAlreadyLearn();
+                CurrentQuestionCase = getLeastLearnedQuestionCase();
                 Device.BeginInvokeOnMainThread(() =>
                 {
                     ImageSamle.IsVisible = false;
@@ -663,9 +663,9 @@ namespace GALLANEX.Views
                     labUser2Content.IsVisible = false;
                 });
                 IsOnApprearing = true;
-                GALLANEXPopupSayIt poupSayItAsSenconPeople = new GALLANEXPopupSayIt(CurrentQuestionCase, CurrentQuestionCase.User2, GALLANEXChatList.viewModel.consoultCase.modelChoose.modelLocate, 3);
-                await PopupNavigation.Instance.PushAsync(poupSayItAsSenconPeople);
-                while (!poupSayItAsSenconPeople.IsAnswer)
+                GALLANEXPopupSayIt popupSayItAsSecondPerson = new GALLANEXPopupSayIt(CurrentQuestionCase, CurrentQuestionCase.User2, GALLANEXChatList.viewModel.consoultCase.modelChoose.modelLocate, 3);
+                await PopupNavigation.Instance.PushAsync(popupSayItAsSecondPerson);
+                while (!popupSayItAsSecondPerson.IsAnswer)
                 {
                     await Task.Delay(TimeSpan.FromSeconds(1));
                 }
@@ -693,10 +693,10 @@ namespace GALLANEX.Views
                     labUser2Content.IsVisible = false;
                 });
                 IsOnApprearing = true;
-                GALLANEXPopupSayIt poupSayItAsFirstPeople = new GALLANEXPopupSayIt(CurrentQuestionCase, CurrentQuestionCase.User1, GALLANEXChatList.viewModel.consoultCase.modelChoose.modelLocate, 3);
-                await PopupNavigation.Instance.PushAsync(poupSayItAsFirstPeople);
+                GALLANEXPopupSayIt popupSayItAsFirstPerson = new GALLANEXPopupSayIt(CurrentQuestionCase, CurrentQuestionCase.User1, GALLANEXChatList.viewModel.consoultCase.modelChoose.modelLocate, 3);
+                await PopupNavigation.Instance.PushAsync(popupSayItAsFirstPerson);
 
-                while (!poupSayItAsFirstPeople.IsAnswer)
+                while (!popupSayItAsFirstPerson.IsAnswer)
                 {
                     await Task.Delay(TimeSpan.FromSeconds(1));
                 }
@@ -831,24 +831,23 @@ namespace GALLANEX.Views
                 this.MediaPlay.Stop();
 
 
-                string SomeThingSpeak = "안녕하세요, " + GALLANEXChatList.viewModel.consoultCase.NameOfHuman;
-                await SpeakNow(SomeThingSpeak);
+                await SpeakNow("안녕하세요, " + GALLANEXChatList.viewModel.consoultCase.NameOfHuman);
                 await WaitPauseIt();
 
-                string Wellcome = "";
+                string Welcome = "";
                 if (!IsUseSubtitle)
                 {
-                    Wellcome = "In order for you to understand the lesson well, I will translate it into your language as needed.";
+                    Welcome = "In order for you to understand the lesson well, I will translate it into your language as needed.";
                 }
                 else
                 {
-                    Wellcome = "";
+                    Welcome = "";
                 }
 
-                await SpeakNowOfHELP(Wellcome);
+                await SpeakNowOfHELP(Welcome);
                 await WaitPauseIt();
 
-                GALLANEXPopupContinueOrBack poupHoi;
+                GALLANEXPopupContinueOrBack popupAsk;
                 // The two principles are shown only before any case has been counted.
                 if (GALLANEXConfigure.NumberQuestionCaseAlredyLearn == 0)
                 {
@@ -857,18 +856,18 @@ namespace GALLANEX.Views
                     await WaitPauseIt();
                     // Not awaited, so the principle is spoken while its popup waits.
                     SpeakNowOfHELP("First: Learn vocabulary by situation. Don't learn by translating each word into your language. Because you will forget most of it after 24 hours as well as difficult to apply in practice. The best way is to learn by situation. This method will help you understand usage, context and easy to speak fluently.");
-                    poupHoi = new GALLANEXPopupContinueOrBack("Learn vocabulary by situation/ context.", "OK", false, "LEARN AGAIN", "");
-                    await PopupNavigation.Instance.PushAsync(poupHoi);
-                    while (!poupHoi.IsAnswer)
+                    popupAsk = new GALLANEXPopupContinueOrBack("Learn vocabulary by situation/ context.", "OK", false, "LEARN AGAIN", "");
+                    await PopupNavigation.Instance.PushAsync(popupAsk);
+                    while (!popupAsk.IsAnswer)
                     {
                         await Task.Delay(TimeSpan.FromSeconds(1));
                     }
                     await WaitPauseIt();
                     SpeakNowOfHELP("Second: Practice listening and speaking as much as you can. Don't focus too much on grammar. Because focusing too much on grammar will inadvertently interfere with the communication process, making you shy. Just speak confidently. Listening and speaking a lot will form a reflex. Gradually you will feel more confident in Korean conversations.");
-                    poupHoi= new GALLANEXPopupContinueOrBack("Practice listening and speaking as much as you can. Don't focus too much on grammar.", "OK", false, "LEARN AGAIN", "");
+                    popupAsk= new GALLANEXPopupContinueOrBack("Practice listening and speaking as much as you can. Don't focus too much on grammar.", "OK", false, "LEARN AGAIN", "");
                     
-                    await PopupNavigation.Instance.PushAsync(poupHoi);
-                    while (!poupHoi.IsAnswer)
+                    await PopupNavigation.Instance.PushAsync(popupAsk);
+                    while (!popupAsk.IsAnswer)
                     {
                         await Task.Delay(TimeSpan.FromSeconds(1));
                     }
@@ -876,18 +875,18 @@ namespace GALLANEX.Views
                 
                 await WaitPauseIt();
 
-                Dictionary<int, GALLANEXQuestionCase> AlredyLearn = GALLANEXConfigure.AlreadyLearnQuestionCase;
+                Dictionary<int, GALLANEXQuestionCase> AlreadyLearn = GALLANEXConfigure.AlreadyLearnQuestionCase;
                 // A review is offered only when something has been learned.
-                if (AlredyLearn != null && AlredyLearn.Count > 0)
+                if (AlreadyLearn != null && AlreadyLearn.Count > 0)
                 {
                     await SpeakNowOfHELP("Do you want to review some lessons already learned.");
-                    poupHoi = new GALLANEXPopupContinueOrBack("Do you want to review the lessons already learned?", "Yes, please", true, "No thanks", "");
-                    await PopupNavigation.Instance.PushAsync(poupHoi);
-                    while (!poupHoi.IsAnswer)
+                    popupAsk = new GALLANEXPopupContinueOrBack("Do you want to review the lessons already learned?", "Yes, please", true, "No thanks", "");
+                    await PopupNavigation.Instance.PushAsync(popupAsk);
+                    while (!popupAsk.IsAnswer)
                     {
                         await Task.Delay(TimeSpan.FromSeconds(1));
                     }
-                    if (!poupHoi.IsBack)
+                    if (!popupAsk.IsBack)
                     {
                         await learnAgainQuestionCase();
                     }
@@ -895,12 +894,11 @@ namespace GALLANEX.Views
                 }
 
                 await WaitPauseIt();
-                string final = "Now let's start today's lesson. I will give situations, we will practice asking and answering according to that situation. This is the best way for you to learn words and practice Korean reflexes. Are you ready?";
-                await SpeakNowOfHELP(final);
+                await SpeakNowOfHELP("Now let's start today's lesson. I will give situations, we will practice asking and answering according to that situation. This is the best way for you to learn words and practice Korean reflexes. Are you ready?");
                 
-                GALLANEXPopupContinueOrBack poupThongBaoAskReady = new GALLANEXPopupContinueOrBack("Are you ready?", "I'm ready", false, "LEARN AGAIN", "");
-                await PopupNavigation.Instance.PushAsync(poupThongBaoAskReady);
-                while (!poupThongBaoAskReady.IsAnswer)
+                GALLANEXPopupContinueOrBack popupAskReady = new GALLANEXPopupContinueOrBack("Are you ready?", "I'm ready", false, "LEARN AGAIN", "");
+                await PopupNavigation.Instance.PushAsync(popupAskReady);
+                while (!popupAskReady.IsAnswer)
                 {
                     await Task.Delay(TimeSpan.FromSeconds(1));
                 }
@@ -936,8 +934,8 @@ namespace GALLANEX.Views
                     if (GALLANEXConfigure.AlreadyLearnQuestionCase.Count >= 3)
                     {
                         PauseIt();
-                        GALLANEXPopupRateUs popUpNeedShare = new GALLANEXPopupRateUs();
-                        await PopupNavigation.Instance.PushAsync(popUpNeedShare);
+                        GALLANEXPopupRateUs popupRateUs = new GALLANEXPopupRateUs();
+                        await PopupNavigation.Instance.PushAsync(popupRateUs);
                         return true;
 
                     }
@@ -979,7 +977,7 @@ namespace GALLANEX.Views
                 await WaitPauseIt();
 
                 cts = new CancellationTokenSource();
-                var currentTokne = cts;
+                var currentToken = cts;
 
                 string[] SentenceList = content.Split(new char[] { '.' });
                 string needSpeechContent = "";
@@ -987,12 +985,11 @@ namespace GALLANEX.Views
                 {
                     // A later SpeakNow or SpeakNowOfHELP replaces cts, and this check then stops
                     // the older loop before its next chunk.
-                    if (!currentTokne.Equals(cts))
+                    if (!currentToken.Equals(cts))
                     {
                         break;
                     }
-                    string item = SentenceList[i];
-                    needSpeechContent += item + ".";
+                    needSpeechContent += SentenceList[i] + ".";
                     if (needSpeechContent.Length > 150 || (i == SentenceList.Length - 1 && needSpeechContent.Length > 1))
                     {
                         // Not awaited. The clip starts 0.45 s after the chunk is handed to speech
@@ -1037,18 +1034,17 @@ namespace GALLANEX.Views
                 }
 
                 cts = new CancellationTokenSource();
-                var currentTokne = cts;
+                var currentToken = cts;
 
                 string[] SentenceList = content.Split(new char[] { '.' });
                 string needSpeechContent = "";
                 for (int i = 0; i < SentenceList.Length; i++)
                 {
-                    if (!currentTokne.Equals(cts))
+                    if (!currentToken.Equals(cts))
                     {
                         break;
                     }
-                    string item = SentenceList[i];
-                    needSpeechContent += item + ".";
+                    needSpeechContent += SentenceList[i] + ".";
                     if (needSpeechContent.Length > 150 || (i == SentenceList.Length - 1 && needSpeechContent.Length > 1))
                     {
                         StartMediaAfterSomeSeconds(1);
@@ -1104,9 +1100,9 @@ namespace GALLANEX.Views
             string ChangeTo = GALLANEXChatList.viewModel.consoultCase.UserLanguage;
 
 
-            GALLANEXPopupTranslate poupTranslate = new GALLANEXPopupTranslate(GALLANEXConfigure.AiHistory,ChangeTo);
-            await PopupNavigation.Instance.PushAsync(poupTranslate);
-            while (!poupTranslate.IsAnswer)
+            GALLANEXPopupTranslate popupTranslate = new GALLANEXPopupTranslate(GALLANEXConfigure.AiHistory,ChangeTo);
+            await PopupNavigation.Instance.PushAsync(popupTranslate);
+            while (!popupTranslate.IsAnswer)
             {
                 await Task.Delay(TimeSpan.FromSeconds(1));
             }
@@ -1114,10 +1110,10 @@ namespace GALLANEX.Views
 
         private async void butShowChangeLevel_Clicked(object sender, EventArgs e)
         {
-            GALLANEXPopUpChooseLevel poupChoseLevel = new GALLANEXPopUpChooseLevel();
-            await PopupNavigation.Instance.PushAsync(poupChoseLevel);
+            GALLANEXPopUpChooseLevel popupChooseLevel = new GALLANEXPopUpChooseLevel();
+            await PopupNavigation.Instance.PushAsync(popupChooseLevel);
 
-            while (!poupChoseLevel.IsAnswer)
+            while (!popupChooseLevel.IsAnswer)
             {
                 await Task.Delay(TimeSpan.FromSeconds(1));
             }
@@ -1143,22 +1139,20 @@ namespace GALLANEX.Views
         /// </summary>
         private async void TranslateChatItem_Clicked(object sender, EventArgs e)
         {
-            if (IsStranSlating)
+            if (IsTranslating)
             {
                 return;
             }
-            IsStranSlating = true;
+            IsTranslating = true;
             var item = ((ImageButton)sender).BindingContext as ViewModels.GALLANEXChatItem;
 
             string ContentTranslate = item.Content;
 
-            string NativeLanguage = GALLANEXChatList.viewModel.consoultCase.UserLanguage;
-
-            ContentTranslate = await GALLANEXConfigure.TranslateTo(ContentTranslate, "auto", NativeLanguage);
+            ContentTranslate = await GALLANEXConfigure.TranslateTo(ContentTranslate, "auto", GALLANEXChatList.viewModel.consoultCase.UserLanguage);
             // This speaks in the learner's own locale rather than the teacher's.
             await GALLANEXConfigure.SpeakNow(ContentTranslate, GALLANEXChatList.viewModel.consoultCase.UserLocate, cts);
 
-            IsStranSlating = false;
+            IsTranslating = false;
         }
 
         private void butShare_Clicked(object sender, EventArgs e)
@@ -1197,9 +1191,9 @@ namespace GALLANEX.Views
         private async void butConfigure_Clicked(object sender, EventArgs e)
         {
             PauseIt();
-            GALLANEXPopUpConfigure poupConfigure = new GALLANEXPopUpConfigure();
-            await PopupNavigation.Instance.PushAsync(poupConfigure, true);
-            while (!poupConfigure.IsAnswer)
+            GALLANEXPopUpConfigure popupConfigure = new GALLANEXPopUpConfigure();
+            await PopupNavigation.Instance.PushAsync(popupConfigure, true);
+            while (!popupConfigure.IsAnswer)
             {
                 await Task.Delay(TimeSpan.FromSeconds(1));
             }
