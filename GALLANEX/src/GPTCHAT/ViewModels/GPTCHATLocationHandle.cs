@@ -254,10 +254,10 @@ namespace GPTCHAT.ViewModels
                 {
                     if (locate.Language.ToLower().Contains("ko") || locate.Language.ToLower().Contains("kor"))
                     {
-                        GPTCHATLOCATEInfo i = new GALLANEX.ViewModels.GALLANEXLOCATEInfo();
-                        i.isMaleVoice = 0;
-                        i.locate = locate;
-                        LocateList.Add(i);
+                        GPTCHATLOCATEInfo info = new GALLANEX.ViewModels.GALLANEXLOCATEInfo();
+                        info.isMaleVoice = 0;
+                        info.locate = locate;
+                        LocateList.Add(info);
                     }
                 }
             }
@@ -302,17 +302,17 @@ namespace GPTCHAT.ViewModels
         }
         public static void SaveLocateInfoToProperty()
         {
-            Dictionary<string, int> DeserializeData = new Dictionary<string, int>();
+            Dictionary<string, int> dataToSerialize = new Dictionary<string, int>();
 
             foreach(var locate in CBTCHATLocationHandle.LocateList)
             {
                 try
                 {
-                    DeserializeData.Add(locate.locate.Name, locate.isMaleVoice);
+                    dataToSerialize.Add(locate.locate.Name, locate.isMaleVoice);
                 }
                 catch { }
             }
-            Preferences.Set("AllEnglishLocate", JsonConvert.SerializeObject(DeserializeData, Formatting.Indented));
+            Preferences.Set("AllEnglishLocate", JsonConvert.SerializeObject(dataToSerialize, Formatting.Indented));
         }
         public static async Task<Locale> getLocateOfCurrent(string language)
         {
@@ -336,30 +336,30 @@ namespace GPTCHAT.ViewModels
             }
         }
 
-        public static async Task<List<Locale>> getAllLocate(string mainCountryCode)
+        public static async Task<List<Locale>> getAllLocate(string mainLanguageCode)
         {
             try
             {
-                List<string> tempLocateName = new List<string>();
-                List<Locale> kq = new List<Locale>();
+                List<string> addedLanguageCodes = new List<string>();
+                List<Locale> result = new List<Locale>();
                 var locates = await TextToSpeech.GetLocalesAsync();
                 foreach (var locate in locates)
                 {
-                    if(locate.Language.ToLower().Contains(mainCountryCode))
+                    if(locate.Language.ToLower().Contains(mainLanguageCode))
                     {
-                        tempLocateName.Add(locate.Language.Split('-')[0]);
-                        kq.Add(locate);
+                        addedLanguageCodes.Add(locate.Language.Split('-')[0]);
+                        result.Add(locate);
                         break;
                     }
                 }
-                if(!mainCountryCode.Contains("en"))
+                if(!mainLanguageCode.Contains("en"))
                 {
                     foreach (var locate in locates)
                     {
                         if (locate.Language.ToLower().Contains("en"))
                         {
-                            tempLocateName.Add(locate.Language.Split('-')[0]);
-                            kq.Add(locate);
+                            addedLanguageCodes.Add(locate.Language.Split('-')[0]);
+                            result.Add(locate);
                             break;
                         }
                     }
@@ -367,14 +367,14 @@ namespace GPTCHAT.ViewModels
                 
                 foreach (var locate in locates)
                 {
-                    if(!tempLocateName.Contains(locate.Language.Split('-')[0]))
+                    if(!addedLanguageCodes.Contains(locate.Language.Split('-')[0]))
                     {
-                        tempLocateName.Add(locate.Language.Split('-')[0]);
-                        kq.Add(locate);
+                        addedLanguageCodes.Add(locate.Language.Split('-')[0]);
+                        result.Add(locate);
                     }
                 }
                 
-                return kq;
+                return result;
             }
             catch (Exception)
             {

@@ -30,7 +30,7 @@ public partial class CBTChatListCBT : ContentPage
     int IndexOfTalkingSentence = -1;
     public bool IsFinishInitOtherThing = false;
     static public CancellationTokenSource cts = new CancellationTokenSource();
-    bool FirstimeShowMicro = true;
+    bool FirstTimeShowMicro = true;
     public int IsTemporaryStopForADS = 0;
     int numberError = 0;
     string lastAnswer = "dsafasdfaeafewgag";
@@ -243,9 +243,9 @@ public partial class CBTChatListCBT : ContentPage
 
             GALLANEXConfigure.CancelSpeech(cts);
 
-            if (FirstimeShowMicro)
+            if (FirstTimeShowMicro)
             {
-                FirstimeShowMicro = false;
+                FirstTimeShowMicro = false;
             }
             else
             {
@@ -282,31 +282,31 @@ public partial class CBTChatListCBT : ContentPage
             return;
         }
 
-        string recorText = "";
-        string NoiTiepDi = await GALLANEXConfigure.TranslateTo("Can you ask me something", "auto", "ko");
+        string recordedText = "";
+        string fallbackText = await GALLANEXConfigure.TranslateTo("Can you ask me something", "auto", "ko");
 
-        recorText = await GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, "ko-KR");
-        if (recorText.ToLower().Replace("\"", "") == "Error".ToLower().Replace("\"", ""))
+        recordedText = await GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, "ko-KR");
+        if (recordedText.ToLower().Replace("\"", "") == "Error".ToLower().Replace("\"", ""))
         {
-            recorText = await GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, "ko-KR");
-            if (recorText.ToLower().Replace("\"", "") == "Error".ToLower().Replace("\"", ""))
+            recordedText = await GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, "ko-KR");
+            if (recordedText.ToLower().Replace("\"", "") == "Error".ToLower().Replace("\"", ""))
             {
-                recorText = NoiTiepDi;
+                recordedText = fallbackText;
             }
         }
 
-        if (recorText == "Canceled".ToUpper())
+        if (recordedText == "Canceled".ToUpper())
         {
-            recorText = NoiTiepDi;
+            recordedText = fallbackText;
         }
 
         labStatus.Text = "3";
 
 
-        string question = recorText.ToLower().Trim();
+        string question = recordedText.ToLower().Trim();
         if (question.Length < 1)
         {
-            recorText = NoiTiepDi;
+            recordedText = fallbackText;
         }
         question = ReplaceBanWithUpper(question);
         txtQuestion.Text = question;
@@ -493,7 +493,7 @@ public partial class CBTChatListCBT : ContentPage
     public async Task<string> getAnswerDireclyfromWebViewASYNC( string question,int TalkingId)
     {
         checkRedirectLoginPageAndBack();
-        string kq = "";
+        string answer = "";
         string IdCommentBox = GALLANEXConfigure.Extraction.IdCommentBox;
         string ClassOfChatItem = GALLANEXConfigure.Extraction.ClassOfChatItem;
         string sendButtonId = GALLANEXConfigure.Extraction.sendButtonId;
@@ -509,34 +509,33 @@ public partial class CBTChatListCBT : ContentPage
         });
 
 
-        string questionType = "briefly with basic sentences";
+        string answerLimit = "briefly with basic sentences";
         switch (GALLANEXChatList.viewModel.consoultCase.level)
         {
             case GALLANEXLevelChoose.Basic:
-                questionType = " 15 chữ, chỉ dùng những từ ngữ thật đơn giản";
+                answerLimit = " 15 chữ, chỉ dùng những từ ngữ thật đơn giản";
                 break;
             case GALLANEXLevelChoose.Easy:
-                questionType = "25 chữ, chỉ dùng từ ngữ thật đơn giản";
+                answerLimit = "25 chữ, chỉ dùng từ ngữ thật đơn giản";
                 break;
             case GALLANEXLevelChoose.Intermediate:
-                questionType = "35 chữ, không dùng những từ ngữ phức tạp";
+                answerLimit = "35 chữ, không dùng những từ ngữ phức tạp";
                 break;
             case GALLANEXLevelChoose.Difficult:
-                questionType = "45 chữ";
+                answerLimit = "45 chữ";
                 break;
             case GALLANEXLevelChoose.Expert:
-                questionType = "60 chữ";
+                answerLimit = "60 chữ";
                 break;
                 
 
         }
 
         
-         var questionTQ = "Bạn là "+ GALLANEXChatList.viewModel.consoultCase.ModelAIName + ". Hãy trả lời câu hỏi sau đây với tối đa "+ questionType +": " + question;
+         var prompt = "Bạn là "+ GALLANEXChatList.viewModel.consoultCase.ModelAIName + ". Hãy trả lời câu hỏi sau đây với tối đa "+ answerLimit +": " + question;
         if (IsNeedResetQuestion)
         {
-            var questionOri = await GALLANEXConfigure.TranslateTo(questionTQ, "auto", "ko");
-            question = questionOri;
+            question = await GALLANEXConfigure.TranslateTo(prompt, "auto", "ko");
         }
 
 
@@ -545,20 +544,20 @@ public partial class CBTChatListCBT : ContentPage
 
             return "STOP";
         }
-        var kqChecking = await WiteTextToCommentBoxById(IdCommentBox, question, sendButtonId);
+        var writeResult = await WriteTextToCommentBoxById(IdCommentBox, question, sendButtonId);
 
-        if (kqChecking == "RELOAD")
+        if (writeResult == "RELOAD")
         {
             await webViewTest2.EvaluateJavaScriptAsync("document.body.innerHTML;");
             return "RELOAD";
         }
 
-        if (kqChecking == "ERROR")
+        if (writeResult == "ERROR")
         {
             await Task.Delay(3000);
-            kqChecking = await WiteTextToCommentBoxById(IdCommentBox, question, sendButtonId);
+            writeResult = await WriteTextToCommentBoxById(IdCommentBox, question, sendButtonId);
 
-            if (kqChecking == "ERROR")
+            if (writeResult == "ERROR")
             {
 
                 await webViewTest2.EvaluateJavaScriptAsync("document.body.innerHTML;");
@@ -581,22 +580,22 @@ public partial class CBTChatListCBT : ContentPage
             return "STOP";
         }
 
-        string DaDocRoi = "";
-        string ChuaDoc = "";
+        string alreadyRead = "";
+        string notYetRead = "";
 
         IndexOfTalkingSentence++;
 
         await Task.Delay(2000);
 
-        kq = await GetInnerTextOfIndexClass(ClassOfChatItem, IndexOfTalkingSentence);
+        answer = await GetInnerTextOfIndexClass(ClassOfChatItem, IndexOfTalkingSentence);
 
         int numberLoop = 0;
         try
         {
-            while (kq == null || kq == "null")
+            while (answer == null || answer == "null")
             {
                 await Task.Delay(2000);
-                kq = await GetInnerTextOfIndexClass(ClassOfChatItem, IndexOfTalkingSentence);
+                answer = await GetInnerTextOfIndexClass(ClassOfChatItem, IndexOfTalkingSentence);
                 numberLoop++;
                 if (numberLoop >= 10)
                 {
@@ -613,22 +612,21 @@ public partial class CBTChatListCBT : ContentPage
 
 
 
-        kq = kq.Replace("\\n", Environment.NewLine).Replace("\\", "").Replace(GALLANEXConfigure.Extraction.DauHieuHetCauTraLoi2, "").Trim();
+        answer = answer.Replace("\\n", Environment.NewLine).Replace("\\", "").Replace(GALLANEXConfigure.Extraction.DauHieuHetCauTraLoi2, "").Trim();
 
         int timeWait = 10;
         bool IsFirstTimeGet = true;
-        while (timeWait < 20 && (kq != null && kq.Length > 1 && (GALLANEXUtility.KiemTraKiTuCuoiCungCoPhaiLaChu(kq) || (kq.Length < 120 && timeWait < 15))))
+        while (timeWait < 20 && (answer != null && answer.Length > 1 && (GALLANEXUtility.KiemTraKiTuCuoiCungCoPhaiLaChu(answer) || (answer.Length < 120 && timeWait < 15))))
         {
             if (CurentTalkingID != TalkingId)
             {
                 return "STOP";
             }
-            var ScriptClickCauHoi = GALLANEXConfigure.Extraction.ScriptClickXoaCaiHoi2CauTraLoi;
-            await webViewTest2.EvaluateJavaScriptAsync(ScriptClickCauHoi);
+            await webViewTest2.EvaluateJavaScriptAsync(GALLANEXConfigure.Extraction.ScriptClickXoaCaiHoi2CauTraLoi);
 
-            kq = await GetInnerTextOfIndexClass(ClassOfChatItem, IndexOfTalkingSentence);
-            newAnswer = kq;
-            if (kq == null)
+            answer = await GetInnerTextOfIndexClass(ClassOfChatItem, IndexOfTalkingSentence);
+            newAnswer = answer;
+            if (answer == null)
             {
                 if (timeWait > 25)
                 {
@@ -640,7 +638,7 @@ public partial class CBTChatListCBT : ContentPage
             }
             else
             {
-                kq = kq.Replace("\\n", Environment.NewLine).Replace("\\", "").Replace(GALLANEXConfigure.Extraction.DauHieuHetCauTraLoi2, "").Trim();
+                answer = answer.Replace("\\n", Environment.NewLine).Replace("\\", "").Replace(GALLANEXConfigure.Extraction.DauHieuHetCauTraLoi2, "").Trim();
                 if (IsFirstTimeGet)
                 {
                     IsFirstTimeGet = false;
@@ -660,35 +658,35 @@ public partial class CBTChatListCBT : ContentPage
                     });
                 }
 
-                string subTQ1 = "";
+                string cleanedAnswer = "";
 
-                if (kq != null)
+                if (answer != null)
                 {
-                    subTQ1 = kq
+                    cleanedAnswer = answer
                         .Replace("ChatGPT", "").Replace("chatGPT", "")
                         .Replace("\n\n", "\n").Replace("\n", Environment.NewLine)
                         .Replace("\\n\\n", "\\n").Replace("\\n", Environment.NewLine)
                         .Replace("\\\"", "\"");
                 }
-                if (subTQ1.Length > 0)
+                if (cleanedAnswer.Length > 0)
                 {
 
-                    if (DaDocRoi.Length > 0)
+                    if (alreadyRead.Length > 0)
                     {
-                        ChuaDoc = subTQ1.ToLower().Replace(DaDocRoi, "");
+                        notYetRead = cleanedAnswer.ToLower().Replace(alreadyRead, "");
 
                     }
                     else
                     {
-                        ChuaDoc = subTQ1.ToLower();
+                        notYetRead = cleanedAnswer.ToLower();
                     }
 
                 }
 
 
-                string seDoc = LayChuoiTuDauDenDauChamCuoiCung(ChuaDoc);
+                string toRead = LayChuoiTuDauDenDauChamCuoiCung(notYetRead);
 
-                if (seDoc != null && seDoc.Length > 3)
+                if (toRead != null && toRead.Length > 3)
                 {
 
                     
@@ -700,7 +698,7 @@ public partial class CBTChatListCBT : ContentPage
                     }
                     );
 
-                    await SpeakNow(seDoc, TalkingId);
+                    await SpeakNow(toRead, TalkingId);
                     
                     
 
@@ -713,14 +711,14 @@ public partial class CBTChatListCBT : ContentPage
 
                 }
 
-                DaDocRoi = DaDocRoi + seDoc;
+                alreadyRead = alreadyRead + toRead;
 
                 timeWait = timeWait + 3;
 
             }
 
         }
-        if (kq == null)
+        if (answer == null)
         {
             return "ERROR";
         }
@@ -729,20 +727,20 @@ public partial class CBTChatListCBT : ContentPage
 
 
 
-        if (kq != null && kq.Length > 2)
+        if (answer != null && answer.Length > 2)
         {
             StopThinking();
             labStatus.Text = "8";
 
-            ChuaDoc = kq
+            notYetRead = answer
                         .Replace("ChatGPT", "").Replace("chatGPT", "")
                         .Replace("\n\n", "\n").Replace("\n", Environment.NewLine)
                         .Replace("\\n\\n", "\\n").Replace("\\n", Environment.NewLine)
                         .Replace("\\\"", "\"").ToLower();
 
-            if (DaDocRoi.Length > 3)
+            if (alreadyRead.Length > 3)
             {
-                ChuaDoc = ChuaDoc.Replace(DaDocRoi, "");
+                notYetRead = notYetRead.Replace(alreadyRead, "");
 
             }
 
@@ -750,7 +748,7 @@ public partial class CBTChatListCBT : ContentPage
 
             
             StopMedia();
-            await SpeakNow(ChuaDoc, TalkingId);
+            await SpeakNow(notYetRead, TalkingId);
 
 
 
@@ -767,7 +765,7 @@ public partial class CBTChatListCBT : ContentPage
 
         IsNeedResetQuestion = false;
         lastAnswer = newAnswer;
-        return kq.Replace("ChatGPT", "").Replace("chatGPT", "")
+        return answer.Replace("ChatGPT", "").Replace("chatGPT", "")
                 .Replace("\n\n", "\n").Replace("\n", Environment.NewLine)
                 .Replace("\\n\\n", "\\n").Replace("\\n", Environment.NewLine)
                 .Replace("\\\"", "\"");
@@ -805,7 +803,7 @@ public partial class CBTChatListCBT : ContentPage
         return input.Substring(0, lastDotIndex + 1);
     }
 
-    private async Task<string> WiteTextToCommentBoxByName(string name, int index, string contentToWrite)
+    private async Task<string> WriteTextToCommentBoxByName(string name, int index, string contentToWrite)
     {
         var script = $"document.getElementsByName('{name}')[{index}].value='{contentToWrite}';";
         return await webViewTest2.EvaluateJavaScriptAsync(script);
@@ -840,14 +838,14 @@ public partial class CBTChatListCBT : ContentPage
         
     }
 
-    private async Task<string> WiteTextToCommentBoxById(string id, string contentToWrite, string sendButtonId)
+    private async Task<string> WriteTextToCommentBoxById(string id, string contentToWrite, string sendButtonId)
     {
         contentToWrite = contentToWrite.Replace("'", "").Replace("\"", "").Replace(";", ",");
         contentToWrite = GALLANEXUtility.XoaKyTuLaChiGiuLaiDauCau(contentToWrite);
 
-        string kq = "";
+        string result = "";
         int countLoop = 0;
-        while (kq == null || kq == "")
+        while (result == null || result == "")
         {
             if (countLoop > 2)
             {
@@ -867,7 +865,7 @@ public partial class CBTChatListCBT : ContentPage
             await webViewTest2.EvaluateJavaScriptAsync(script2);
 
             await Task.Delay(200);
-            kq = await webViewTest2.EvaluateJavaScriptAsync($"document.getElementById('{id}').textContent;");
+            result = await webViewTest2.EvaluateJavaScriptAsync($"document.getElementById('{id}').textContent;");
             await Task.Delay(1000);
 
 
@@ -876,10 +874,10 @@ public partial class CBTChatListCBT : ContentPage
 
 
         await Task.Delay(200);
-        kq = "true";
+        result = "true";
 
         int loop = 0;
-        while (loop < 10 && (kq == null || kq == "true"))
+        while (loop < 10 && (result == null || result == "true"))
         {
             loop++;
             await Task.Delay(TimeSpan.FromSeconds(0.5));
@@ -890,16 +888,16 @@ var event = new Event('input', {{
 }});document.getElementById('{id}').dispatchEvent(event);";
             await webViewTest2.EvaluateJavaScriptAsync(javascript2);
 
-            kq = await webViewTest2.EvaluateJavaScriptAsync($"document.querySelector('button[data-testid*=\"{sendButtonId}\"]').disabled;");
+            result = await webViewTest2.EvaluateJavaScriptAsync($"document.querySelector('button[data-testid*=\"{sendButtonId}\"]').disabled;");
         }
 
-        if (kq == null || kq == "true")
+        if (result == null || result == "true")
         {
             return "ERROR";
         }
 
 
-        return kq;
+        return result;
     }
     private string BuildScriptClickAClass(string className, int index)
     {
@@ -927,22 +925,22 @@ var event = new Event('input', {{
     {
         return await webViewTest2.EvaluateJavaScriptAsync("document.getElementsByClassName('" + ClassName + "')[" + index.ToString() + "].innerHTML");
     }
-    private async Task<string> ClickOnElementByName(string ClassName, int index)
+    private async Task<string> ClickOnElementByName(string elementName, int index)
     {
 
-        await webViewTest2.EvaluateJavaScriptAsync(BuildScriptClickAElementByName(ClassName, index));
+        await webViewTest2.EvaluateJavaScriptAsync(BuildScriptClickAElementByName(elementName, index));
 
-        var name = "function" + ClassName.Replace(" ", "").Replace("-", "");
+        var name = "function" + elementName.Replace(" ", "").Replace("-", "");
 
         return await webViewTest2.EvaluateJavaScriptAsync(name + "();");
 
     }
 
-    private string BuildScriptClickAElementByName(string className, int index)
+    private string BuildScriptClickAElementByName(string elementName, int index)
     {
-        string FunctionName = "function" + className.Replace(" ", "").Replace("-", "");
+        string FunctionName = "function" + elementName.Replace(" ", "").Replace("-", "");
         return "function " + FunctionName + " () {" +
-                  "var texts = document.getElementsByName('" + className + "');" +
+                  "var texts = document.getElementsByName('" + elementName + "');" +
                   "texts[" + index.ToString() + "].removeAttribute('disabled');" +
                   "texts[" + index.ToString() + "].click();}";
 
@@ -1046,7 +1044,7 @@ var event = new Event('input', {{
         await webViewTest2.EvaluateJavaScriptAsync($"try{{document.querySelector('button[data-testid*=\"{sendButtonId}\"]').click();}} catch (error) {{}}");
     }
 
-    private string BuildScriptGoBanPhim()
+    private string BuildScriptTypeOnKeyboard()
     {
         return @"function simulateKeyboardEvent(targetElement, keyCode, eventType) {
   let event = new KeyboardEvent(eventType, {
@@ -1080,9 +1078,9 @@ if (textarea) {
 
     }
 
-    private async Task GoBanPhim()
+    private async Task TypeOnKeyboard()
     {
-        await webViewTest2.EvaluateJavaScriptAsync(BuildScriptGoBanPhim());
+        await webViewTest2.EvaluateJavaScriptAsync(BuildScriptTypeOnKeyboard());
     }
 
     private async void webViewTest2_Navigated(object sender, WebNavigatedEventArgs e)
@@ -1106,9 +1104,9 @@ if (textarea) {
             
            
             
-            var TIFunc = await webViewTest2.EvaluateJavaScriptAsync("document.body.innerHTML;");
+            var bodyHtml = await webViewTest2.EvaluateJavaScriptAsync("document.body.innerHTML;");
 
-            if (TIFunc != null && (!TIFunc.Contains(GALLANEXConfigure.Extraction.IdCommentBox) || TIFunc.ToLower().Contains("aria-modal")))
+            if (bodyHtml != null && (!bodyHtml.Contains(GALLANEXConfigure.Extraction.IdCommentBox) || bodyHtml.ToLower().Contains("aria-modal")))
             {
                 var popCheckRobot = new PopupApp.CBTCHATPopupCheckROBOT();
                 popCheckRobot.IsAnswer = false;
@@ -1146,9 +1144,9 @@ if (textarea) {
 
     }
 
-    private async void StartMediaAfterSomeSecon(int numberSeconWait=1)
+    private async void StartMediaAfterSomeSeconds(int numberSecondsWait=1)
     {
-        await Task.Delay(TimeSpan.FromSeconds(numberSeconWait));
+        await Task.Delay(TimeSpan.FromSeconds(numberSecondsWait));
         MediaImage.IsVisible = false;
         MediaPlay.Play();
     }
@@ -1234,7 +1232,7 @@ if (textarea) {
         return words.Length;
     }
 
-    public async Task SpeakNow(string content, int TalkingId, int numberSeconWait = 1, bool forceTalking = false)
+    public async Task SpeakNow(string content, int TalkingId, int numberSecondsWait = 1, bool forceTalking = false)
     {
         try
         {
@@ -1267,7 +1265,7 @@ if (textarea) {
             int secondForSpeakAContent = CountWords(content)/2 + 5;
 
             cts.CancelAfter(TimeSpan.FromSeconds(secondForSpeakAContent));
-            var currentTokne = cts;
+            var currentToken = cts;
             string[] SentenceList = content.Split(new[] { '.', '?', '!' }, StringSplitOptions.RemoveEmptyEntries);
             string needSpeechContent = "";
             for (var i = 0; i < SentenceList.Length; i++)
@@ -1277,24 +1275,24 @@ if (textarea) {
                     StopMedia();
                     return;
                 }
-                if (!currentTokne.Equals(cts))
+                if (!currentToken.Equals(cts))
                 {
                     break;
                 }
-                string asentence = SentenceList[i];
-                if (asentence == null || asentence.Length < 2)
+                string sentence = SentenceList[i];
+                if (sentence == null || sentence.Length < 2)
                 {
                     continue;
                 }
 
-                needSpeechContent += asentence + ". ";
-                AlreadyTalkLength = AlreadyTalkLength + asentence.Length + 2;
+                needSpeechContent += sentence + ". ";
+                AlreadyTalkLength = AlreadyTalkLength + sentence.Length + 2;
                 
                 if (needSpeechContent.Length > 150 || AlreadyTalkLength + 10 > TotalLength || (i == SentenceList.Length - 1 && needSpeechContent.Trim().Length > 10))
                 {
                     labStatus.Text = "29:" + needSpeechContent;
 
-                    StartMediaAfterSomeSecon(numberSeconWait);
+                    StartMediaAfterSomeSeconds(numberSecondsWait);
                     labAnswer.Text = needSpeechContent;
                     await GALLANEXConfigure.SpeakNow(needSpeechContent, KoreanVoice, cts);
                     
