@@ -25,8 +25,8 @@ namespace GALLANEX.Tests
 
         static void Learner(GALLANEXLevelChoose level, int counted, int today, params GALLANEXQuestionCase[] learned)
         {
-            GALLANEXChatList.viewModel.consoultCase.level = level;
-            GALLANEXConfigure.NumberQuestionCaseAlredyLearn = counted;
+            GALLANEXChatList.viewModel.consultCase.level = level;
+            GALLANEXConfigure.NumberQuestionCaseAlreadyLearn = counted;
             GALLANEXConfigure.TodayQuestionCaseLearnNumber = today;
             GALLANEXConfigure.AlreadyLearnQuestionCase = learned.ToDictionary(c => c.CaseId);
             Preferences.Set("DontAskMore", 0);
@@ -142,7 +142,7 @@ namespace GALLANEX.Tests
             WaitForPopup("UPGRADE $1");
             phone.Do("click BuyPro");
             phone.Home();
-            GALLANEXChatList.viewModel.consoultCase.level = GALLANEXLevelChoose.Easy;
+            GALLANEXChatList.viewModel.consultCase.level = GALLANEXLevelChoose.Easy;
         }
     }
 }

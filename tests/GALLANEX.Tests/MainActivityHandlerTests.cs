@@ -85,7 +85,7 @@ namespace GALLANEX.Tests
 		[Fact]
 		public void VideoAdsAreShownToTheEnd()
 		{
-			foreach (var (show, placement) in new (Action<Page>, string)[] { (GALLANEXConfigure.ShowInterstitialUnity, "Interstitial_Android"), (GALLANEXConfigure.ShowInterstitialDynamid, "Rewarded_Android") })
+			foreach (var (show, placement) in new (Action<Page>, string)[] { (GALLANEXConfigure.ShowInterstitialUnity, "Interstitial_Android"), (GALLANEXConfigure.ShowRewardedAd, "Rewarded_Android") })
 			{
 				Preferences.Remove("IsShowAdvComplete");
 				// MainActivity polls the load once a second for up to 20 s before it shows the ad.

@@ -33,7 +33,7 @@ namespace GALLANEX.Tests
             var rows = Rows();
             Assert.Equal("안녕하세요", rows[^2]);
             Assert.StartsWith("안녕하세요라고", rows[^1]); // the chat endpoint answers from the question
-            Assert.Contains("[toast] [" + GALLANEXChatList.viewModel.consoultCase.UserLanguage + "] 안녕하세요라고", seen); // in the learner's language
+            Assert.Contains("[toast] [" + GALLANEXChatList.viewModel.consultCase.UserLanguage + "] 안녕하세요라고", seen); // in the learner's language
             Assert.Contains("[speak ko-KR] 안녕하세요라고", seen);
             phone.Do("click butChangeTopic", "click butHobbies", "click butBack"); // a topic with no hints
             Ask("취미");

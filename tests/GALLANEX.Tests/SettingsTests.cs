@@ -16,7 +16,7 @@ namespace GALLANEX.Tests
         [Fact]
         public void SettingsChangeTheLearnerAndListThePartnerAppsButThisOne()
         {
-            var learner = GALLANEXChatList.viewModel.consoultCase;
+            var learner = GALLANEXChatList.viewModel.consultCase;
             phone.Do("click butConfigure");
             var shown = phone.Show();
             Assert.Contains("Japanese Speaking Practice", shown);

@@ -15,7 +15,7 @@ namespace GALLANEX.Tests
         [Fact]
         public void SleepSavesAndResumeRestoresNameAndLevel()
         {
-            var learner = GALLANEXChatList.viewModel.consoultCase;
+            var learner = GALLANEXChatList.viewModel.consultCase;
             string name = learner.NameOfHuman;
             var level = learner.level;
             Assert.Contains("Sleep App", phone.Do("sleep"));

@@ -14,7 +14,7 @@ namespace GALLANEX.Tests
         {
             var seen = phone.Onboarding;
             Assert.Contains("[alert] Please enter your name", seen);
-            Assert.Equal("Alice", GALLANEX.Views.GALLANEXChatList.viewModel.consoultCase.NameOfHuman);
+            Assert.Equal("Alice", GALLANEX.Views.GALLANEXChatList.viewModel.consultCase.NameOfHuman);
             Assert.Contains("[speak ko-KR]", seen);
             foreach (var button in new[] { "butVocabulary", "butPractise", "butVocabularyQuiz", "butConversation", "butRelax", "butConfigure" })
                 Assert.Contains(button + " Button", seen);

@@ -34,21 +34,21 @@ namespace GALLANEX
             if (Preferences.ContainsKey("HumanName"))
             {
                 var name = Preferences.Get("HumanName", "");
-                GALLANEXChatList.viewModel.consoultCase.NameOfHuman = name;
+                GALLANEXChatList.viewModel.consultCase.NameOfHuman = name;
             }
             if (Preferences.ContainsKey("LevelChoose"))
             {
                 var level = int.Parse(Preferences.Get("LevelChoose", ""));
-                GALLANEXChatList.viewModel.consoultCase.level = (GALLANEXLevelChoose)level;
+                GALLANEXChatList.viewModel.consultCase.level = (GALLANEXLevelChoose)level;
             }
 
         }
 
         protected override void OnSleep()
         {
-            Preferences.Set("HumanName", GALLANEXChatList.viewModel.consoultCase.NameOfHuman);
+            Preferences.Set("HumanName", GALLANEXChatList.viewModel.consultCase.NameOfHuman);
             GALLANEXConfigure.SendLogToServer("Sleep App", "");
-            Preferences.Set("LevelChoose", ((int)GALLANEXChatList.viewModel.consoultCase.level).ToString());
+            Preferences.Set("LevelChoose", ((int)GALLANEXChatList.viewModel.consultCase.level).ToString());
         }
 
         protected override void OnResume()
@@ -56,14 +56,14 @@ namespace GALLANEX
             if (Preferences.ContainsKey("HumanName"))
             {
                 var name = Preferences.Get("HumanName", "");
-                GALLANEXChatList.viewModel.consoultCase.NameOfHuman = name;
+                GALLANEXChatList.viewModel.consultCase.NameOfHuman = name;
             }
 
             GALLANEXChatList.IsReopen = true;
             if (Preferences.ContainsKey("LevelChoose"))
             {
                 var level = int.Parse(Preferences.Get("LevelChoose", ""));
-                GALLANEXChatList.viewModel.consoultCase.level = (GALLANEXLevelChoose)level;
+                GALLANEXChatList.viewModel.consultCase.level = (GALLANEXLevelChoose)level;
             }
         }
     }

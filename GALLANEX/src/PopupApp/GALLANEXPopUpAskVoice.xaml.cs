@@ -216,7 +216,7 @@ namespace PopupApp
 
         async void butTranslateTitle_Clicked(System.Object sender, EventArgs e)
         {
-            await GALLANEXConfigure.SpeakNow(await GALLANEXConfigure.TranslateTo(labDescription.Text, "auto", GALLANEXChatList.viewModel.consoultCase.UserLanguage), GALLANEXChatList.viewModel.consoultCase.UserLocate, cts);
+            await GALLANEXConfigure.SpeakNow(await GALLANEXConfigure.TranslateTo(labDescription.Text, "auto", GALLANEXChatList.viewModel.consultCase.UserLanguage), GALLANEXChatList.viewModel.consultCase.UserLocate, cts);
         }
     }
 }

@@ -25,7 +25,7 @@ namespace PopupApp
 
         protected override void OnDisappearing()
         {
-            GALLANEXConfigure.SendLogToServer("Set topic: " + GALLANEXChatList.viewModel.consoultCase.topic.ToString(), "");
+            GALLANEXConfigure.SendLogToServer("Set topic: " + GALLANEXChatList.viewModel.consultCase.topic.ToString(), "");
             IsAnswer = true;
             base.OnDisappearing();
         }
@@ -56,7 +56,7 @@ namespace PopupApp
         {
             try
             {
-                GALLANEXChatList.viewModel.consoultCase.topic = topic;
+                GALLANEXChatList.viewModel.consultCase.topic = topic;
                 PopupNavigation.Instance.PopAsync();
                 IsAnswer = true;
             }

@@ -23,8 +23,8 @@ namespace PopupApp
 
         protected override void OnDisappearing()
         {
-            Xamarin.Essentials.Preferences.Set("LevelChoose", ((int)GALLANEXChatList.viewModel.consoultCase.level).ToString());
-            GALLANEXConfigure.SendLogToServer("Set level: " + GALLANEXChatList.viewModel.consoultCase.level.ToString(), "");
+            Xamarin.Essentials.Preferences.Set("LevelChoose", ((int)GALLANEXChatList.viewModel.consultCase.level).ToString());
+            GALLANEXConfigure.SendLogToServer("Set level: " + GALLANEXChatList.viewModel.consultCase.level.ToString(), "");
             IsAnswer = true;
             base.OnDisappearing();
             GALLANEXConfigure.CancelSpeech(cts);
@@ -55,12 +55,12 @@ namespace PopupApp
         {
             Device.BeginInvokeOnMainThread(async () =>
             {
-                labIntroduce.Text = await GALLANEXConfigure.TranslateTo(labIntroduce.Text,"en",GALLANEXChatList.viewModel.consoultCase.UserLanguage);
-                butEasy.Text = await GALLANEXConfigure.TranslateTo(butEasy.Text, "en", GALLANEXChatList.viewModel.consoultCase.UserLanguage);
-                butBasic.Text = await GALLANEXConfigure.TranslateTo(butBasic.Text, "en", GALLANEXChatList.viewModel.consoultCase.UserLanguage);
-                butIntermediate.Text = await GALLANEXConfigure.TranslateTo(butIntermediate.Text, "en", GALLANEXChatList.viewModel.consoultCase.UserLanguage);
-                butDifficult.Text = await GALLANEXConfigure.TranslateTo(butDifficult.Text , "en", GALLANEXChatList.viewModel.consoultCase.UserLanguage);
-                butExpert.Text = await GALLANEXConfigure.TranslateTo(butExpert.Text, "en", GALLANEXChatList.viewModel.consoultCase.UserLanguage);
+                labIntroduce.Text = await GALLANEXConfigure.TranslateTo(labIntroduce.Text,"en",GALLANEXChatList.viewModel.consultCase.UserLanguage);
+                butEasy.Text = await GALLANEXConfigure.TranslateTo(butEasy.Text, "en", GALLANEXChatList.viewModel.consultCase.UserLanguage);
+                butBasic.Text = await GALLANEXConfigure.TranslateTo(butBasic.Text, "en", GALLANEXChatList.viewModel.consultCase.UserLanguage);
+                butIntermediate.Text = await GALLANEXConfigure.TranslateTo(butIntermediate.Text, "en", GALLANEXChatList.viewModel.consultCase.UserLanguage);
+                butDifficult.Text = await GALLANEXConfigure.TranslateTo(butDifficult.Text , "en", GALLANEXChatList.viewModel.consultCase.UserLanguage);
+                butExpert.Text = await GALLANEXConfigure.TranslateTo(butExpert.Text, "en", GALLANEXChatList.viewModel.consultCase.UserLanguage);
             });
         }
 
@@ -68,7 +68,7 @@ namespace PopupApp
         {
             try
             {
-                GALLANEXChatList.viewModel.consoultCase.level = GALLANEXLevelChoose.Easy;
+                GALLANEXChatList.viewModel.consultCase.level = GALLANEXLevelChoose.Easy;
                 PopupNavigation.Instance.PopAsync();
                 IsAnswer = true;
             }
@@ -79,7 +79,7 @@ namespace PopupApp
         {
             try
             {
-                GALLANEXChatList.viewModel.consoultCase.level = GALLANEXLevelChoose.Basic;
+                GALLANEXChatList.viewModel.consultCase.level = GALLANEXLevelChoose.Basic;
                 PopupNavigation.Instance.PopAsync();
                 IsAnswer = true;
             }
@@ -90,7 +90,7 @@ namespace PopupApp
         {
             try
             {
-                GALLANEXChatList.viewModel.consoultCase.level = GALLANEXLevelChoose.Intermediate;
+                GALLANEXChatList.viewModel.consultCase.level = GALLANEXLevelChoose.Intermediate;
                 PopupNavigation.Instance.PopAsync();
                 IsAnswer = true;
             }
@@ -101,7 +101,7 @@ namespace PopupApp
         {
             try
             {
-                GALLANEXChatList.viewModel.consoultCase.level = GALLANEXLevelChoose.Difficult;
+                GALLANEXChatList.viewModel.consultCase.level = GALLANEXLevelChoose.Difficult;
                 PopupNavigation.Instance.PopAsync();
                 IsAnswer = true;
             }
@@ -112,7 +112,7 @@ namespace PopupApp
         {
             try
             {
-                GALLANEXChatList.viewModel.consoultCase.level = GALLANEXLevelChoose.Expert;
+                GALLANEXChatList.viewModel.consultCase.level = GALLANEXLevelChoose.Expert;
                 PopupNavigation.Instance.PopAsync();
                 IsAnswer = true;
             }

@@ -56,10 +56,10 @@ namespace PopupApp
 
         async void ButChangeLanguage_Clicked(object sender, EventArgs e)
         {
-            PopupSelectLanguage popChange = new PopupSelectLanguage(GALLANEXChatList.viewModel.consoultCase.UserLanguage);
+            PopupSelectLanguage popChange = new PopupSelectLanguage(GALLANEXChatList.viewModel.consultCase.UserLanguage);
             popChange.IsAnswer = false;
             await PushAndWait(popChange, () => popChange.IsAnswer);
-            GALLANEXConfigure.UserLanguageSelect = GALLANEXChatList.viewModel.consoultCase.UserLanguage;
+            GALLANEXConfigure.UserLanguageSelect = GALLANEXChatList.viewModel.consultCase.UserLanguage;
         }
 
         void ButConfigureVoice_Clicked(object sender, EventArgs e)

@@ -43,13 +43,13 @@ namespace PopupApp
 
         async void TranslateToUserLanguage()
         {
-            labTitle.Text = await GALLANEXConfigure.TranslateTo(labTitle.Text, "auto", GALLANEXChatList.viewModel.consoultCase.UserLanguage);
-            labContent.Text = await GALLANEXConfigure.TranslateTo(labContent.Text, "auto", GALLANEXChatList.viewModel.consoultCase.UserLanguage);
-            showPromotionCode.Text = await GALLANEXConfigure.TranslateTo(showPromotionCode.Text, "auto", GALLANEXChatList.viewModel.consoultCase.UserLanguage);
-            txtPromotionCode.Placeholder = await GALLANEXConfigure.TranslateTo(txtPromotionCode.Placeholder, "auto", GALLANEXChatList.viewModel.consoultCase.UserLanguage);
-            ApplyPromotionCode.Text = await GALLANEXConfigure.TranslateTo(ApplyPromotionCode.Text, "auto", GALLANEXChatList.viewModel.consoultCase.UserLanguage);
-            BuyProTuan.Text = await GALLANEXConfigure.TranslateTo(BuyProTuan.Text, "auto", GALLANEXChatList.viewModel.consoultCase.UserLanguage);
-            BuyProThang.Text = await GALLANEXConfigure.TranslateTo(BuyProThang.Text, "auto", GALLANEXChatList.viewModel.consoultCase.UserLanguage);
+            labTitle.Text = await GALLANEXConfigure.TranslateTo(labTitle.Text, "auto", GALLANEXChatList.viewModel.consultCase.UserLanguage);
+            labContent.Text = await GALLANEXConfigure.TranslateTo(labContent.Text, "auto", GALLANEXChatList.viewModel.consultCase.UserLanguage);
+            showPromotionCode.Text = await GALLANEXConfigure.TranslateTo(showPromotionCode.Text, "auto", GALLANEXChatList.viewModel.consultCase.UserLanguage);
+            txtPromotionCode.Placeholder = await GALLANEXConfigure.TranslateTo(txtPromotionCode.Placeholder, "auto", GALLANEXChatList.viewModel.consultCase.UserLanguage);
+            ApplyPromotionCode.Text = await GALLANEXConfigure.TranslateTo(ApplyPromotionCode.Text, "auto", GALLANEXChatList.viewModel.consultCase.UserLanguage);
+            BuyProTuan.Text = await GALLANEXConfigure.TranslateTo(BuyProTuan.Text, "auto", GALLANEXChatList.viewModel.consultCase.UserLanguage);
+            BuyProThang.Text = await GALLANEXConfigure.TranslateTo(BuyProThang.Text, "auto", GALLANEXChatList.viewModel.consultCase.UserLanguage);
         }
 
         protected override void OnDisappearing()

@@ -23,7 +23,7 @@ namespace PopupApp
         protected override void OnDisappearing()
         {
             IsAnswer = true;
-            Preferences.Set("HumanName", GALLANEXChatList.viewModel.consoultCase.NameOfHuman);
+            Preferences.Set("HumanName", GALLANEXChatList.viewModel.consultCase.NameOfHuman);
             base.OnDisappearing();
         }
         public GALLANEXPopupAskName()
@@ -46,10 +46,10 @@ namespace PopupApp
         }
         private async void TranslateToUserLanguage()
         {
-            labTitle.Text = await GALLANEXConfigure.TranslateTo(labTitle.Text, "auto", GALLANEXChatList.viewModel.consoultCase.UserLanguage);
-            labNoiDung.Text = await GALLANEXConfigure.TranslateTo(labNoiDung.Text, "auto", GALLANEXChatList.viewModel.consoultCase.UserLanguage);
-            txtIntroduceCode.Placeholder = await GALLANEXConfigure.TranslateTo(txtIntroduceCode.Placeholder, "auto", GALLANEXChatList.viewModel.consoultCase.UserLanguage);
-            pickerGender.Title = await GALLANEXConfigure.TranslateTo(pickerGender.Title, "auto", GALLANEXChatList.viewModel.consoultCase.UserLanguage);
+            labTitle.Text = await GALLANEXConfigure.TranslateTo(labTitle.Text, "auto", GALLANEXChatList.viewModel.consultCase.UserLanguage);
+            labNoiDung.Text = await GALLANEXConfigure.TranslateTo(labNoiDung.Text, "auto", GALLANEXChatList.viewModel.consultCase.UserLanguage);
+            txtIntroduceCode.Placeholder = await GALLANEXConfigure.TranslateTo(txtIntroduceCode.Placeholder, "auto", GALLANEXChatList.viewModel.consultCase.UserLanguage);
+            pickerGender.Title = await GALLANEXConfigure.TranslateTo(pickerGender.Title, "auto", GALLANEXChatList.viewModel.consultCase.UserLanguage);
         }
         protected override bool OnBackButtonPressed()
         {
@@ -72,7 +72,7 @@ namespace PopupApp
                     await DisplayAlert("Please enter your name", "Your name seem to short, please enter your name again", "OK");
                     return;
                 }
-                GALLANEXChatList.viewModel.consoultCase.NameOfHuman = txtIntroduceCode.Text;
+                GALLANEXChatList.viewModel.consultCase.NameOfHuman = txtIntroduceCode.Text;
                 IsAccept = true;
                 IsAnswer = true;
                 await PopupNavigation.Instance.PopAsync(true);

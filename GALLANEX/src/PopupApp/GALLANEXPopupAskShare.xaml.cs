@@ -50,7 +50,7 @@ namespace PopupApp
         private void Acept_Clicked(object sender, EventArgs e)
         {
             IndicatorList.IsVisible = true;
-            GALLANEXConfigure.ShowInterstitialDynamid(this);
+            GALLANEXConfigure.ShowRewardedAd(this);
             IndicatorList.IsVisible = false;
 
             IsChooseViewAdvToGetReward = true;

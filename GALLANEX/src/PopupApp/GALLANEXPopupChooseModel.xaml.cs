@@ -108,14 +108,14 @@ namespace PopupApp
             }
             try
             {
-                Teacher0Info.Text = teacherList[0].ModelNameAndContry;
-                Teacher1Info.Text = teacherList[1].ModelNameAndContry;
-                Teacher2Info.Text = teacherList[2].ModelNameAndContry;
-                Teacher3Info.Text = teacherList[3].ModelNameAndContry;
-                Teacher4Info.Text = teacherList[4].ModelNameAndContry;
-                Teacher5Info.Text = teacherList[5].ModelNameAndContry;
-                Teacher6Info.Text = teacherList[6].ModelNameAndContry;
-                Teacher7Info.Text = teacherList[7].ModelNameAndContry;
+                Teacher0Info.Text = teacherList[0].ModelNameUpperCase;
+                Teacher1Info.Text = teacherList[1].ModelNameUpperCase;
+                Teacher2Info.Text = teacherList[2].ModelNameUpperCase;
+                Teacher3Info.Text = teacherList[3].ModelNameUpperCase;
+                Teacher4Info.Text = teacherList[4].ModelNameUpperCase;
+                Teacher5Info.Text = teacherList[5].ModelNameUpperCase;
+                Teacher6Info.Text = teacherList[6].ModelNameUpperCase;
+                Teacher7Info.Text = teacherList[7].ModelNameUpperCase;
             }
             catch
             {
@@ -195,7 +195,7 @@ namespace PopupApp
                         if (teacherList[1].modelLocate != null)
                         {
                             await DisplayAlert("Lacking Spanish female voice", teacherList[1].ModelAIName + " was selected instead ", "OK");
-                            GALLANEXChatList.viewModel.consoultCase.modelChoose = teacherList[1];
+                            GALLANEXChatList.viewModel.consultCase.modelChoose = teacherList[1];
                             IsAnswer = true;
 
                             await PopupNavigation.Instance.PopAsync();
@@ -207,7 +207,7 @@ namespace PopupApp
                     return;
                 }
             }
-            GALLANEXChatList.viewModel.consoultCase.modelChoose = teacherList[0];
+            GALLANEXChatList.viewModel.consultCase.modelChoose = teacherList[0];
             IsAnswer = true;
 
             PopupNavigation.Instance.PopAsync();
@@ -229,7 +229,7 @@ namespace PopupApp
                         if (teacherList[6].modelLocate != null)
                         {
                             await DisplayAlert("Lacking Spanish female voice", teacherList[6].ModelAIName + " was selected instead ", "OK");
-                            GALLANEXChatList.viewModel.consoultCase.modelChoose = teacherList[6];
+                            GALLANEXChatList.viewModel.consultCase.modelChoose = teacherList[6];
                             IsAnswer = true;
 
                             await PopupNavigation.Instance.PopAsync(); return;
@@ -241,7 +241,7 @@ namespace PopupApp
                     return;
                 }
             }
-            GALLANEXChatList.viewModel.consoultCase.modelChoose = teacherList[1];
+            GALLANEXChatList.viewModel.consultCase.modelChoose = teacherList[1];
             IsAnswer = true;
 
             PopupNavigation.Instance.PopAsync();
@@ -263,7 +263,7 @@ namespace PopupApp
                         if (teacherList[7].modelLocate != null)
                         {
                             await DisplayAlert("Lacking Spanish female voice", teacherList[7].ModelAIName + " was selected instead ", "OK");
-                            GALLANEXChatList.viewModel.consoultCase.modelChoose = teacherList[7];
+                            GALLANEXChatList.viewModel.consultCase.modelChoose = teacherList[7];
                             IsAnswer = true;
 
                             await PopupNavigation.Instance.PopAsync(); return;
@@ -274,7 +274,7 @@ namespace PopupApp
                     return;
                 }
             }
-            GALLANEXChatList.viewModel.consoultCase.modelChoose = teacherList[2];
+            GALLANEXChatList.viewModel.consultCase.modelChoose = teacherList[2];
             IsAnswer = true;
 
             PopupNavigation.Instance.PopAsync();
@@ -297,7 +297,7 @@ namespace PopupApp
                         if (teacherList[6].modelLocate != null)
                         {
                             await DisplayAlert("Lacking Spanish female voice", teacherList[6].ModelAIName + " was selected instead ", "OK");
-                            GALLANEXChatList.viewModel.consoultCase.modelChoose = teacherList[6];
+                            GALLANEXChatList.viewModel.consultCase.modelChoose = teacherList[6];
                             IsAnswer = true;
 
                             await PopupNavigation.Instance.PopAsync(); return;
@@ -308,7 +308,7 @@ namespace PopupApp
                     return;
                 }
             }
-            GALLANEXChatList.viewModel.consoultCase.modelChoose = teacherList[3];
+            GALLANEXChatList.viewModel.consultCase.modelChoose = teacherList[3];
             IsAnswer = true;
 
             PopupNavigation.Instance.PopAsync();
@@ -331,7 +331,7 @@ namespace PopupApp
                         if (teacherList[7].modelLocate != null)
                         {
                             await DisplayAlert("Lacking Spanish female voice", teacherList[7].ModelAIName + " was selected instead ", "OK");
-                            GALLANEXChatList.viewModel.consoultCase.modelChoose = teacherList[7];
+                            GALLANEXChatList.viewModel.consultCase.modelChoose = teacherList[7];
                             IsAnswer = true;
 
                             await PopupNavigation.Instance.PopAsync(); return;
@@ -342,7 +342,7 @@ namespace PopupApp
                     return;
                 }
             }
-            GALLANEXChatList.viewModel.consoultCase.modelChoose = teacherList[4];
+            GALLANEXChatList.viewModel.consultCase.modelChoose = teacherList[4];
             IsAnswer = true;
 
 
@@ -365,7 +365,7 @@ namespace PopupApp
                         if (teacherList[6].modelLocate != null)
                         {
                             await DisplayAlert("Lacking Spanish female voice", teacherList[6].ModelAIName + " was selected instead ", "OK");
-                            GALLANEXChatList.viewModel.consoultCase.modelChoose = teacherList[6];
+                            GALLANEXChatList.viewModel.consultCase.modelChoose = teacherList[6];
                             IsAnswer = true;
 
                             await PopupNavigation.Instance.PopAsync(); return;
@@ -376,7 +376,7 @@ namespace PopupApp
                     return;
                 }
             }
-            GALLANEXChatList.viewModel.consoultCase.modelChoose = teacherList[5];
+            GALLANEXChatList.viewModel.consultCase.modelChoose = teacherList[5];
             IsAnswer = true;
 
 
@@ -399,7 +399,7 @@ namespace PopupApp
                         if (teacherList[7].modelLocate != null)
                         {
                             await DisplayAlert("Lacking Spanish female voice", teacherList[7].ModelAIName + " was selected instead ", "OK");
-                            GALLANEXChatList.viewModel.consoultCase.modelChoose = teacherList[7];
+                            GALLANEXChatList.viewModel.consultCase.modelChoose = teacherList[7];
                             IsAnswer = true;
 
                             await PopupNavigation.Instance.PopAsync(); return;
@@ -410,7 +410,7 @@ namespace PopupApp
                     return;
                 }
             }
-            GALLANEXChatList.viewModel.consoultCase.modelChoose = teacherList[6];
+            GALLANEXChatList.viewModel.consultCase.modelChoose = teacherList[6];
             IsAnswer = true;
 
 
@@ -434,7 +434,7 @@ namespace PopupApp
                         if (teacherList[6].modelLocate != null)
                         {
                             await DisplayAlert("Lacking Spanish female voice", teacherList[6].ModelAIName + " was selected instead ", "OK");
-                            GALLANEXChatList.viewModel.consoultCase.modelChoose = teacherList[6];
+                            GALLANEXChatList.viewModel.consultCase.modelChoose = teacherList[6];
                             IsAnswer = true;
 
                             await PopupNavigation.Instance.PopAsync(); return;
@@ -445,7 +445,7 @@ namespace PopupApp
                     return;
                 }
             }
-            GALLANEXChatList.viewModel.consoultCase.modelChoose = teacherList[7];
+            GALLANEXChatList.viewModel.consultCase.modelChoose = teacherList[7];
             IsAnswer = true;
 
             PopupNavigation.Instance.PopAsync();

@@ -102,14 +102,14 @@ namespace PopupApp
                 }
                 return;
             }
-            if (GALLANEXConfigure.AlredyOpenPronouce == false)
+            if (GALLANEXConfigure.AlreadyOpenPronounce == false)
             {
                 BoxHideSpeak.IsVisible = false;
                 BoxHideSpeak2.IsVisible = false;
                 butAskTalkTip.IsVisible = false;
                 butPlaySound.IsVisible = true;
                 butSpeak.IsVisible = true;
-                GALLANEXConfigure.AlredyOpenPronouce = true;
+                GALLANEXConfigure.AlreadyOpenPronounce = true;
             }
             countSpeaking=0;
             IsSpeaking = true;
@@ -139,7 +139,7 @@ namespace PopupApp
                 if(percent >= 95)
                 {
                     labPercenCorrect.Text += " - Excellent";
-                    GALLANEXConfigure.PlaySoundTraLoiDung();
+                    GALLANEXConfigure.PlaySoundCorrectAnswer();
                     await GALLANEXConfigure.SpeakByUserLanguage("Excellent", cts);                   
                 }
                 else
@@ -147,7 +147,7 @@ namespace PopupApp
                     labPercenCorrect.Text += " - Good job";
                     await GALLANEXConfigure.SpeakByUserLanguage("Good job", cts);
                 }
-                GALLANEXConfigure.IncreateCurrentTopicPoint();
+                GALLANEXConfigure.IncreaseCurrentTopicPoint();
             }
             else if(percent > 50){
 
@@ -262,9 +262,9 @@ namespace PopupApp
        
         private async void ButTranslate_Clicked(object sender, EventArgs e)
         {
-            string textTranslated = await GALLANEXConfigure.TranslateTo(this.SentenceToSpeak, "auto", GALLANEXChatList.viewModel.consoultCase.UserLanguage);
+            string textTranslated = await GALLANEXConfigure.TranslateTo(this.SentenceToSpeak, "auto", GALLANEXChatList.viewModel.consultCase.UserLanguage);
             cts = new CancellationTokenSource();        
-            await GALLANEXConfigure.SpeakNow(textTranslated,GALLANEXChatList.viewModel.consoultCase.UserLocate,cts);
+            await GALLANEXConfigure.SpeakNow(textTranslated,GALLANEXChatList.viewModel.consultCase.UserLocate,cts);
         }
     }
 }

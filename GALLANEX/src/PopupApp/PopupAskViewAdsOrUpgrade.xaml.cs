@@ -25,11 +25,11 @@ namespace PopupApp
         }
         async void TranslateContent()
         {
-            if (TileLocalLanguage == "")
-                TileLocalLanguage = await GALLANEXConfigure.TranslateTo(LabTitle.Text, "auto", GALLANEXChatList.viewModel.consoultCase.UserLanguage);
+            if (TitleLocalLanguage == "")
+                TitleLocalLanguage = await GALLANEXConfigure.TranslateTo(LabTitle.Text, "auto", GALLANEXChatList.viewModel.consultCase.UserLanguage);
             if (ContentLocalLanguage == "")
-                ContentLocalLanguage = await GALLANEXConfigure.TranslateTo(labNoiDung.Text, "auto", GALLANEXChatList.viewModel.consoultCase.UserLanguage);
-            LabTitle.Text = TileLocalLanguage;
+                ContentLocalLanguage = await GALLANEXConfigure.TranslateTo(labNoiDung.Text, "auto", GALLANEXChatList.viewModel.consultCase.UserLanguage);
+            LabTitle.Text = TitleLocalLanguage;
             labNoiDung.Text = ContentLocalLanguage;
         }
         public bool IsAccept = true;
@@ -37,7 +37,7 @@ namespace PopupApp
         {
             IndicatorList.IsVisible = false;
         }
-        static public string TileLocalLanguage = "";
+        static public string TitleLocalLanguage = "";
         static public string ContentLocalLanguage = "";
         protected override bool OnBackButtonPressed()
         {

@@ -83,8 +83,8 @@ namespace PopupApp
         {
             var selectedLanguage = (GALLANEXMyLanguage)ListViewFont.SelectedItem;
             
-            GALLANEXChatList.viewModel.consoultCase.UserLanguage = selectedLanguage.Code;
-            GALLANEXChatList.viewModel.consoultCase.UserLocate = await GALLANEXLocationHandle.getLocateOfCurrent(GALLANEXChatList.viewModel.consoultCase.UserLanguage);
+            GALLANEXChatList.viewModel.consultCase.UserLanguage = selectedLanguage.Code;
+            GALLANEXChatList.viewModel.consultCase.UserLocate = await GALLANEXLocationHandle.getLocateOfCurrent(GALLANEXChatList.viewModel.consultCase.UserLanguage);
             IsAnswer = true;
             await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAsync(true);
         }

@@ -20,8 +20,8 @@ namespace GALLANEX.Models
 
         public static String AiHistory = "";
         public static String HumanHistory = "";
-        public static Boolean AlredyOpenPronouce;
-        public static Boolean IsOnPractiveTab;
+        public static Boolean AlreadyOpenPronounce;
+        public static Boolean IsOnPracticeTab;
         public static Boolean IsAlreadyReceiveLuckyUser;
         public static Int32 IsThisUserLucky;
         public static String ModelImagePath;
@@ -33,7 +33,7 @@ namespace GALLANEX.Models
 
         // The learner has practised with the teacher; both names are the same flag.
         public static Boolean AlreadyPracticeWithTeacher;
-        public static Boolean AlredyOpenPracice
+        public static Boolean AlreadyOpenPractice
         {
             get { return AlreadyPracticeWithTeacher; }
             set { AlreadyPracticeWithTeacher = value; }
@@ -332,7 +332,7 @@ namespace GALLANEX.Models
             set { SetToday("NumberAskHelpToday", value); }
         }
 
-        public static Int32 NumberQuestionCaseAlredyLearn
+        public static Int32 NumberQuestionCaseAlreadyLearn
         {
             get { return Preferences.Get("NumberQuestionCaseAlredyLearn", 0); }
             set { Preferences.Set("NumberQuestionCaseAlredyLearn", value); }
@@ -363,9 +363,9 @@ namespace GALLANEX.Models
 
         static readonly Dictionary<GALLANEXTopicChoose, Int32> TopicPoint = new Dictionary<GALLANEXTopicChoose, Int32>();
 
-        public static void IncreateCurrentTopicPoint()
+        public static void IncreaseCurrentTopicPoint()
         {
-            var topic = GALLANEX.Views.GALLANEXChatList.viewModel.consoultCase.topic;
+            var topic = GALLANEX.Views.GALLANEXChatList.viewModel.consultCase.topic;
             TopicPoint.TryGetValue(topic, out Int32 point);
             TopicPoint[topic] = point + 1;
         }
@@ -373,7 +373,7 @@ namespace GALLANEX.Models
         // Level in the current topic: one more for every 10 points.
         public static Int32 GetCurrentLevel()
         {
-            TopicPoint.TryGetValue(GALLANEX.Views.GALLANEXChatList.viewModel.consoultCase.topic, out Int32 point);
+            TopicPoint.TryGetValue(GALLANEX.Views.GALLANEXChatList.viewModel.consultCase.topic, out Int32 point);
             return point / 10 + 1;
         }
 
@@ -422,13 +422,13 @@ namespace GALLANEX.Models
         }
 
         // The learner chose to watch an ad for a reward.
-        public static void ShowInterstitialDynamid(Page page)
+        public static void ShowRewardedAd(Page page)
         {
             MessagingCenter.Send<object>(page, "DisplayRewardedAd");
         }
 
         // The shared code has no sound player of its own; the praise that follows is spoken.
-        public static void PlaySoundTraLoiDung()
+        public static void PlaySoundCorrectAnswer()
         {
         }
 
@@ -469,7 +469,7 @@ namespace GALLANEX.Models
 
         public static async Task SpeakByUserLanguage(String text, CancellationTokenSource cts)
         {
-            var consultCase = GALLANEX.Views.GALLANEXChatList.viewModel.consoultCase;
+            var consultCase = GALLANEX.Views.GALLANEXChatList.viewModel.consultCase;
             await Speak(text, consultCase.UserLocate ?? await FindVoice(consultCase.UserLanguage), cts);
         }
 

@@ -53,7 +53,7 @@ namespace GALLANEX.Models
                 }
             }
         }
-        public String ModelNameAndContry
+        public String ModelNameUpperCase
         {
             get
             {

@@ -8,14 +8,14 @@ namespace GALLANEX.Models
     public static class GALLANEXUtility
     {
         // True when the last character is a letter (the answer is still being written).
-        public static Boolean KiemTraKiTuCuoiCungCoPhaiLaChu(String input)
+        public static Boolean IsLastCharacterALetter(String input)
         {
             input = (input ?? "").TrimEnd();
             return input.Length > 0 && Char.IsLetter(input[input.Length - 1]);
         }
 
         // Keeps letters, digits, spaces and sentence punctuation; drops every other character.
-        public static String XoaKyTuLaChiGiuLaiDauCau(String input)
+        public static String RemoveOddCharactersKeepPunctuation(String input)
         {
             var result = new StringBuilder();
             foreach (var c in input ?? "")

@@ -36,7 +36,7 @@ namespace GALLANEX.ViewModels
 
     public class GALLANEXChatListViewModel : CBTCHATChatListViewModel
     {
-        public GALLANEXConsutantCase consoultCase = new GALLANEXConsutantCase();
+        public GALLANEXConsutantCase consultCase = new GALLANEXConsutantCase();
 
         public void NotifyPropertyChangedAll()
         {

@@ -18,7 +18,7 @@ namespace GALLANEX.Views
             BoxHideAllRecord.IsVisible = false;
             BoxHideAllRecord2.IsVisible = false;
             butTranslate.IsVisible = true;
-            Models.GALLANEXConfigure.AlredyOpenPracice = true;
+            Models.GALLANEXConfigure.AlreadyOpenPractice = true;
             Random r = new Random();
 
             butAskTalkTip.IsVisible = false;
@@ -46,7 +46,7 @@ await Models.GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, "ko-KR");
             butSend_Clicked(null, null);
 
             butRecord.IsEnabled = true;
-            Models.GALLANEXConfigure.IncreateCurrentTopicPoint();
+            Models.GALLANEXConfigure.IncreaseCurrentTopicPoint();
             ShowAddXP();
             Models.GALLANEXConfigure.GetCurrentLevel();
 
@@ -61,11 +61,11 @@ await Models.GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, "ko-KR");
         }
         private async void updateReferenceAndSampleByTopic()
         {
-            string topicKey = viewModel.consoultCase.TopicChoose.Replace(" ", "").ToUpper();
+            string topicKey = viewModel.consultCase.TopicChoose.Replace(" ", "").ToUpper();
 
-            string content = await Models.GALLANEXConfigure.GetTopicReference((int)viewModel.consoultCase.topic, (int)viewModel.consoultCase.level);
+            string content = await Models.GALLANEXConfigure.GetTopicReference((int)viewModel.consultCase.topic, (int)viewModel.consultCase.level);
 
-            sampleQuestionHintList = await Models.GALLANEXConfigure.GetSampleQuestionHint((int)viewModel.consoultCase.topic);
+            sampleQuestionHintList = await Models.GALLANEXConfigure.GetSampleQuestionHint((int)viewModel.consultCase.topic);
             labSampleContent.Text = content;
 
             sampleStringOfChat = await Models.GALLANEXConfigure.GetTopicSample(topicKey);
@@ -112,13 +112,13 @@ await Models.GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, "ko-KR");
 
                             if (IsUseSubtitle == true)
                             {
-                                Models.GALLANEXConfigure.ShowToast(this, await Models.GALLANEXConfigure.TranslateTo(needSpeechContent, "auto", viewModel.consoultCase.UserLanguage));
-                                await Models.GALLANEXConfigure.SpeakNow(needSpeechContent, viewModel.consoultCase.modelChoose.modelLocate, cts);
+                                Models.GALLANEXConfigure.ShowToast(this, await Models.GALLANEXConfigure.TranslateTo(needSpeechContent, "auto", viewModel.consultCase.UserLanguage));
+                                await Models.GALLANEXConfigure.SpeakNow(needSpeechContent, viewModel.consultCase.modelChoose.modelLocate, cts);
 
                             }
                             else
                             {
-                                await Models.GALLANEXConfigure.SpeakByUserLanguage(await Models.GALLANEXConfigure.TranslateTo(needSpeechContent, "auto", viewModel.consoultCase.UserLanguage), cts);
+                                await Models.GALLANEXConfigure.SpeakByUserLanguage(await Models.GALLANEXConfigure.TranslateTo(needSpeechContent, "auto", viewModel.consultCase.UserLanguage), cts);
                             }
 
                             needSpeechContent = "";
@@ -173,10 +173,10 @@ await Models.GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, "ko-KR");
             }
             updateReferenceAndSampleByTopic();
 
-            string textOutput = "환영," + viewModel.consoultCase.NameOfHuman + ", 새로운 화제에";
+            string textOutput = "환영," + viewModel.consultCase.NameOfHuman + ", 새로운 화제에";
             if (ListViewChat.IsVisible == true)
             {
-                Models.GALLANEXConfigure.ShowToast(this, await Models.GALLANEXConfigure.TranslateTo(textOutput, "auto", viewModel.consoultCase.UserLanguage));
+                Models.GALLANEXConfigure.ShowToast(this, await Models.GALLANEXConfigure.TranslateTo(textOutput, "auto", viewModel.consultCase.UserLanguage));
             }
 
             SpeakNow(textOutput);
@@ -184,7 +184,7 @@ await Models.GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, "ko-KR");
             GALLANEX.ViewModels.GALLANEXChatItem chatItem2 = new GALLANEX.ViewModels.GALLANEXChatItem(
              false,
               textOutput,
-              viewModel.consoultCase.ModelAIImage
+              viewModel.consultCase.ModelAIImage
               );
             viewModel.ChatListObservable.Add(chatItem2);
 
@@ -223,7 +223,7 @@ await Models.GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, "ko-KR");
         private async void ButHelp_Clicked(object sender, EventArgs e)
         {
 
-            string Userlanguage = viewModel.consoultCase.UserLanguage;
+            string Userlanguage = viewModel.consultCase.UserLanguage;
 
 
             PopupApp.GALLANEXPopupTranslate popupTranslate = new PopupApp.GALLANEXPopupTranslate(Models.GALLANEXConfigure.AiHistory, Userlanguage);
@@ -282,7 +282,7 @@ await Models.GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, "ko-KR");
 
         private async void butHelpReference_Clicked(object sender, EventArgs e)
         {
-            string Userlanguage = viewModel.consoultCase.UserLanguage;
+            string Userlanguage = viewModel.consultCase.UserLanguage;
 
             PopupApp.GALLANEXPopupTranslate popupTranslate = new PopupApp.GALLANEXPopupTranslate(
              labSampleContent.Text,
@@ -299,7 +299,7 @@ await Models.GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, "ko-KR");
         {
             string tappedText = ((Label)sender).Text;
 
-            PopupApp.GALLANEXPopupTranslate popupTranslate = new PopupApp.GALLANEXPopupTranslate(tappedText, viewModel.consoultCase.UserLanguage);
+            PopupApp.GALLANEXPopupTranslate popupTranslate = new PopupApp.GALLANEXPopupTranslate(tappedText, viewModel.consultCase.UserLanguage);
             await PopupNavigation.Instance.PushAsync(popupTranslate, true);
 
             while (popupTranslate.IsAnswer == false)
@@ -351,7 +351,7 @@ await Models.GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, "ko-KR");
                 }
             }
 
-            string Userlanguage = viewModel.consoultCase.UserLanguage;
+            string Userlanguage = viewModel.consultCase.UserLanguage;
             if (Models.GALLANEXConfigure.NumberAskHelpToday == 0)
             {
                 await Models.GALLANEXConfigure.SpeakByUserLanguage("Read the sentence you want to say in your language. I will teach you to speak in Korean", cts);
@@ -363,12 +363,12 @@ await Models.GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, "ko-KR");
             }
             
 
-            needSayKoreanLanguage = await Models.GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, viewModel.consoultCase.UserLanguage);
+            needSayKoreanLanguage = await Models.GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, viewModel.consultCase.UserLanguage);
 
             if (needSayKoreanLanguage.ToLower().Replace("\"", "") == "Error".ToLower().Replace("\"", ""))
             {
                 needSayKoreanLanguage =
-await Models.GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, viewModel.consoultCase.UserLanguage);
+await Models.GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, viewModel.consultCase.UserLanguage);
             }
             if (needSayKoreanLanguage.ToLower().Replace("\"", "") == "Error".ToLower().Replace("\"", ""))
             {
@@ -378,7 +378,7 @@ await Models.GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, viewModel.
 
             string theWaytoSay = await Models.GALLANEXConfigure.TranslateTo(needSayKoreanLanguage, Userlanguage, "ko");
             await Models.GALLANEXConfigure.SpeakByUserLanguage("You could say it like this:", cts);
-            await Models.GALLANEXConfigure.SpeakNow(theWaytoSay, viewModel.consoultCase.modelChoose.modelLocate, cts);
+            await Models.GALLANEXConfigure.SpeakNow(theWaytoSay, viewModel.consultCase.modelChoose.modelLocate, cts);
             Models.GALLANEXConfigure.NumberAskHelpToday++;
         }
 
@@ -391,7 +391,7 @@ await Models.GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, viewModel.
             IsTranslating = true;
             string content = ((GALLANEX.ViewModels.GALLANEXChatItem)((ImageButton)sender).BindingContext).Content;
 
-            await Models.GALLANEXConfigure.SpeakNow(await Models.GALLANEXConfigure.TranslateTo(content, "auto", viewModel.consoultCase.UserLanguage), viewModel.consoultCase.UserLocate, cts);
+            await Models.GALLANEXConfigure.SpeakNow(await Models.GALLANEXConfigure.TranslateTo(content, "auto", viewModel.consultCase.UserLanguage), viewModel.consultCase.UserLocate, cts);
 
 
             IsTranslating = false;
@@ -426,7 +426,7 @@ await Models.GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, viewModel.
             }
             butTranslate.IsVisible = false;
 
-            string Userlanguage = viewModel.consoultCase.UserLanguage;
+            string Userlanguage = viewModel.consultCase.UserLanguage;
             await SpeakLocalLanguage(await Models.GALLANEXConfigure.TranslateTo(ToRepeat, "auto", Userlanguage));
 
             await Task.Delay(TimeSpan.FromSeconds(1));
@@ -479,7 +479,7 @@ await Models.GALLANEXConfigure.GetTextFromSpeechByGoogleService(this, viewModel.
         private async void butTranslateHint_Clicked(object sender, EventArgs e)
         {
 
-            string Userlanguage = viewModel.consoultCase.UserLanguage;
+            string Userlanguage = viewModel.consultCase.UserLanguage;
             await SpeakLocalLanguage(await Models.GALLANEXConfigure.TranslateTo(currentHint.SampleSentence, "auto", Userlanguage));
         }
 

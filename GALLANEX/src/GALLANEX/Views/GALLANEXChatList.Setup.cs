@@ -35,7 +35,7 @@ namespace GALLANEX.Views
             InitializeComponent();
             BindingContext = viewModel;
             ListViewChat.ItemTemplate = LoadDataTemplate();
-            MediaPlay.Source = "ms-appx:///" + viewModel.consoultCase.ModelAIVideo;
+            MediaPlay.Source = "ms-appx:///" + viewModel.consultCase.ModelAIVideo;
             updateReferenceAndSampleByTopic();
         }
 

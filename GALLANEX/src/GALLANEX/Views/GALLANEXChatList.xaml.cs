@@ -293,8 +293,8 @@ namespace GALLANEX.Views
                 {
                     ListViewChat.ScrollTo(viewModel.ChatListObservable[viewModel.ChatListObservable.Count - 1], ScrollToPosition.MakeVisible, false);
                 }
-                var txtAiWait = viewModel.consoultCase.ModelAIName + " is typing...";
-                var mAI = new GALLANEX.ViewModels.GALLANEXChatItem(false, txtAiWait, viewModel.consoultCase.ModelAIImage);
+                var txtAiWait = viewModel.consultCase.ModelAIName + " is typing...";
+                var mAI = new GALLANEX.ViewModels.GALLANEXChatItem(false, txtAiWait, viewModel.consultCase.ModelAIImage);
                 viewModel.ChatListObservable.Add(mAI);
                 viewModel.NotifyPropertyChangedAll();
                 if (viewModel.ChatListObservable != null && viewModel.ChatListObservable.Count > 1)
@@ -353,7 +353,7 @@ namespace GALLANEX.Views
                     if (needSpeechContent.Length > 150 || (i == SentenceList.Length - 1 && needSpeechContent.Length > 1))
                     {
                         StartMediaAfterDelay();
-                        await GALLANEXConfigure.SpeakNow(needSpeechContent, viewModel.consoultCase.modelChoose.modelLocate, cts);
+                        await GALLANEXConfigure.SpeakNow(needSpeechContent, viewModel.consultCase.modelChoose.modelLocate, cts);
                         needSpeechContent = "";
                         MediaPlay.Stop();
                         MediaPlay.Position = TimeSpan.Zero;
@@ -378,7 +378,7 @@ namespace GALLANEX.Views
                 
 
 
-                await GALLANEXConfigure.SpeakNow(content, viewModel.consoultCase.UserLocate, cts);
+                await GALLANEXConfigure.SpeakNow(content, viewModel.consultCase.UserLocate, cts);
             }
             catch { }
         }
@@ -413,7 +413,7 @@ namespace GALLANEX.Views
                         var orgQuestion = question;
                         string result = "";
                         string tempCheckError = "";
-                        result = GetResultFromChatGPTLearnEnglish(MaxToken, GALLANEXConfigure.HumanHistory, GALLANEXConfigure.AiHistory, question, viewModel.consoultCase.ModelAIName, viewModel.consoultCase.NameOfHuman, 10000, viewModel.consoultCase.LevelChoose, viewModel.consoultCase.TopicChoose);
+                        result = GetResultFromChatGPTLearnEnglish(MaxToken, GALLANEXConfigure.HumanHistory, GALLANEXConfigure.AiHistory, question, viewModel.consultCase.ModelAIName, viewModel.consultCase.NameOfHuman, 10000, viewModel.consultCase.LevelChoose, viewModel.consultCase.TopicChoose);
                         GALLANEXConfigure.NumberQuestionAlreadyAskedTeacher++;
                         result = result.Replace("\\n\\n", "\n").Replace("\\t", "\n").Replace("\\n", "\n");
                         result = result.Substring(result.IndexOf("\n") + 1);
@@ -424,7 +424,7 @@ namespace GALLANEX.Views
                         {
                             string promptQuestion = await GALLANEXConfigure.TranslateTo(orgQuestion, "auto", "en");
                             string constraint = "briefly with basic sentences";
-                            switch (viewModel.consoultCase.level)
+                            switch (viewModel.consultCase.level)
                             {
                                 case GALLANEX.Models.GALLANEXLevelChoose.Basic:
                                     constraint = "briefly with basic sentences";
@@ -443,7 +443,7 @@ namespace GALLANEX.Views
                                     break;
                             }
 
-                            promptQuestion = "You are " + viewModel.consoultCase.ModelAIName + ". " + promptQuestion + "?. Please answer " + constraint + " that favor the topic of " + viewModel.consoultCase.TopicChoose + ". ";
+                            promptQuestion = "You are " + viewModel.consultCase.ModelAIName + ". " + promptQuestion + "?. Please answer " + constraint + " that favor the topic of " + viewModel.consultCase.TopicChoose + ". ";
                             GALLANEXConfigure.ChangeChatGPTAPIKey();
                             string fallbackResult = "";
                             fallbackResult = await GetResultFromChatGPTLearnEnglishFromProSERVERFAST(MaxToken,promptQuestion,orgQuestion);
@@ -488,7 +488,7 @@ namespace GALLANEX.Views
                                     txtQuestion.Text = question;
                                 }
                                 viewModel.ChatListObservable.RemoveAt(viewModel.ChatListObservable.Count - 1);
-                                var mAI = new GALLANEX.ViewModels.GALLANEXChatItem(false, result, viewModel.consoultCase.ModelAIImage);
+                                var mAI = new GALLANEX.ViewModels.GALLANEXChatItem(false, result, viewModel.consultCase.ModelAIImage);
                                 viewModel.ChatListObservable.Add(mAI);
                                 if (viewModel.ChatListObservable != null && viewModel.ChatListObservable.Count > 1)
                                 {
@@ -502,7 +502,7 @@ namespace GALLANEX.Views
                                     viewModel.Busy = false;
                                     if (this.ListViewChat.IsVisible == true)
                                     {
-                                        GALLANEXConfigure.ShowToast(this, await GALLANEXConfigure.TranslateTo(result, "auto", viewModel.consoultCase.UserLanguage));
+                                        GALLANEXConfigure.ShowToast(this, await GALLANEXConfigure.TranslateTo(result, "auto", viewModel.consultCase.UserLanguage));
                                     }
                                     await SpeakNow(result);
                                 }
@@ -510,7 +510,7 @@ namespace GALLANEX.Views
                                 {
                                     if (this.ListViewChat.IsVisible == true)
                                     {
-                                        GALLANEXConfigure.ShowToast(this, await GALLANEXConfigure.TranslateTo(result, "auto", viewModel.consoultCase.UserLanguage));
+                                        GALLANEXConfigure.ShowToast(this, await GALLANEXConfigure.TranslateTo(result, "auto", viewModel.consultCase.UserLanguage));
                                     }
 
                                     SpeakNow(result);
@@ -606,18 +606,18 @@ namespace GALLANEX.Views
 
         private async void butChange_Clicked(object sender, EventArgs e)
         {
-            int oldModelID = viewModel.consoultCase.modelChoose.ModelID;
+            int oldModelID = viewModel.consultCase.modelChoose.ModelID;
             PopupApp.GALLANEXPopupChooseModel popupChooseModel = new PopupApp.GALLANEXPopupChooseModel();
             await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(popupChooseModel, true);
             while (popupChooseModel.IsAnswer == false)
             {
                 await Task.Delay(TimeSpan.FromSeconds(1));
             }
-            if (oldModelID != viewModel.consoultCase.modelChoose.ModelID)
+            if (oldModelID != viewModel.consultCase.modelChoose.ModelID)
             {
                 {
-                    var txtAiWait2 = viewModel.consoultCase.ModelAIName + " is typing...";
-                    var mAI2 = new GALLANEX.ViewModels.GALLANEXChatItem(false, txtAiWait2, viewModel.consoultCase.ModelAIImage);
+                    var txtAiWait2 = viewModel.consultCase.ModelAIName + " is typing...";
+                    var mAI2 = new GALLANEX.ViewModels.GALLANEXChatItem(false, txtAiWait2, viewModel.consultCase.ModelAIImage);
                     viewModel.ChatListObservable.Add(mAI2);
                     if (viewModel.ChatListObservable != null && viewModel.ChatListObservable.Count > 1)
                     {
@@ -626,11 +626,11 @@ namespace GALLANEX.Views
                     await Task.Delay(TimeSpan.FromSeconds(1));
                     viewModel.ChatListObservable.RemoveAt(viewModel.ChatListObservable.Count - 1);
 
-                    MediaPlay.Source = "ms-appx:///" + viewModel.consoultCase.ModelAIVideo;
+                    MediaPlay.Source = "ms-appx:///" + viewModel.consultCase.ModelAIVideo;
                     MediaPlay.Position = TimeSpan.Zero;
                     MediaPlay.Stop();
-                    string welcome = "안녕하세요," + viewModel.consoultCase.NameOfHuman + ", 만나서 반가워요!";
-                    var mAI = new GALLANEX.ViewModels.GALLANEXChatItem(false, welcome, viewModel.consoultCase.ModelAIImage);
+                    string welcome = "안녕하세요," + viewModel.consultCase.NameOfHuman + ", 만나서 반가워요!";
+                    var mAI = new GALLANEX.ViewModels.GALLANEXChatItem(false, welcome, viewModel.consultCase.ModelAIImage);
                     viewModel.ChatListObservable.Add(mAI);
                     if (viewModel.ChatListObservable != null && viewModel.ChatListObservable.Count > 1)
                     {
@@ -641,7 +641,7 @@ namespace GALLANEX.Views
                     viewModel.Busy = false;
                     if (this.ListViewChat.IsVisible == true)
                     {
-                        GALLANEXConfigure.ShowToast(this, await GALLANEXConfigure.TranslateTo(welcome, "auto", viewModel.consoultCase.UserLanguage));
+                        GALLANEXConfigure.ShowToast(this, await GALLANEXConfigure.TranslateTo(welcome, "auto", viewModel.consultCase.UserLanguage));
                     }
                     SpeakNow(welcome);
                 } 

@@ -131,7 +131,7 @@ namespace GALLANEX.Views
 
         async void ButChangeLanguage_Clicked(System.Object sender, System.EventArgs e)
         {
-            var popChange = new global::PopupApp.PopupSelectLanguage(GALLANEXChatList.viewModel.consoultCase.UserLanguage);
+            var popChange = new global::PopupApp.PopupSelectLanguage(GALLANEXChatList.viewModel.consultCase.UserLanguage);
             popChange.IsAnswer = false;
             await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(popChange);
 
@@ -140,7 +140,7 @@ namespace GALLANEX.Views
                 await Task.Delay(TimeSpan.FromSeconds(1));
             }
 
-            GALLANEXConfigure.UserLanguageSelect = GALLANEXChatList.viewModel.consoultCase.UserLanguage;
+            GALLANEXConfigure.UserLanguageSelect = GALLANEXChatList.viewModel.consultCase.UserLanguage;
         }
 
         async void ButChangeName_Clicked(System.Object sender, System.EventArgs e)

@@ -59,16 +59,16 @@ namespace GALLANEX.Views
                     }
                 }
                 CultureInfo culture = CultureInfo.CurrentCulture;
-                GALLANEXChatList.viewModel.consoultCase.UserLanguage = GALLANEXConfigure.UserLanguageSelect;
-                if (GALLANEXChatList.viewModel.consoultCase.UserLanguage.Length < 1)
+                GALLANEXChatList.viewModel.consultCase.UserLanguage = GALLANEXConfigure.UserLanguageSelect;
+                if (GALLANEXChatList.viewModel.consultCase.UserLanguage.Length < 1)
                 {
 
-                    GALLANEXChatList.viewModel.consoultCase.UserLanguage = culture.TwoLetterISOLanguageName;
-                    GALLANEXChatList.viewModel.consoultCase.UserLocate = await GALLANEXLocationHandle.getLocateOfCurrent(GALLANEXChatList.viewModel.consoultCase.UserLanguage);
+                    GALLANEXChatList.viewModel.consultCase.UserLanguage = culture.TwoLetterISOLanguageName;
+                    GALLANEXChatList.viewModel.consultCase.UserLocate = await GALLANEXLocationHandle.getLocateOfCurrent(GALLANEXChatList.viewModel.consultCase.UserLanguage);
 
 
                     GALLANEXConfigure.SendLogToServer("Show PopupSelectLanguage", "");
-                    PopupSelectLanguage popChange = new PopupSelectLanguage(GALLANEXChatList.viewModel.consoultCase.UserLanguage);
+                    PopupSelectLanguage popChange = new PopupSelectLanguage(GALLANEXChatList.viewModel.consultCase.UserLanguage);
 
                     popChange.IsAnswer = false;
                     await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(popChange, true);
@@ -76,25 +76,25 @@ namespace GALLANEX.Views
                     {
                         await Task.Delay(TimeSpan.FromSeconds(1));
                     }
-                    GALLANEXConfigure.UserLanguageSelect = GALLANEXChatList.viewModel.consoultCase.UserLanguage;
+                    GALLANEXConfigure.UserLanguageSelect = GALLANEXChatList.viewModel.consultCase.UserLanguage;
                 }
                 else
                 {
-                    GALLANEXChatList.viewModel.consoultCase.UserLocate = await GALLANEXLocationHandle.getLocateOfCurrent(GALLANEXChatList.viewModel.consoultCase.UserLanguage);
+                    GALLANEXChatList.viewModel.consultCase.UserLocate = await GALLANEXLocationHandle.getLocateOfCurrent(GALLANEXChatList.viewModel.consultCase.UserLanguage);
                 }
 
-                if (GALLANEXChatList.viewModel.consoultCase.UserLocate == null)
+                if (GALLANEXChatList.viewModel.consultCase.UserLocate == null)
                 {
                     GALLANEXConfigure.SendLogToServer("Can not find languge of user, set default is English", "");
-                    GALLANEXChatList.viewModel.consoultCase.UserLocate = GALLANEXLocationHandle.LocateList[0].locate;
+                    GALLANEXChatList.viewModel.consultCase.UserLocate = GALLANEXLocationHandle.LocateList[0].locate;
                 }
                 if (Preferences.ContainsKey("HumanName") == true)
                 {
                     string NameOfHuman = Preferences.Get("HumanName", "");
-                    GALLANEXChatList.viewModel.consoultCase.NameOfHuman = NameOfHuman;
+                    GALLANEXChatList.viewModel.consultCase.NameOfHuman = NameOfHuman;
                 }
 
-                if (GALLANEXChatList.viewModel.consoultCase.NameOfHuman == null || GALLANEXChatList.viewModel.consoultCase.NameOfHuman.Length < 3)
+                if (GALLANEXChatList.viewModel.consultCase.NameOfHuman == null || GALLANEXChatList.viewModel.consultCase.NameOfHuman.Length < 3)
                 {
                     GALLANEXPopupAskName popupAskName = new GALLANEXPopupAskName();
                     GALLANEXConfigure.SendLogToServer("Poup Ask Name", "");
@@ -117,7 +117,7 @@ namespace GALLANEX.Views
                     }
                 }
                
-                if (GALLANEXChatList.viewModel.consoultCase.level == GALLANEXLevelChoose.NotChooseYet)
+                if (GALLANEXChatList.viewModel.consultCase.level == GALLANEXLevelChoose.NotChooseYet)
                 {
                     popupAskLevel = new GALLANEXPopUpChooseLevel();
                     await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(popupAskLevel, true);
@@ -166,13 +166,13 @@ namespace GALLANEX.Views
         {
             try
             {
-                butConversation.Text = await GALLANEXConfigure.TranslateTo(butConversation.Text, "en", GALLANEXChatList.viewModel.consoultCase.UserLanguage);
-                butPractise.Text = await GALLANEXConfigure.TranslateTo(butPractise.Text, "en", GALLANEXChatList.viewModel.consoultCase.UserLanguage);
-                butVocabularyQuiz.Text = await GALLANEXConfigure.TranslateTo(butVocabularyQuiz.Text, "en", GALLANEXChatList.viewModel.consoultCase.UserLanguage);
-                butVocabulary.Text = await GALLANEXConfigure.TranslateTo(butVocabulary.Text, "en", GALLANEXChatList.viewModel.consoultCase.UserLanguage);
-                butConfigure.Text = await GALLANEXConfigure.TranslateTo(butConfigure.Text, "en", GALLANEXChatList.viewModel.consoultCase.UserLanguage);
-                labIntroduce.Text = await GALLANEXConfigure.TranslateTo(labIntroduce.Text, "en", GALLANEXChatList.viewModel.consoultCase.UserLanguage);
-                butRelax.Text = await GALLANEXConfigure.TranslateTo(butRelax.Text, "en", GALLANEXChatList.viewModel.consoultCase.UserLanguage);
+                butConversation.Text = await GALLANEXConfigure.TranslateTo(butConversation.Text, "en", GALLANEXChatList.viewModel.consultCase.UserLanguage);
+                butPractise.Text = await GALLANEXConfigure.TranslateTo(butPractise.Text, "en", GALLANEXChatList.viewModel.consultCase.UserLanguage);
+                butVocabularyQuiz.Text = await GALLANEXConfigure.TranslateTo(butVocabularyQuiz.Text, "en", GALLANEXChatList.viewModel.consultCase.UserLanguage);
+                butVocabulary.Text = await GALLANEXConfigure.TranslateTo(butVocabulary.Text, "en", GALLANEXChatList.viewModel.consultCase.UserLanguage);
+                butConfigure.Text = await GALLANEXConfigure.TranslateTo(butConfigure.Text, "en", GALLANEXChatList.viewModel.consultCase.UserLanguage);
+                labIntroduce.Text = await GALLANEXConfigure.TranslateTo(labIntroduce.Text, "en", GALLANEXChatList.viewModel.consultCase.UserLanguage);
+                butRelax.Text = await GALLANEXConfigure.TranslateTo(butRelax.Text, "en", GALLANEXChatList.viewModel.consultCase.UserLanguage);
             }
             catch
             {
@@ -217,7 +217,7 @@ namespace GALLANEX.Views
                     needSpeechContent += item + ".";
                     if (needSpeechContent.Length > 150 || (i == SentenceList.Length - 1 && needSpeechContent.Length > 1))
                     {
-                        await GALLANEXConfigure.SpeakNow(needSpeechContent, GALLANEXChatList.viewModel.consoultCase.modelChoose.modelLocate, cts);
+                        await GALLANEXConfigure.SpeakNow(needSpeechContent, GALLANEXChatList.viewModel.consultCase.modelChoose.modelLocate, cts);
                         needSpeechContent = "";
                         await Task.Delay(TimeSpan.FromSeconds(0.6));
                     }

@@ -81,7 +81,7 @@ namespace GALLANEX.Views
         private GALLANEXQuestionCase getNewQuestionCase()
         {
             Dictionary<int, GALLANEXQuestionCase> AlreadyLearn = GALLANEXConfigure.AlreadyLearnQuestionCase;
-            int CurrentLevel = (int)GALLANEXChatList.viewModel.consoultCase.level;
+            int CurrentLevel = (int)GALLANEXChatList.viewModel.consultCase.level;
 
             int MaxCaseLength = CurrentLevel * 5 + 5;
             int MinCaseLength = CurrentLevel * 5;
@@ -228,7 +228,7 @@ namespace GALLANEX.Views
             // This overwrites the description with the learner-language text, and the case is
             // stored that way at the end of the lesson. The English translation below therefore
             // starts from that text, relying on "auto" detection.
-            CurrentQuestionCase .CaseDescription= await GALLANEXConfigure.TranslateTo(CurrentQuestionCase.CaseDescription, "auto", GALLANEXChatList.viewModel.consoultCase.UserLanguage);
+            CurrentQuestionCase .CaseDescription= await GALLANEXConfigure.TranslateTo(CurrentQuestionCase.CaseDescription, "auto", GALLANEXChatList.viewModel.consultCase.UserLanguage);
             Device.BeginInvokeOnMainThread(() =>
             {
                 ImageSamle.IsVisible = false;
@@ -256,7 +256,7 @@ namespace GALLANEX.Views
 
             // Only the Choose and Basic levels get the slow repeat. Intermediate and above hear
             // each line once.
-            if (GALLANEXChatList.viewModel.consoultCase.level == GALLANEXLevelChoose.Choose || GALLANEXChatList.viewModel.consoultCase.level == GALLANEXLevelChoose.Basic)
+            if (GALLANEXChatList.viewModel.consultCase.level == GALLANEXLevelChoose.Choose || GALLANEXChatList.viewModel.consultCase.level == GALLANEXLevelChoose.Basic)
             {
                 await SpeakNowOfHELP("I will speak slowly:");
                 // A comma after each word makes the voice pause between words. "a b c" becomes "a,
@@ -267,7 +267,7 @@ namespace GALLANEX.Views
             }
             await SpeakNowOfHELP("The second person will reply:");
             await SpeakNow(CurrentQuestionCase.User2Content);
-            if (GALLANEXChatList.viewModel.consoultCase.level == GALLANEXLevelChoose.Choose || GALLANEXChatList.viewModel.consoultCase.level == GALLANEXLevelChoose.Basic)
+            if (GALLANEXChatList.viewModel.consultCase.level == GALLANEXLevelChoose.Choose || GALLANEXChatList.viewModel.consultCase.level == GALLANEXLevelChoose.Basic)
             {
                 await SpeakNowOfHELP("Say slowly:");
                 await SpeakNow(CurrentQuestionCase.User2Content.Replace(" ", ", "));
@@ -281,7 +281,7 @@ namespace GALLANEX.Views
 
             // Up to Intermediate, the learner hears the expected reply before the turn. Higher
             // levels get no hint.
-            if (GALLANEXChatList.viewModel.consoultCase.level == GALLANEXLevelChoose.Choose || GALLANEXChatList.viewModel.consoultCase.level == GALLANEXLevelChoose.Basic || GALLANEXChatList.viewModel.consoultCase.level == GALLANEXLevelChoose.Intermediate)
+            if (GALLANEXChatList.viewModel.consultCase.level == GALLANEXLevelChoose.Choose || GALLANEXChatList.viewModel.consultCase.level == GALLANEXLevelChoose.Basic || GALLANEXChatList.viewModel.consultCase.level == GALLANEXLevelChoose.Intermediate)
             {
                 await SpeakNowOfHELP("Now I play the first person and say first. You will reply is:");
                 await SpeakNow(CurrentQuestionCase.User2Content);
@@ -307,7 +307,7 @@ namespace GALLANEX.Views
             // showing the speaking popup does not pause or resume the lesson. It must be cleared
             // once the popup answers, or leaving the page later would not pause.
             IsOnApprearing = true;
-            GALLANEXPopupSayIt popupSayItAsSecondPerson = new GALLANEXPopupSayIt(CurrentQuestionCase, CurrentQuestionCase.User2, GALLANEXChatList.viewModel.consoultCase.modelChoose.modelLocate, 0);
+            GALLANEXPopupSayIt popupSayItAsSecondPerson = new GALLANEXPopupSayIt(CurrentQuestionCase, CurrentQuestionCase.User2, GALLANEXChatList.viewModel.consultCase.modelChoose.modelLocate, 0);
             await PopupNavigation.Instance.PushAsync(popupSayItAsSecondPerson);
 
             while (!popupSayItAsSecondPerson.IsAnswer)
@@ -323,7 +323,7 @@ namespace GALLANEX.Views
             await WaitPauseIt();
 
 
-            if (GALLANEXChatList.viewModel.consoultCase.level == GALLANEXLevelChoose.Choose || GALLANEXChatList.viewModel.consoultCase.level == GALLANEXLevelChoose.Basic || GALLANEXChatList.viewModel.consoultCase.level == GALLANEXLevelChoose.Intermediate)
+            if (GALLANEXChatList.viewModel.consultCase.level == GALLANEXLevelChoose.Choose || GALLANEXChatList.viewModel.consultCase.level == GALLANEXLevelChoose.Basic || GALLANEXChatList.viewModel.consultCase.level == GALLANEXLevelChoose.Intermediate)
             {
                 await SpeakNowOfHELP("Now you are the one say first and I will reply. The saying is:");
                 await SpeakNow(CurrentQuestionCase.User1Content);
@@ -341,7 +341,7 @@ namespace GALLANEX.Views
             });
 
             IsOnApprearing = true;
-            GALLANEXPopupSayIt popupSayItAsFirstPerson = new GALLANEXPopupSayIt(CurrentQuestionCase, CurrentQuestionCase.User1, GALLANEXChatList.viewModel.consoultCase.modelChoose.modelLocate, 0);
+            GALLANEXPopupSayIt popupSayItAsFirstPerson = new GALLANEXPopupSayIt(CurrentQuestionCase, CurrentQuestionCase.User1, GALLANEXChatList.viewModel.consultCase.modelChoose.modelLocate, 0);
             await PopupNavigation.Instance.PushAsync(popupSayItAsFirstPerson);
             while (!popupSayItAsFirstPerson.IsAnswer)
             {
@@ -379,12 +379,12 @@ namespace GALLANEX.Views
 
             // This counter drives the periodic prompts below. At 12 the rating prompt and then the
             // ad prompt both fire. At 60 all three fire.
-            GALLANEXConfigure.NumberQuestionCaseAlredyLearn++;
+            GALLANEXConfigure.NumberQuestionCaseAlreadyLearn++;
             await WaitPauseIt();
-            if (GALLANEXConfigure.NumberQuestionCaseAlredyLearn % 5 == 0)
+            if (GALLANEXConfigure.NumberQuestionCaseAlreadyLearn % 5 == 0)
             {
                 // Only Intermediate, Difficult and Expert are offered the move to practice.
-                if (GALLANEXChatList.viewModel.consoultCase.level == GALLANEXLevelChoose.Intermediate || GALLANEXChatList.viewModel.consoultCase.level == GALLANEXLevelChoose.Difficult || GALLANEXChatList.viewModel.consoultCase.level == GALLANEXLevelChoose.Expert)
+                if (GALLANEXChatList.viewModel.consultCase.level == GALLANEXLevelChoose.Intermediate || GALLANEXChatList.viewModel.consultCase.level == GALLANEXLevelChoose.Difficult || GALLANEXChatList.viewModel.consultCase.level == GALLANEXLevelChoose.Expert)
                 {
                     var message = "";
                     if (!GALLANEXConfigure.AlreadyPracticeWithTeacher)
@@ -427,11 +427,11 @@ namespace GALLANEX.Views
             await WaitPauseIt();
             // checkRatingUs pauses without waiting for an answer, so the next WaitPauseIt holds
             // the flow until resume.
-            if (GALLANEXConfigure.NumberQuestionCaseAlredyLearn % 3 == 0)
+            if (GALLANEXConfigure.NumberQuestionCaseAlreadyLearn % 3 == 0)
             {
                 await checkRatingUs();
             }
-            if (GALLANEXConfigure.NumberQuestionCaseAlredyLearn % 4 == 0)
+            if (GALLANEXConfigure.NumberQuestionCaseAlreadyLearn % 4 == 0)
             {
                 if (!GALLANEXConfigure.IsPro)
                 {
@@ -492,7 +492,7 @@ namespace GALLANEX.Views
             });
 
             IsOnApprearing = true;
-            GALLANEXPopupSayIt popupSayItAsSecondPerson = new GALLANEXPopupSayIt(CurrentQuestionCase, CurrentQuestionCase.User2, GALLANEXChatList.viewModel.consoultCase.modelChoose.modelLocate, 3);
+            GALLANEXPopupSayIt popupSayItAsSecondPerson = new GALLANEXPopupSayIt(CurrentQuestionCase, CurrentQuestionCase.User2, GALLANEXChatList.viewModel.consultCase.modelChoose.modelLocate, 3);
             await PopupNavigation.Instance.PushAsync(popupSayItAsSecondPerson);
             while (!popupSayItAsSecondPerson.IsAnswer)
             {
@@ -513,7 +513,7 @@ namespace GALLANEX.Views
                 labUser2Content.IsVisible = false;
             });
             IsOnApprearing = true;
-            GALLANEXPopupSayIt popupSayItAsFirstPerson = new GALLANEXPopupSayIt(CurrentQuestionCase, CurrentQuestionCase.User1, GALLANEXChatList.viewModel.consoultCase.modelChoose.modelLocate, 3);
+            GALLANEXPopupSayIt popupSayItAsFirstPerson = new GALLANEXPopupSayIt(CurrentQuestionCase, CurrentQuestionCase.User1, GALLANEXChatList.viewModel.consultCase.modelChoose.modelLocate, 3);
             await PopupNavigation.Instance.PushAsync(popupSayItAsFirstPerson);
             while (!popupSayItAsFirstPerson.IsAnswer)
             {
@@ -530,12 +530,12 @@ namespace GALLANEX.Views
                 labUser2Content.IsVisible = true;
             });
 
-            GALLANEXConfigure.NumberQuestionCaseAlredyLearn++;
-            if (GALLANEXConfigure.NumberQuestionCaseAlredyLearn % 3 == 0)
+            GALLANEXConfigure.NumberQuestionCaseAlreadyLearn++;
+            if (GALLANEXConfigure.NumberQuestionCaseAlreadyLearn % 3 == 0)
             {
                 await checkRatingUs();
             }
-            if (GALLANEXConfigure.NumberQuestionCaseAlredyLearn % 4 == 0)
+            if (GALLANEXConfigure.NumberQuestionCaseAlreadyLearn % 4 == 0)
             {
                 if (!GALLANEXConfigure.IsPro)
                 {
@@ -642,7 +642,7 @@ namespace GALLANEX.Views
                 await SpeakNowOfHELP("This is the situation: " + CaseDescriptionEnglish + ". One person said:" + User1ContentEnglish + ". The other replied: " + User2ContentEnglish);
                 await WaitPauseIt();
                 await Task.Delay(TimeSpan.FromSeconds(1));
-                if (GALLANEXChatList.viewModel.consoultCase.level == GALLANEXLevelChoose.Choose || GALLANEXChatList.viewModel.consoultCase.level == GALLANEXLevelChoose.Basic || GALLANEXChatList.viewModel.consoultCase.level == GALLANEXLevelChoose.Intermediate)
+                if (GALLANEXChatList.viewModel.consultCase.level == GALLANEXLevelChoose.Choose || GALLANEXChatList.viewModel.consultCase.level == GALLANEXLevelChoose.Basic || GALLANEXChatList.viewModel.consultCase.level == GALLANEXLevelChoose.Intermediate)
                 {
                     await SpeakNowOfHELP("Now I play the first person and will ask. You will reply is:");
                     await SpeakNow(CurrentQuestionCase.User2Content);
@@ -663,7 +663,7 @@ namespace GALLANEX.Views
                     labUser2Content.IsVisible = false;
                 });
                 IsOnApprearing = true;
-                GALLANEXPopupSayIt popupSayItAsSecondPerson = new GALLANEXPopupSayIt(CurrentQuestionCase, CurrentQuestionCase.User2, GALLANEXChatList.viewModel.consoultCase.modelChoose.modelLocate, 3);
+                GALLANEXPopupSayIt popupSayItAsSecondPerson = new GALLANEXPopupSayIt(CurrentQuestionCase, CurrentQuestionCase.User2, GALLANEXChatList.viewModel.consultCase.modelChoose.modelLocate, 3);
                 await PopupNavigation.Instance.PushAsync(popupSayItAsSecondPerson);
                 while (!popupSayItAsSecondPerson.IsAnswer)
                 {
@@ -676,7 +676,7 @@ namespace GALLANEX.Views
                     labUser2Content.IsVisible = true;
                 });
                 await WaitPauseIt();
-                if (GALLANEXChatList.viewModel.consoultCase.level == GALLANEXLevelChoose.Choose || GALLANEXChatList.viewModel.consoultCase.level == GALLANEXLevelChoose.Basic || GALLANEXChatList.viewModel.consoultCase.level == GALLANEXLevelChoose.Intermediate)
+                if (GALLANEXChatList.viewModel.consultCase.level == GALLANEXLevelChoose.Choose || GALLANEXChatList.viewModel.consultCase.level == GALLANEXLevelChoose.Basic || GALLANEXChatList.viewModel.consultCase.level == GALLANEXLevelChoose.Intermediate)
                 {
                     await SpeakNowOfHELP("Now you are the one asking and I will answer. The question is:");
                     await SpeakNow(CurrentQuestionCase.User1Content);
@@ -693,7 +693,7 @@ namespace GALLANEX.Views
                     labUser2Content.IsVisible = false;
                 });
                 IsOnApprearing = true;
-                GALLANEXPopupSayIt popupSayItAsFirstPerson = new GALLANEXPopupSayIt(CurrentQuestionCase, CurrentQuestionCase.User1, GALLANEXChatList.viewModel.consoultCase.modelChoose.modelLocate, 3);
+                GALLANEXPopupSayIt popupSayItAsFirstPerson = new GALLANEXPopupSayIt(CurrentQuestionCase, CurrentQuestionCase.User1, GALLANEXChatList.viewModel.consultCase.modelChoose.modelLocate, 3);
                 await PopupNavigation.Instance.PushAsync(popupSayItAsFirstPerson);
 
                 while (!popupSayItAsFirstPerson.IsAnswer)
@@ -767,9 +767,9 @@ namespace GALLANEX.Views
         {
             // Speech from the GALLANEXLeaning page is cancelled only when switching in from
             // outside, that is, while the flag is still false.
-            if (!GALLANEXConfigure.IsOnPractiveTab)
+            if (!GALLANEXConfigure.IsOnPracticeTab)
             {
-                GALLANEXConfigure.IsOnPractiveTab = true;
+                GALLANEXConfigure.IsOnPracticeTab = true;
                 GALLANEXConfigure.CancelSpeech(GALLANEXLeaning.cts);
             }
             
@@ -810,7 +810,7 @@ namespace GALLANEX.Views
         {
             GALLANEXConfigure.SendLogToServer("Start Study Case", "");
 
-            butResume.Text = await GALLANEXConfigure.TranslateTo(butResume.Text, "auto", GALLANEXChatList.viewModel.consoultCase.UserLanguage);
+            butResume.Text = await GALLANEXConfigure.TranslateTo(butResume.Text, "auto", GALLANEXChatList.viewModel.consultCase.UserLanguage);
 
             await WaitPauseIt();
             // Not awaited. The case list fills in the background while the introduction plays, and
@@ -822,16 +822,16 @@ namespace GALLANEX.Views
             {
                 // The teacher is chosen before any speech, because SpeakNow reads
                 // modelChoose.modelLocate.
-                GALLANEXChatList.viewModel.consoultCase.modelChoose = ViewModels.GALLANEXLocationHandle.getAnyTeacher(true);
+                GALLANEXChatList.viewModel.consultCase.modelChoose = ViewModels.GALLANEXLocationHandle.getAnyTeacher(true);
 
                 // The ms-appx scheme loads the clip from the app's bundled files.
-                MediaPlay.Source = "ms-appx:///" + GALLANEXChatList.viewModel.consoultCase.ModelAIVideo;
+                MediaPlay.Source = "ms-appx:///" + GALLANEXChatList.viewModel.consultCase.ModelAIVideo;
 
                 MediaPlay.Position = TimeSpan.Zero;
                 this.MediaPlay.Stop();
 
 
-                await SpeakNow("안녕하세요, " + GALLANEXChatList.viewModel.consoultCase.NameOfHuman);
+                await SpeakNow("안녕하세요, " + GALLANEXChatList.viewModel.consultCase.NameOfHuman);
                 await WaitPauseIt();
 
                 string Welcome = "";
@@ -849,7 +849,7 @@ namespace GALLANEX.Views
 
                 GALLANEXPopupContinueOrBack popupAsk;
                 // The two principles are shown only before any case has been counted.
-                if (GALLANEXConfigure.NumberQuestionCaseAlredyLearn == 0)
+                if (GALLANEXConfigure.NumberQuestionCaseAlreadyLearn == 0)
                 {
                     await WaitPauseIt();
                     await SpeakNowOfHELP("To study effectively and speak Korean fluently, there are 2 important principles you need to keep in mind.");
@@ -997,7 +997,7 @@ namespace GALLANEX.Views
                         // moves while a chunk is being spoken.
                         StartMediaAfterSomeSeconds(0.45);
 
-                        await GALLANEXConfigure.SpeakNow(needSpeechContent, GALLANEXChatList.viewModel.consoultCase.modelChoose.modelLocate, cts);
+                        await GALLANEXConfigure.SpeakNow(needSpeechContent, GALLANEXChatList.viewModel.consultCase.modelChoose.modelLocate, cts);
                         needSpeechContent = "";
                         this.MediaPlay.Stop();
                         this.MediaPlay.Position = TimeSpan.Zero;
@@ -1052,12 +1052,12 @@ namespace GALLANEX.Views
                         {
                             // The translation is awaited before speaking, so the toast appears
                             // before the voice starts.
-                            GALLANEXConfigure.ShowToast(this, await GALLANEXConfigure.TranslateTo(needSpeechContent, "auto", GALLANEXChatList.viewModel.consoultCase.UserLanguage));
-                            await GALLANEXConfigure.SpeakNow(needSpeechContent, GALLANEXChatList.viewModel.consoultCase.modelChoose.modelLocate, cts);
+                            GALLANEXConfigure.ShowToast(this, await GALLANEXConfigure.TranslateTo(needSpeechContent, "auto", GALLANEXChatList.viewModel.consultCase.UserLanguage));
+                            await GALLANEXConfigure.SpeakNow(needSpeechContent, GALLANEXChatList.viewModel.consultCase.modelChoose.modelLocate, cts);
                         }
                         else
                         {
-                            await GALLANEXConfigure.SpeakByUserLanguage(await GALLANEXConfigure.TranslateTo(needSpeechContent, "auto", GALLANEXChatList.viewModel.consoultCase.UserLanguage), cts);
+                            await GALLANEXConfigure.SpeakByUserLanguage(await GALLANEXConfigure.TranslateTo(needSpeechContent, "auto", GALLANEXChatList.viewModel.consultCase.UserLanguage), cts);
                         }
                         needSpeechContent = "";
                         this.MediaPlay.Stop();
@@ -1097,7 +1097,7 @@ namespace GALLANEX.Views
 
         private async void ButHelp_Clicked(object sender, EventArgs e)
         {
-            string ChangeTo = GALLANEXChatList.viewModel.consoultCase.UserLanguage;
+            string ChangeTo = GALLANEXChatList.viewModel.consultCase.UserLanguage;
 
 
             GALLANEXPopupTranslate popupTranslate = new GALLANEXPopupTranslate(GALLANEXConfigure.AiHistory,ChangeTo);
@@ -1148,9 +1148,9 @@ namespace GALLANEX.Views
 
             string ContentTranslate = item.Content;
 
-            ContentTranslate = await GALLANEXConfigure.TranslateTo(ContentTranslate, "auto", GALLANEXChatList.viewModel.consoultCase.UserLanguage);
+            ContentTranslate = await GALLANEXConfigure.TranslateTo(ContentTranslate, "auto", GALLANEXChatList.viewModel.consultCase.UserLanguage);
             // This speaks in the learner's own locale rather than the teacher's.
-            await GALLANEXConfigure.SpeakNow(ContentTranslate, GALLANEXChatList.viewModel.consoultCase.UserLocate, cts);
+            await GALLANEXConfigure.SpeakNow(ContentTranslate, GALLANEXChatList.viewModel.consultCase.UserLocate, cts);
 
             IsTranslating = false;
         }

@@ -17,7 +17,7 @@ namespace GALLANEX.Views
             
             GALLANEXConfigure.SendLogToServer("Start Load Vocabulary Topic", "");
             InitializeComponent();
-            GALLANEXChatList.viewModel.consoultCase.modelChoose = GALLANEXLocationHandle.getAnyTeacher(true);
+            GALLANEXChatList.viewModel.consultCase.modelChoose = GALLANEXLocationHandle.getAnyTeacher(true);
             this.LoadVocabularyTopicList();
         }
 

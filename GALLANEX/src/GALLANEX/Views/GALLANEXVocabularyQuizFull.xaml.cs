@@ -84,14 +84,14 @@ namespace GALLANEX.Views
                 score++;
                 labResult.TextColor = Color.DarkGreen;
                 labResult.Text = "Right!";
-                GALLANEXConfigure.PlaySoundTraLoiDung();
+                GALLANEXConfigure.PlaySoundCorrectAnswer();
             }
             else
             {
                 labResult.TextColor = Color.Red;
                 labResult.Text = "Wrong. The answer is: " + Answer(word);
             }
-            await GALLANEXConfigure.SpeakNow(word.Word, GALLANEXChatList.viewModel.consoultCase.modelChoose.modelLocate, cts);
+            await GALLANEXConfigure.SpeakNow(word.Word, GALLANEXChatList.viewModel.consultCase.modelChoose.modelLocate, cts);
             await Task.Delay(TimeSpan.FromSeconds(1.5));
             indexQuestion++;
             ShowQuestion();

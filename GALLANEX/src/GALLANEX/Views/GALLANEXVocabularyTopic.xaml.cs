@@ -24,7 +24,7 @@ namespace GALLANEX.Views
         {
             GALLANEXConfigure.SendLogToServer("Start Learn Vocabulary", "");
             InitializeComponent();
-            GALLANEXChatList.viewModel.consoultCase.modelChoose = GALLANEXLocationHandle.getAnyTeacher(true);
+            GALLANEXChatList.viewModel.consultCase.modelChoose = GALLANEXLocationHandle.getAnyTeacher(true);
             LoadTopicList();
         }
 
@@ -93,7 +93,7 @@ namespace GALLANEX.Views
         private async void butWord_Clicked(object sender, EventArgs e)
         {
             GALLANEXWordItem word = (sender as Button).BindingContext as GALLANEXWordItem;
-            GALLANEXPopupVocabularyPractice popupPractice = new GALLANEXPopupVocabularyPractice(word.Word, word.Phonetic, word.Meaning, word.Image, GALLANEXChatList.viewModel.consoultCase.modelChoose.modelLocate);
+            GALLANEXPopupVocabularyPractice popupPractice = new GALLANEXPopupVocabularyPractice(word.Word, word.Phonetic, word.Meaning, word.Image, GALLANEXChatList.viewModel.consultCase.modelChoose.modelLocate);
             await PopupNavigation.Instance.PushAsync(popupPractice);
             while (!popupPractice.IsAnswer)
             {

@@ -195,35 +195,14 @@ namespace GPTCHAT.ViewModels
     {
         public static List<GPTCHATLOCATEInfo> LocateList = new List<GPTCHATLOCATEInfo>();
 
-        public static int IndexVoiceFindingFemale = -1;
         public static int IndexVoiceFindingMale = -1;
+        public static int IndexVoiceFindingFemale = -1;
         public static Locale getFemaleVoiceLocation()
         {
 
             for (int i = 0; i < 100 && LocateList.Count > 0; i++)
             {
                 
-                IndexVoiceFindingMale++;
-                if (IndexVoiceFindingMale >= LocateList.Count)
-                {
-                    IndexVoiceFindingMale = 0;
-                }
-                if (IndexVoiceFindingMale < 0)
-                {
-                    IndexVoiceFindingMale = 0;
-                }
-                if (LocateList[IndexVoiceFindingMale].isMaleVoice == 2)
-                {
-                    return LocateList[IndexVoiceFindingMale].locate;
-                }
-            }
-            return null;
-        }
-        public static Locale getMaleVoiceLocation()
-        {
-
-            for (int i = 0; i < 100 && LocateList.Count > 0; i++)
-            {
                 IndexVoiceFindingFemale++;
                 if (IndexVoiceFindingFemale >= LocateList.Count)
                 {
@@ -233,9 +212,30 @@ namespace GPTCHAT.ViewModels
                 {
                     IndexVoiceFindingFemale = 0;
                 }
-                if (LocateList[IndexVoiceFindingFemale].isMaleVoice == 1)
+                if (LocateList[IndexVoiceFindingFemale].isMaleVoice == 2)
                 {
                     return LocateList[IndexVoiceFindingFemale].locate;
+                }
+            }
+            return null;
+        }
+        public static Locale getMaleVoiceLocation()
+        {
+
+            for (int i = 0; i < 100 && LocateList.Count > 0; i++)
+            {
+                IndexVoiceFindingMale++;
+                if (IndexVoiceFindingMale >= LocateList.Count)
+                {
+                    IndexVoiceFindingMale = 0;
+                }
+                if (IndexVoiceFindingMale < 0)
+                {
+                    IndexVoiceFindingMale = 0;
+                }
+                if (LocateList[IndexVoiceFindingMale].isMaleVoice == 1)
+                {
+                    return LocateList[IndexVoiceFindingMale].locate;
                 }
             }
             return null;

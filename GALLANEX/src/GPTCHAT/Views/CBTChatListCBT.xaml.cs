@@ -22,7 +22,7 @@ public partial class CBTChatListCBT : ContentPage
 {
     public static GALLANEXChatListViewModel viewModel;
     bool IsChecking = false;
-    static public int CurentTalkingID = 0;
+    static public int CurrentTalkingID = 0;
     string MissionOfAI = "Make human happy";
     private Locale KoreanVoice;
     bool IsNeedToFinishAsking = false;
@@ -91,7 +91,7 @@ public partial class CBTChatListCBT : ContentPage
             {
                 await Task.Delay(TimeSpan.FromSeconds(3 * IsTemporaryStopForADS));
                 StopTalking();
-                WaitingTalk(CurentTalkingID);
+                WaitingTalk(CurrentTalkingID);
             }
         }
         catch
@@ -122,7 +122,7 @@ public partial class CBTChatListCBT : ContentPage
         return words[words.Length - 1];
     }
 
-    public string GetFirstThreeSentences(string input)
+    public string GetFirstTenSentences(string input)
     {
         string[] sentences = input.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
         if (sentences.Length <= 10)
@@ -193,7 +193,7 @@ public partial class CBTChatListCBT : ContentPage
             MediaImage.Source = GALLANEXConfigure.ModelImagePath;
             MediaPlay.Source = GALLANEXConfigure.ModelVideoPath;
 
-            await HoiThamTruocKhiNoiChuyen();
+            await GreetBeforeTalking();
 
 
         }
@@ -208,22 +208,22 @@ public partial class CBTChatListCBT : ContentPage
     {
         return DeviceInfo.Manufacturer.ToLower().Contains("samsung");
     }
-    public async Task HoiThamTruocKhiNoiChuyen()
+    public async Task GreetBeforeTalking()
     {
         StopTalking();
         await Task.Delay(TimeSpan.FromSeconds(1));
 
 
-        string WelcomeContent1 = "안녕하세요 " + GALLANEXChatList.viewModel.consoultCase.NameOfHuman + ", 내 이름은 " + viewModel.consoultCase.ModelAIName + " 입니다. 제 임무는 여러분이 한국어를 배우도록 돕는 것입니다. 연습할 준비가 되셨나요?";
+        string WelcomeContent1 = "안녕하세요 " + GALLANEXChatList.viewModel.consultCase.NameOfHuman + ", 내 이름은 " + viewModel.consultCase.ModelAIName + " 입니다. 제 임무는 여러분이 한국어를 배우도록 돕는 것입니다. 연습할 준비가 되셨나요?";
 
-        CurentTalkingID++;
-        await SpeakNow(WelcomeContent1, CurentTalkingID, 4, true);
+        CurrentTalkingID++;
+        await SpeakNow(WelcomeContent1, CurrentTalkingID, 4, true);
 
 
         butMicro.IsVisible = true;
         viewModel.Busy = false;
         labStatus.Text = "2";
-        WaitingTalk(CurentTalkingID);
+        WaitingTalk(CurrentTalkingID);
 
         IsFinishInitOtherThing = true;
     }
@@ -239,7 +239,7 @@ public partial class CBTChatListCBT : ContentPage
 
         try
         {
-            CurentTalkingID++;
+            CurrentTalkingID++;
 
             GALLANEXConfigure.CancelSpeech(cts);
 
@@ -277,7 +277,7 @@ public partial class CBTChatListCBT : ContentPage
         labStatus.Text = "0";
        
         StopMedia();
-        if (CurentTalkingID != TalkingId)
+        if (CurrentTalkingID != TalkingId)
         {
             return;
         }
@@ -335,7 +335,7 @@ public partial class CBTChatListCBT : ContentPage
 
     private async void StartSendTalking(int TalkingId)
     {
-        if (CurentTalkingID != TalkingId)
+        if (CurrentTalkingID != TalkingId)
 
         {
             return;
@@ -355,7 +355,7 @@ public partial class CBTChatListCBT : ContentPage
             {
                 labStatus.Text = "5";
                 StopMedia();
-                CurentTalkingID++;
+                CurrentTalkingID++;
                 return;
             }
         }
@@ -395,14 +395,14 @@ public partial class CBTChatListCBT : ContentPage
             var IsDontAskShare = Preferences.Get("DontAskShare", 0);
 
             labStatus.Text = "7";
-            if (CurentTalkingID != TalkingId)
+            if (CurrentTalkingID != TalkingId)
 
             {
 
                 return;
             }
 
-            string findAnswer = await getAnswerDireclyfromWebViewASYNC(content, TalkingId);
+            string findAnswer = await getAnswerDirectlyFromWebViewAsync(content, TalkingId);
             labStatus.Text = "19B";
             if (findAnswer=="ERROR")
             {
@@ -413,7 +413,7 @@ public partial class CBTChatListCBT : ContentPage
                 IsNeedResetQuestion = true;
                 labStatus.Text = "20";
                 var SpeakError = await GALLANEXConfigure.TranslateTo("Xin lỗi, kết nối không ổn định nên tôi chưa nắm rõ ý của bạn, bạn có thể nói lại không?", "auto", "ko");
-                await SpeakNow(SpeakError, CurentTalkingID,1);
+                await SpeakNow(SpeakError, CurrentTalkingID,1);
                 IsTemporaryStopForADS = 1;
                 WaitingTalk(TalkingId); 
 
@@ -433,7 +433,7 @@ public partial class CBTChatListCBT : ContentPage
            
             else if (NumberQuestionAsk % 10 == 7 && NumberQuestionAsk<13)
             {
-                if (CurentTalkingID != TalkingId)
+                if (CurrentTalkingID != TalkingId)
                 {
                     return;
                 }
@@ -445,7 +445,7 @@ public partial class CBTChatListCBT : ContentPage
             }
             else
             {
-                if (CurentTalkingID != TalkingId)
+                if (CurrentTalkingID != TalkingId)
                 {
                     return;
                 }
@@ -490,7 +490,7 @@ public partial class CBTChatListCBT : ContentPage
         Thinking.IsVisible = false;
     }
 
-    public async Task<string> getAnswerDireclyfromWebViewASYNC( string question,int TalkingId)
+    public async Task<string> getAnswerDirectlyFromWebViewAsync( string question,int TalkingId)
     {
         checkRedirectLoginPageAndBack();
         string answer = "";
@@ -510,7 +510,7 @@ public partial class CBTChatListCBT : ContentPage
 
 
         string answerLimit = "briefly with basic sentences";
-        switch (GALLANEXChatList.viewModel.consoultCase.level)
+        switch (GALLANEXChatList.viewModel.consultCase.level)
         {
             case GALLANEXLevelChoose.Basic:
                 answerLimit = " 15 chữ, chỉ dùng những từ ngữ thật đơn giản";
@@ -532,14 +532,14 @@ public partial class CBTChatListCBT : ContentPage
         }
 
         
-         var prompt = "Bạn là "+ GALLANEXChatList.viewModel.consoultCase.ModelAIName + ". Hãy trả lời câu hỏi sau đây với tối đa "+ answerLimit +": " + question;
+         var prompt = "Bạn là "+ GALLANEXChatList.viewModel.consultCase.ModelAIName + ". Hãy trả lời câu hỏi sau đây với tối đa "+ answerLimit +": " + question;
         if (IsNeedResetQuestion)
         {
             question = await GALLANEXConfigure.TranslateTo(prompt, "auto", "ko");
         }
 
 
-        if (CurentTalkingID != TalkingId)
+        if (CurrentTalkingID != TalkingId)
         {
 
             return "STOP";
@@ -566,7 +566,7 @@ public partial class CBTChatListCBT : ContentPage
         }
 
 
-        if (CurentTalkingID != TalkingId)
+        if (CurrentTalkingID != TalkingId)
         {
             
             return "STOP";
@@ -574,7 +574,7 @@ public partial class CBTChatListCBT : ContentPage
         await Task.Delay(200);
         await ClickSendButton(sendButtonId);
 
-        if (CurentTalkingID != TalkingId)
+        if (CurrentTalkingID != TalkingId)
         {
 
             return "STOP";
@@ -616,9 +616,9 @@ public partial class CBTChatListCBT : ContentPage
 
         int timeWait = 10;
         bool IsFirstTimeGet = true;
-        while (timeWait < 20 && (answer != null && answer.Length > 1 && (GALLANEXUtility.KiemTraKiTuCuoiCungCoPhaiLaChu(answer) || (answer.Length < 120 && timeWait < 15))))
+        while (timeWait < 20 && (answer != null && answer.Length > 1 && (GALLANEXUtility.IsLastCharacterALetter(answer) || (answer.Length < 120 && timeWait < 15))))
         {
-            if (CurentTalkingID != TalkingId)
+            if (CurrentTalkingID != TalkingId)
             {
                 return "STOP";
             }
@@ -684,7 +684,7 @@ public partial class CBTChatListCBT : ContentPage
                 }
 
 
-                string toRead = LayChuoiTuDauDenDauChamCuoiCung(notYetRead);
+                string toRead = GetTextUpToLastPeriod(notYetRead);
 
                 if (toRead != null && toRead.Length > 3)
                 {
@@ -757,7 +757,7 @@ public partial class CBTChatListCBT : ContentPage
 
         butMicro.IsVisible = true;
 
-        if (CurentTalkingID != TalkingId)
+        if (CurrentTalkingID != TalkingId)
         {
             
             return "STOP";
@@ -791,7 +791,7 @@ public partial class CBTChatListCBT : ContentPage
         return result?.ToString();
     }
 
-    public static string LayChuoiTuDauDenDauChamCuoiCung(string input)
+    public static string GetTextUpToLastPeriod(string input)
     {
         if (string.IsNullOrEmpty(input))
             return string.Empty;
@@ -841,7 +841,7 @@ public partial class CBTChatListCBT : ContentPage
     private async Task<string> WriteTextToCommentBoxById(string id, string contentToWrite, string sendButtonId)
     {
         contentToWrite = contentToWrite.Replace("'", "").Replace("\"", "").Replace(";", ",");
-        contentToWrite = GALLANEXUtility.XoaKyTuLaChiGiuLaiDauCau(contentToWrite);
+        contentToWrite = GALLANEXUtility.RemoveOddCharactersKeepPunctuation(contentToWrite);
 
         string result = "";
         int countLoop = 0;
@@ -1270,7 +1270,7 @@ if (textarea) {
             string needSpeechContent = "";
             for (var i = 0; i < SentenceList.Length; i++)
             {
-                if (CurentTalkingID != TalkingId && !forceTalking)
+                if (CurrentTalkingID != TalkingId && !forceTalking)
                 {
                     StopMedia();
                     return;
@@ -1328,9 +1328,9 @@ if (textarea) {
         lastClickMicro = DateTime.Now;
         StopTalking();
         await Task.Delay(500);
-        CurentTalkingID++;
+        CurrentTalkingID++;
 
-        WaitingTalk(CurentTalkingID);
+        WaitingTalk(CurrentTalkingID);
     }
 
     private async void butShare_Clicked(object sender, EventArgs e)

@@ -233,7 +233,7 @@ namespace MoneyOnline.Models
 
     public class CBTConsutantCase
     {
-        public string UserLanguage { get { return GALLANEXChatList.viewModel.consoultCase.UserLanguage; }}
+        public string UserLanguage { get { return GALLANEXChatList.viewModel.consultCase.UserLanguage; }}
         
         public string ModelAIChoose { get{ if (isExpert) { return "text-davinci-003"; } return "text-curie-001"; }}
         public string ModelAIName { get {  return "Susan"; } }
