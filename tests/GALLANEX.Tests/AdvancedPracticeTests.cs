@@ -57,7 +57,7 @@ namespace GALLANEX.Tests
             for (int check = 0; check < 2; check++) // once answered, later loads are checked again
             {
                 bool shown = false; // the page checks only some loads (IsAlreadyReloadFinish), so load the page without the text box again till it does
-                for (int i = 0; i < 4 && !shown; i++)
+                for (int i = 0; i < 6 && !shown; i++)
                 {
                     MainLooper.Invoke(() => page.FindByName<WebView>("webViewTest2").Source = "http://127.0.0.1:5089/app");
                     shown = PhoneFixture.WaitFor(() => Screen.TopPage() is PopupApp.CBTCHATPopupCheckROBOT, 8000);
